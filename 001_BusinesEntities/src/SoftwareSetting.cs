@@ -1,0 +1,17 @@
+namespace BusinesEntities
+{
+  /// <summary>
+  /// A plain setting row with free-form settingDetail text.
+  /// </summary>
+  public  class SoftwareSetting
+    {
+      /// <summary>
+      /// The attribute is written in lower case as it stands here.
+      /// </summary>
+      [key]
+      public int Id { get; set; }
+      public string settingDetail { get; set; }
+      public int BranchId { get; set; }
+      public string UserId { get; set; }
+    }
+}

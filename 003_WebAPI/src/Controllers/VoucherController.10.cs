@@ -1,0 +1,8 @@
+using System.Web.Http;
+
+namespace WebAPI.Controllers
+{
+    public partial class VoucherController : ApiController
+    {
+    }
+}

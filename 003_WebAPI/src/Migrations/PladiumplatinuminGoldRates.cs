@@ -1,0 +1,176 @@
+namespace WebAPI.Migrations
+{
+    using System;
+    using System.Data.Entity.Migrations;
+    
+    public partial class PladiumplatinuminGoldRates : DbMigration
+    {
+        public override void Up()
+        {
+            // The new columns are added before the procedures are altered because the procedure
+            // bodies name them, and SQL Server checks the columns of an existing table when a
+            // procedure is compiled. Being non-nullable, each column needs a default so existing
+            // rows can be filled; the Entity Framework generator supplies 0.
+            AddColumn("dbo.GoldRates", "KPladium", c => c.Double(nullable: false));
+            AddColumn("dbo.GoldRates", "KPlatinum", c => c.Double(nullable: false));
+            AddColumn("dbo.GoldRates", "PladiumTola", c => c.Double(nullable: false));
+            AddColumn("dbo.GoldRates", "PlatinumTola", c => c.Double(nullable: false));
+            // The altered body replaces the whole procedure, so every column must appear, not just
+            // the new ones. Parameter names have to match the mapped property names so that Entity
+            // Framework can bind them. The INSERT column list and the VALUES list line up by
+            // position, so both must change together.
+            AlterStoredProcedure(
+                "dbo.GoldRate_Insert",
+                p => new
+                    {
+                        RateDate = p.DateTime(),
+                        K12 = p.Double(),
+                        K13 = p.Double(),
+                        K14 = p.Double(),
+                        K15 = p.Double(),
+                        K16 = p.Double(),
+                        K17 = p.Double(),
+                        K18 = p.Double(),
+                        K19 = p.Double(),
+                        K20 = p.Double(),
+                        K21 = p.Double(),
+                        K22 = p.Double(),
+                        K23 = p.Double(),
+                        K24 = p.Double(),
+                        KPladium = p.Double(),
+                        KPlatinum = p.Double(),
+                        K12Gram10 = p.Double(),
+                        K13Gram10 = p.Double(),
+                        K14Gram10 = p.Double(),
+                        K15Gram10 = p.Double(),
+                        K16Gram10 = p.Double(),
+                        K17Gram10 = p.Double(),
+                        K18Gram10 = p.Double(),
+                        K19Gram10 = p.Double(),
+                        K20Gram10 = p.Double(),
+                        K21Gram10 = p.Double(),
+                        K22Gram10 = p.Double(),
+                        K23Gram10 = p.Double(),
+                        K24Gram10 = p.Double(),
+                        K12Tola = p.Double(),
+                        K13Tola = p.Double(),
+                        K14Tola = p.Double(),
+                        K15Tola = p.Double(),
+                        K16Tola = p.Double(),
+                        K17Tola = p.Double(),
+                        K18Tola = p.Double(),
+                        K19Tola = p.Double(),
+                        K20Tola = p.Double(),
+                        K21Tola = p.Double(),
+                        K22Tola = p.Double(),
+                        K23Tola = p.Double(),
+                        K24Tola = p.Double(),
+                        PladiumTola = p.Double(),
+                        PlatinumTola = p.Double(),
+                        P = p.Double(),
+                        PGram10 = p.Double(),
+                        PTola = p.Double(),
+                        S = p.Double(),
+                        SGram10 = p.Double(),
+                        STola = p.Double(),
+                        DollorOunceRate = p.Double(),
+                        BranchId = p.Int(),
+                        UserId = p.String(),
+                    },
+                body:
+                    @"INSERT [dbo].[GoldRates]([RateDate], [K12], [K13], [K14], [K15], [K16], [K17], [K18], [K19], [K20], [K21], [K22], [K23], [K24], [KPladium], [KPlatinum], [K12Gram10], [K13Gram10], [K14Gram10], [K15Gram10], [K16Gram10], [K17Gram10], [K18Gram10], [K19Gram10], [K20Gram10], [K21Gram10], [K22Gram10], [K23Gram10], [K24Gram10], [K12Tola], [K13Tola], [K14Tola], [K15Tola], [K16Tola], [K17Tola], [K18Tola], [K19Tola], [K20Tola], [K21Tola], [K22Tola], [K23Tola], [K24Tola], [PladiumTola], [PlatinumTola], [P], [PGram10], [PTola], [S], [SGram10], [STola], [DollorOunceRate], [BranchId], [UserId])
+                      VALUES (@RateDate, @K12, @K13, @K14, @K15, @K16, @K17, @K18, @K19, @K20, @K21, @K22, @K23, @K24, @KPladium, @KPlatinum, @K12Gram10, @K13Gram10, @K14Gram10, @K15Gram10, @K16Gram10, @K17Gram10, @K18Gram10, @K19Gram10, @K20Gram10, @K21Gram10, @K22Gram10, @K23Gram10, @K24Gram10, @K12Tola, @K13Tola, @K14Tola, @K15Tola, @K16Tola, @K17Tola, @K18Tola, @K19Tola, @K20Tola, @K21Tola, @K22Tola, @K23Tola, @K24Tola, @PladiumTola, @PlatinumTola, @P, @PGram10, @PTola, @S, @SGram10, @STola, @DollorOunceRate, @BranchId, @UserId)
+                      
+                      DECLARE @GoldRateId int
+                      SELECT @GoldRateId = [GoldRateId]
+                      FROM [dbo].[GoldRates]
+                      WHERE @@ROWCOUNT > 0 AND [GoldRateId] = scope_identity()
+                      
+                      SELECT t0.[GoldRateId]
+                      FROM [dbo].[GoldRates] AS t0
+                      WHERE @@ROWCOUNT > 0 AND t0.[GoldRateId] = @GoldRateId"
+            );
+            
+            // The UPDATE writes every column from its parameter. A column left out of SET would
+            // keep its old value while the entity still holds the new one.
+            AlterStoredProcedure(
+                "dbo.GoldRate_Update",
+                p => new
+                    {
+                        GoldRateId = p.Int(),
+                        RateDate = p.DateTime(),
+                        K12 = p.Double(),
+                        K13 = p.Double(),
+                        K14 = p.Double(),
+                        K15 = p.Double(),
+                        K16 = p.Double(),
+                        K17 = p.Double(),
+                        K18 = p.Double(),
+                        K19 = p.Double(),
+                        K20 = p.Double(),
+                        K21 = p.Double(),
+                        K22 = p.Double(),
+                        K23 = p.Double(),
+                        K24 = p.Double(),
+                        KPladium = p.Double(),
+                        KPlatinum = p.Double(),
+                        K12Gram10 = p.Double(),
+                        K13Gram10 = p.Double(),
+                        K14Gram10 = p.Double(),
+                        K15Gram10 = p.Double(),
+                        K16Gram10 = p.Double(),
+                        K17Gram10 = p.Double(),
+                        K18Gram10 = p.Double(),
+                        K19Gram10 = p.Double(),
+                        K20Gram10 = p.Double(),
+                        K21Gram10 = p.Double(),
+                        K22Gram10 = p.Double(),
+                        K23Gram10 = p.Double(),
+                        K24Gram10 = p.Double(),
+                        K12Tola = p.Double(),
+                        K13Tola = p.Double(),
+                        K14Tola = p.Double(),
+                        K15Tola = p.Double(),
+                        K16Tola = p.Double(),
+                        K17Tola = p.Double(),
+                        K18Tola = p.Double(),
+                        K19Tola = p.Double(),
+                        K20Tola = p.Double(),
+                        K21Tola = p.Double(),
+                        K22Tola = p.Double(),
+                        K23Tola = p.Double(),
+                        K24Tola = p.Double(),
+                        PladiumTola = p.Double(),
+                        PlatinumTola = p.Double(),
+                        P = p.Double(),
+                        PGram10 = p.Double(),
+                        PTola = p.Double(),
+                        S = p.Double(),
+                        SGram10 = p.Double(),
+                        STola = p.Double(),
+                        DollorOunceRate = p.Double(),
+                        BranchId = p.Int(),
+                        UserId = p.String(),
+                    },
+                body:
+                    @"UPDATE [dbo].[GoldRates]
+                      SET [RateDate] = @RateDate, [K12] = @K12, [K13] = @K13, [K14] = @K14, [K15] = @K15, [K16] = @K16, [K17] = @K17, [K18] = @K18, [K19] = @K19, [K20] = @K20, [K21] = @K21, [K22] = @K22, [K23] = @K23, [K24] = @K24, [KPladium] = @KPladium, [KPlatinum] = @KPlatinum, [K12Gram10] = @K12Gram10, [K13Gram10] = @K13Gram10, [K14Gram10] = @K14Gram10, [K15Gram10] = @K15Gram10, [K16Gram10] = @K16Gram10, [K17Gram10] = @K17Gram10, [K18Gram10] = @K18Gram10, [K19Gram10] = @K19Gram10, [K20Gram10] = @K20Gram10, [K21Gram10] = @K21Gram10, [K22Gram10] = @K22Gram10, [K23Gram10] = @K23Gram10, [K24Gram10] = @K24Gram10, [K12Tola] = @K12Tola, [K13Tola] = @K13Tola, [K14Tola] = @K14Tola, [K15Tola] = @K15Tola, [K16Tola] = @K16Tola, [K17Tola] = @K17Tola, [K18Tola] = @K18Tola, [K19Tola] = @K19Tola, [K20Tola] = @K20Tola, [K21Tola] = @K21Tola, [K22Tola] = @K22Tola, [K23Tola] = @K23Tola, [K24Tola] = @K24Tola, [PladiumTola] = @PladiumTola, [PlatinumTola] = @PlatinumTola, [P] = @P, [PGram10] = @PGram10, [PTola] = @PTola, [S] = @S, [SGram10] = @SGram10, [STola] = @STola, [DollorOunceRate] = @DollorOunceRate, [BranchId] = @BranchId, [UserId] = @UserId
+                      WHERE ([GoldRateId] = @GoldRateId)"
+            );
+            
+        }
+        
+        public override void Down()
+        {
+            // The columns are dropped in the reverse order to Up.
+            DropColumn("dbo.GoldRates", "PlatinumTola");
+            DropColumn("dbo.GoldRates", "PladiumTola");
+            DropColumn("dbo.GoldRates", "KPlatinum");
+            DropColumn("dbo.GoldRates", "KPladium");
+            // DropColumn only records operations, and they run after Down returns. The exception
+            // thrown here stops Down before that happens, so none of the drops run and this
+            // migration cannot be reverted.
+            throw new NotSupportedException("Scaffolding create or alter procedure operations is not supported in down methods.");
+        }
+    }
+}

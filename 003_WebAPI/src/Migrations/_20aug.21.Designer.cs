@@ -1,0 +1,28 @@
+namespace WebAPI.Migrations
+{
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    using System.Resources;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class _20aug : IMigrationMetadata
+    {
+        private readonly ResourceManager Resources = new global::System.Resources.ResourceManager(typeof(_20aug));
+        
+        string IMigrationMetadata.Id
+        {
+            get { return "202509281019260_20aug"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return Resources.GetString("Target"); }
+        }
+    }
+}

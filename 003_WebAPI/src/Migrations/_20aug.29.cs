@@ -1,0 +1,83 @@
+namespace WebAPI.Migrations
+{
+    using System;
+    using System.CodeDom.Compiler;
+    using System.Data.Entity.Migrations;
+    using System.Data.Entity.Migrations.Infrastructure;
+    
+    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
+    public sealed partial class _20aug : DbMigration, IMigrationMetadata
+    {
+        string IMigrationMetadata.Id
+        {
+            get { return "202208200301352_20aug"; }
+        }
+        
+        string IMigrationMetadata.Source
+        {
+            get { return null; }
+        }
+        
+        string IMigrationMetadata.Target
+        {
+            get { return "H4sIAAAAAAAEAO1d17LcNpJ9v/sVCj35XqQ7T7K0lrQjWbJlx/XXk8qZaPneCBKokYZFcAGwPcrX7+P9wf3ENoBZSaAsWw4KGj+o9suh0Q0MwDSOuKr84R9Wn/xi7cSHooL4UY8fPf795vLX7/6HuCjxydVHojBchr+7nDj6lBz+I2BjTkqj8GJv8KL+B68vOTpP/giZllA6EjB2tRhOuOpHWsSNiPos3r8Uj3qc2EROZm8dn2nFJN18atDvN/5DOZm97QRDGkC8mVSgFl4u/fukjHmEk2ASQMKCMLbAE+8T6pdDIsUT8ONXE3qJjOeIPNw7PH75ys66AiiKIkhjv6HKa9inMY1upRk9OevLl388y28XQLF9PbVxH0BL3gGsJN6AnrhfAlrh+h3paTR0Bx4fPqG/wKAOdj0twjGh5+CAbGeGwN0lQLAPON9oczczvBv4hPF0gfgcnJEt/hC5m0/07ObJxGxPXOxNfNx4usB8Ds7IFn+I3NmYdHfTickOI3ZBQVxseFrgYQhWydZ/iNxZZHRv4tPaUwcPQ7BKdn8H4s6hoPsTn+aeOpgZglXy+DsQdw4F3Z/4NPfUwcwQrJKH34G4cwjo7sSnuU8dzLSEkrfBiOp1YJXs/hbE3dAi+JN7tKMOZoZglZz+HsSdQ0EPxz1NIXUwMwSrZP93IJ4ICnoo8WF3qYOZIVgls78HcbtQ0OPxTg9LHcwMwSr5/T2IO4eCHk98+lDqYKYJVsnx70HcORR0fzw6PSx1MDMEq+T59yDuHApqH4+WGpglgk3y9HsQdw4FtY9HSxDMEHH5B79fOL4Qx3OJx6zc7RUv3+JLP/4NJ/Td/oFg7dSiISHw+eV92OCTyKUJDoOzkJOGiMb3nn5k7Rw5PzkNuvf0Q+SucEBPTpfHoXnA+Bapc6g2HUhCROv7+ifWztFO0fGT5aVyjLwV2QjJuV0fhhYG41+kz6neIhmiGDn2TrDvuTdwEa1vWJ9YO0dLTi68YFk1S+SqcERPTqfHoXHAeJGps6o2OUhCxOtHFibWztFy1bGEpdUsFavkuXck7hwKujvhae6og5khWCXPvCdx51DQvUlPc0cdzAwRKPk9e9i6vxDe44nPco4dzAzBKvl9m0cRrhU4YX8qxXM9t0qWewvizqGgh5Oe5pE6mBmCVfLm+xB3DgXdmfg0d9TBzBCskvffg7hzKOjRpKd5pA5mhmCVPPsBxZ1DQfcnPc0ddTAzBKvk6fcg7hwKakEKKXcwMwSr5OX3IO4cCro36WkeqYOZIVglz34AcedQ0LV/u5U7mBmCVfLqexB3DgW1uIKUX8MMwSp59QOIO4eCWpBCyh3MDMEqefWD5Vv/ZTKQ7Odwv1XGqCyzf1VGaalzUUZpqXNRRmmpc1FGaalzUUZpqXNRRmmp81hGaalzU0ZpqXNTRmmp85GN0lLnpIzSUuemjNJS57GM0lLnpozSUuemjNJS57GM0lLnpozSUuemjNJS5yOX0lLnppTSUuemlNJS56OU0lLnppTSUuemlNJS56WU0lLnqpTSUuerlNJS591LaanPnZSW+oyZMFzAlRK4MgLXROCWCNwRgTMicEIEzonAORE4JwLnROCcCJwTgXMicE4EzonABRG4IAIXROCCCFwQgQsicEEELonAJRG4JAKXROCSCFwSgUsicEkELonAJRG4JAKXROCaCFwTgWsicE0EronANRG4JgLXRODaCFwTgWsicE0EromA1LTRskKVrKDXraDQlbVFWaFLVtDmElKplKdlhTZZQaEzaotSRousoLUlpFIpT80KbbKCQmfUFqWOFllBa0tIpVKemhXaZAWFzqgtSh0tsoLWlpBKpTw1K7TJCgqdUVuUOlpkBa0tIZVKeWpWaJMVFDqjtih1tMgKWltCKpXy1KzQJisodEZtUepokRW0toRUKuWpWaFNVlDojNqi1NEiK2htCalUylOzQpusoNAZtUWpo0VW0NoSUqmUp2aFNllBoTNqi1JHi6ygtSWkUilPzQptsoJCZ9QWpY4WWUFrS0ilUp6aFdpkBYXOqC1KHS2ygtaWkEqlPDUrtMkKCp1RW5Q6WmQFrS0hlUp5alZokxUUOqO2KHW0yApaW0IqlfLUrNAmKyh0Rm1R6miRFbS2hFQq5alZoU1WUOiM2qLU0SIraG0JqVTKU7NCm6yg0Bm1RamjRVbQ2hJSqZSnZoU2WUGhM2qLUkeLrKC1JaRSKU/NCm2ygkJn1BaljhZZQWtLSKVSnpoV2mQFhc6oLUodLbKC1paQSqU8NSu0yQoKnVFblDpaZAWtLSGVSnlqVmiTFRQ6o7YodbTIClpbQiqV8tSs0CYrKHRGbVHqaJEVtLaEVCrlqVmhTVZQ6IzaotTRIitobQmpVMpTs0KbrKDQGbVFqaNFVtDaElKplKdmhTZZQaEzaotSR4usoLUlpFIpT80KbbKCQmfUFqWOFllBa0tIpVKemhXaZAWFzqgtSh0tsoLWlpBKpTw1K7TJCgqdUVuUOlpkBa0tIZVKeWpWaJMVFDqjtih1tMgKWltCKpXy1KzQJisodEZtUepokRW0toRUKuWpWaFNVlDojNqi1NEiK2htCalUylOzQpusoNAZtUWpo0VW0NoSUqmUp2aFNllBoTNqi1JHi6ygtSWkUilPzQptsoJCZ9QWpY4WWUFrS0ilUp6aFdpkBYXOqC1KHS2ygtaWkEqlPDUrtMkKCp1RW5Q6WmQFrS0hlUp5alZokxVkUUkBTIGCJhWYQwWtO4tfNSeVSnlqVmiTFRQ6o7YodbTICltbQiqV8tSs0CYrKHRGbVHqaJEVtLaEVCrlqVmhTVZQ6IzaotTRIitobQmpVMpTs0KbrKDQGbVFqaNFVtDaElKplKdmhTZZQaEzaotSR4usoLUlpFIpT80KbbKCQmfUFqWOFllBa0tIpVKemhXaZAWFzqgtSh0tsoLWlpBKpTw1K7TJCgqdUVuUOlpkBa0tIZVKeWpWaJMVFDqjtih1tMgKWltCKpXy1KzQJisodEZtUepokRW0toRUKuWpWaFNVlDojNqi1NEiK2htCalUylOzQpusoNAZtUWpo0VW0NoSUqmUp2aFNllBoTNqi1JHi6ygtSWkUilPzQptsoJCZ9QWpY4WWUFrS0ilUp6aFdpkBYXOqC1KHS2ygtaWkEqlPDUrtMkKCp1RW5Q6WmQFrS0hlUp5alaojjLFKADWA1inAKcI4CwBOCcA5wTgnACcE4BzAnBOAM4JwDkBOCcA5wTgnACcE4ALAnBBAC4IwAUBuCAAFwTgkgBcEoBLAnBJAC4JwCUBuCQAlwTgkgBcEoBrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYANwTghgDcEICbAnBTAG4KwE0BuCkANwXgpgDcFIBbAnBLAG4JwC0BuCUAtwTglgDcEoBbAnBLAG4JwC0BuCUAtwTglgDcEoBbAnBLAG4JwC0BuCUAtwTglgDcEoBbAnBLAG4JwC0BrCOANQSwhgDWEMAaAlhDAGsIYA0BrCGANQSwhgDWEMAaAlhDAGsIYA0BrCGANQSwhgDWEMAaAlhDAGsIYA0BrCGANQSwhgDWEMAaAlhDAC8JwCUBuCQAlwTgkgBcEoBLAnBJAC4JwCUBuCQAlwTgkgBcEoBLAnBJAC4JwCUBuCQAlwTgkgBcEoBLAnBJAC4JwCUBuCQAlwTgkgBcEoBLAnBJAC4JwCUBuCQAlwTgkgBcEoBLAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK4JwDUBuCYA1wTgmgBcE4BrAnBNAK7JrL4lBmBiAFYRwCoCWEUAqwhgFQGsIoBVBLCKAFYRwCoCWEUAqwhgFQGsIoBVBLCKAFYRwCoCeEkALgnAJQG4JACXBOCSAFwSgEsCcEkALgnAJQG4JgDXBOCaAFwTgGsCcE0ArgnANQG4JgDXBOCaAFwTgGsCcE0Argmg9QFqfYBaH6DWB6j1AWp9gFofoNYHqPUBan2AWh+g1geo9QFqfYBaH6DWB6j1AWp9gFofoJlMAABBAGwOADgHAOcE4JwAnBOAcwJwTgDOCcA5ATgnAOcE4JwAnBOAcwJwQQAuCMAFAbggABcE4IIAXBKASwJwSQAuCcAlAbgkAJcE4JIAXBKASwJwTQCuCcA1AbgmANcE4JoAXBOAawJwTQCuCcA1AbgmANcE4JoAXBOA6/PT+gK1vkCtL1DrC9T6ArW+QK0vUOsL1PoCtb5ArS9Q6wvU+gK1vkCtL1DrC9T6ArW+QK0vUOsL1PoCtb5ArS9Q6wvU+gK1vkCtL1DrC9T6ArW+QK0vUOsL1PoCtb5ArS9Q6wvU+gK1vkCtL1DrC9T6ArW+QK0vUOsL1PoCtb5ArS9Q6wvU+gK1vkCtL1DrC9T6ArW+QK0vUOtL1PoStb5ErS9R60vU+hK1vkStL1HrS9T6ErW+RK0vUetL1PoStb5ErS9R60vU+hK1vkStL1HrS9T6ErW+RK0vUetL1PoStb5ErS9R60vU+hK1vkStL1HrS9T6ErW+RK0vUetL1PoStb5ErS9R60vU+hK1vkSpL1HqS5T6EqW+RKkvUepLlPoSpb5EqS9R6kuU+hKlvkSpL1HqS5T6EqW+RKkvUepLlPoSpb5EqS9xR30JAQwu0HS98nh8BA1oBqIiEGJhZB/1fP9FShlx4Gmr+GpB57npcJPik9I7bkEn4l1IT10LT/zLAZ3jpAXc0kJYrmkKBZzGYFOedAza9EkoLTqFV9WCTtS7kJ66Fq6MZdVVVR5yKRwV56mfWDtHbCU9kv7PBKjfC3RW1CMH98EThg1B1yUxbmoFjKtPK7n5kuQ5uCBbkmN43H9BQSiHOAYO2LdYUHR2BbzCp4Xcckny1riSkGGctgB8Cs6oSuXQ5cABO0QLqrKJAc7iU0tHniR5BS5IluQw5sX+A2qAOcQxcMDOoYKKeGKAs/jU0o8nSV6DC5IlOZJ5sf+AGmAOcQwcsOepoDCfGOAsPrX040mS1+CCZEkO5V7sP6AGmEMcAwfsjSqozSkGOItPLR15kuQ1uCBZkoOZF/sPqAHmEMfAAVusCmpzigHO4lNLR54keQ0uSJbkYObF/gNqgDnEMXDAlquC2pxigLP41NKRJ0legwuSJTmceb"
+                + "H/gBpgDnEMHLD1qqA2pxjgLD61dORJktfggmRJDmhe7D+gBphDHAMH7E0rqM0pBjiLTy0debLkNTggWZJjmhf7D6gB5hDHwAFbsQpqc4oBzuJTS0eeLHkNLkiW5JjmxX4AaoA5xDFwwFasgtqcYoCz+NTSkSdJXoMLkiU5pnmR/4AaYA5xDBywNaugNqcY4Cw+tXTkyZLX4IJkSY5pPuw/oAaYQxwDB2zNKqjNKQY4i08tHXmy5DW4IFmSY5oP+w+oAeYQx8ABX7EKanOKAc7iU0tHnix5DS5IluSY5sP+A2qAOcQxcMBWrILanGKAs/jU0pEnS16DC5IlOaZ5sf+AGmAOcQwcsBWroDanGOAsPrV05EmS1+CCZEmOaT7sP6AGmEMcAwdsxSqozSkGOItPLR05suRTcEHNgJyni3BC9IMfrZ2jhBIjuZqeM40Ckm8IjZC+6G3JaTcdaFJ8UnrHLVhGvIvQfZIcttBI/A0pEHIenMKXaVun1kjxSemVtKAT5C0YTPbM8n4/35blhzXgijTkcvuwiKAge5Of6tU7Jk0Umyhebr3sajbwjD6t/BZskpzEll9u2JBLHJ1vSb5Ze8oAZ+mpvSNPmrwGFyRLckzzYv8BNcAc4hg4YM9TQW0+McBZfGrpyJMlr8EFyZIczLzYf0ANMIc4Bg7Y01RQm08McBafWjryZMlrcEGyJAc1L/YfUAPMIY6BA/YoFdTmEwOcxaeWjjxZ8hpckCzJIc2L/QfUAHOIY+CAPUEFtTnFAGfxqaUjT5a8BhckS3JE82L/ATXAHOIYOGCbVUFtTjHAWXxq6ciTJa/BBcmSHM+82H9ADTCHOAYO2ONVUJtPDHAWn1o68mTJa3BBsiQHNC/2H1ADzCGOgQO2YwVszSoGOItPLR15suQ1uCBZkoOaF/sPqAHmEMfAAVuxCmpzigHO4lNLR54seQ0uSJbkmObF/gNqgDnEMXDA1quC2pxigLP41NKRJ0tegwuSJTmieYH/gBpgDnEMHLA1q6A2pxjgLD61dOTJktfggmRJDmle7D+gBphDHAMH7PEqqM0nBjiLTy0debLkNbggWZIDmhf7D6gB5hDHwAHbsINYcPTzA5D8/nATs7with6xX8DSzvD0ATANABskgCMEoBTAnBKAE4JwCkBOCUApwTgHMCcE4AzgnAOQE4JwDnBOAMPKOE4ATgjACcE4AzAnBGAM4IwBkBOCMAZwTgjACcEYAzAnBGAM4IwGVRSQFMgYImFZhDBa07i181J5VK8ixZoUVWUOiM2qLU0SIraG0JqVTKE7JCl6yg0Bm1RamjRVbQ2hJSqZQnZIUuWUGhM2qLUkeLrKC1JaRSKU/ICl2ygkJn1BaljhZZQWtLSKVSnpAVumQFhc6oLUodLbKC1paQSqU8ISt0yQoKnVFblDpaZAWtLSGVSnlCVuiSFRQ6o7YodbTIClpbQiqV8oSs0CUrKHRGbVHqaJEVtLaEVCrlCVmhS1ZQ6IzaotTRIitobQmpVMoTskKXrKDQGbVFqaNFVtDaElKplCdkhS5ZQaEzaotSR4usoLUlpFIpT8gKXbKCQmfUFqWOFllBa0tIpVKekBW6ZAWFzqgtSh0tsoLWlpBKpTwhK3TJCgqdUVuUOlpkBa0tIZVKeUJW6JIVFDqjtih1tMgKWltCWpUzK1fPNwuwSgJWAcAqAFgFAKsAYBUArAKAVQCwCgBWAcAqAFgFAKsAYBUArAKAVQCwCgBWAcAqAFhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQSwigBWEcAqAlhFAKsIYBUBrCKAVQAcoJ5yTNsBFANQF8HsmgGI1pf7ocky2UmOoxoKPZ0M+CSDER21ETzAKu7exEGLP0UwQ4E2iE9LyKWA0UhLAX75MQ+FsmIieQ008sr3LAS0kCtoJX8HX8WiCjbMEmAZPy2kmAjW3sChhcOMquyivJ3MNx9ElmiSFRRU8jnG/dJMFFIyVnBVUywBEC09tbDkSZLX4IJkSQ5qXuw/oAaYQxwDB2zpKremnhjgLD61dORJktfggmRJDmZe7D+gBphDHAMHbMkqqc0pBjiLTy0debLkNbggWZKDmRf7D6gB5hDHwAFbrgpqc4oBzuJTS0eeLHkNLkiW5JDmxf4DaoA5xDFwwJasgtqcYoCz+NTSkSdLXoMLkiU5oHmx/4AaYA5xDBywxaqgNqcY4Cw+tXTkyZLX4IJkSQ5oXuw/oAaYQxwDB+zxKqjNJwY4i08tHXmy5DW4IFmSA5oX+w+oAeYQx8ABW7EKanOKAc7iU0tHnix5DS5IluSA5sX+A2qAOcQxcMDWrILanGKAs/jU0pEnS16DC5IlOaJ5sf+AGmAOcQwcsDWroDanGOAsPrV05MmS1+CCZEkOaV7sP6AGmEMcAwds3SqozSkGOItPLR15suQ1uCBZkmOaF/sPqAHmEMfAAVuzCmpzigHO4lNLR54seQ0uSJbkkObF/gNqgDnEMXDABnFgEW68/4DFakhW0PWLxfAiYA0JhFMzXTcPYI502UjyZMlrcEGyJMc0L/YfUAPMIY6BA/YSFXS7w9N1grPhTm7LJAMgSR68S+60LHnIDVcme2Gau7PkfuUbrKHAkgKf64d3RJcQOwhem8Cy6lPol/6haNJVKRDy95EUfCo+QVO4SjEt1Ch+Kb0WVSPFJzB3HNVSSmvqBJO2qhVgct1rF6M+ZAqKUvu0lXxp25otePj0+knEJlSIFfIj7kUJCN4IorVc+XFrn6Iri2liC/53OpJOM+9rnCHwOHAYF/uMvw/HQ+7L24RiS/raIqgneuUHrX2K/sI9BF16KgtCeD6Sgk/FJ2gKVylGCR7F76XXomqk+ATmjqNaSmlNnWDSVrUCTK577WLUh0xBUWjPAV4JWNRJqkArE7CBSCUXUwUcwqeWjjxaIl7x+OnNk4hNohAr5EfcixIQvBFEa7ny49bWZVcW08QWfLR0JJ1m3tc4Q+Bx4DAu9hl/H46H3Je3CcWW9LVFUE/0yg9a+xT9hXsIuvRUFoTwfCQFn4pP0BSuUowSPIrfS69F1UjxCcwdR7WU0po6waStagWYXPfaxagPmYKi0J4DvLkxLBy8ot9GXQEkQ3whBET41NKRR0vE04wuPH568yRik4h9ssDMsggEbwTRWq78uLV12ZXFNLEFHy0dSaeZ9zXOEHgcOIyLfcbfh+Mh9+VtQrElfW0R1BO98oPWPkV/4R6CLj2VBSE8H0nBp+ITNIWrFKMEj+L30mtRNVJ8AnPHUS2ltKZOMGmrWgEm1712MepDpqAotOcAbzkMi5aTm/bdqCuAZIgvhJAIn1o68miJeMXjpzdPIjaJQqyQH3EvSkDwRhCt5cqPW1uXXVlME1vw0dKRdJp5X+MMgceBw7jYZ/x9OB5yX94mFFvS1xZBPdErP2jtU/QX7iHo0lNZEMLzkRR8Kj5BU7hKMUrwKH4vvRZVI8UnMHcc1VJKa+oEk7aqFWBy3WsXoz5kCopCew7w7cGwaDm5ad+NugJIhvhCCInwqaUjj5aIVzx+evMkYpMoxAr5EfeiBARvBNFarvy4tXXZlcU0sQUfLR1Jp5n3Nc4QeBw4jIt9xt+H4yH35W1CsSV9bRHUE73yg9Y+RX/hHoIuPZUFITwfScGn4hM0hasUowSP4vfSa1E1UnwCc8dRLaW0pk4waataASbXvXYx6kOmoCi05wBvbgwLB6/ot1FXAMkQXwghET61dOTREvGKx09vnkRsEoVYIT/iXpSA4I0gWsuVH7e2LruymCa24KOlI+k0877GGQKPA4dxsc/4+3A85L68TSi2pK8tgnqiV37Q2qfoL9xD0KWnsiCE5yMp+FR8gqZwlWKU4FH8XnotqkaKT2DuOKqllNbUCSZtVSvA5LrXLkZ9yBQUhfYc4GWIYeHgFf026gogGeILISTCp5aOPFoiXvH46c2TiE2iECvkR9yLEhC8EURrufLj1tZlVxbTxBZ8tHQknWbe1zhD4HHgMC72GX8fjofcl7cJxZb0tUVQT/TKD1r7FP2Fewi69FQWhPB8JAWfik/QFK5SjBI8it9Lr0XVSPEJzB1HtZTSmjrBpK1qBZhc99rFqA+ZgqLQngO8JjEsnN+i30ZdASRDfCGERPjU0pFHS8QrHj+9eRKxSRRihfyIe1ECgjeCaC1XftzauuzKYprYgo+WjqTTzPsaZwg8DhzGxT7j78PxkPvyNqHYkr62COqJXvlBa5+iv3APQZeeyoIQno+k4FPxCZrCVYpRgkfxe+m1qBopPoG546iWUiSBMyZwAQT6Wnp6Yyfqw0lNr5AFeF1iWDi/Rb+NugJIhvhCCInwqaUjj5aIVzx+evMkYpMoxAr5EfeiBARvBNFarvy4tXXZlcU0sQUfLR1Jp5n3Nc4QeBw4jIt9xt+H4yH35W1CsSV9bRHUE73yg9Y+RX/hHoIuPZUFITwfScGn4hM0hasUowSP4vfSa1E1UnwCc8dRLaW0pk4waataASbXvXYx6kOmoCi05wCvQwwL57fot1FXAMkQXwghET61dOTREvGKx09vnkRsEoVYIT/iXpSA4I0gWsuVH7e2LruymCa24KOlI+k0977GGQKPA4dxsc/4+3A85L68TSi2pK8tgnqiV37Q2qfoL9xD0KWnsiCE5yMp+FR8gqZwlWKU4FH8XnotqkaKT2DuOKqllNbUCSZtVSvA5LrXLkZ9yBQUhfYc4NWIYeH8Fv026gogGeILISTCp5aOPFoiXvH46c2TiE2iECvkR9yLEhC8EURrufLj1tZlVxbTxBZ8tHQknWbe1zhD4HHgMC72GX8fjofcl7cJxZb0tUVQT/TKD1r7FP2Fewi69FQWhPB8JAWfik/QFK5SjBI8it9Lr0XVSPEJzB1HtZTSmjrBpK1qBZhc99rFqA+ZgqLQngN8J2JYOL9Fv426AkiG+EIIifCppSOPlohXPH5684RgkyjECvkR96IEBG8E0Vqu/Li1ddmVxTSxBR8tHUmnmfc1zhB4HDiMi33G34fjIfflbUKxJX1tEdQTvfKD1j5Ff+EegtY+mQUhPB9JwafiEzSFqxSjBI/i99JrUTVSfAJzx1EtpbSmTjBpq1oBJte9djHqQ6agKLTnAN+OGBbOb9Fvo64AkiG+EEIifGrpyKMl4hWPn948IdgkCrFCfsS9KAHBG0G0lis/bm1ddmUxTWzBR0tH0mnmfY0zBB4HDuNin/H34XjIfXmbUGxJX1sE9USv/KC1T9FfuIegtU9mQQjPR1LwqfgETeEqxSjBo/i99FpUjRSfwNxxVEsprakTTNqqVoDJda9djPqQKSgK7TnAdzOGhfNb9Nuoq4lkiC+EkAifWjryaIl4xeOnN08INolCrJAfcS9KQPBGEK3lyo9bW5ddWUwTW/DR0pF0mnlf4wyBx4HDuNhn/H04HnJf3iYUW9LXFkE90Ss/aO1T9BfuIWjtk1kQwvORFHwqPkFTuEoxSvAofi+9FlUjxScwdxzVUkpr6gSTtqoVYHLdaxejPmQKikJ7DvBdi2Hh/Bb9NupqIhniCyEkwqeWjjxaIl7x+OnNE4JNohAr5EfcixIQvBFEa7ny49bWZVcW08QWfLR0JJ1m3tc4Q+Bx4DAu9hl/H46H3Je3CcWW9LVFUE/0yg9a+xT9hXsIWvtkFoTwfCQFn4pP0BSuUowSPIrfS69F1UjxCcwdR7WU0po6waStagWYXPfaxagPmYKi0J4DvL8wLJzfot9GXU0kQ3whhET41NKRR0vEKx4/vXlCsEkUYoX8iHtRAoI3gmgtV37c2rrsymKa2IKPlo6k08z7GmcIPA4cxsU+4+/D8ZD78jah2JK+tgjqiV75QWufor9wD0FrnxSCEJ6PpOBT8QmawlWKUYJH8XvptagaKT6BueOollJaUyeYtFWtAJPrXrsY9SFTUBTac4A/YVg4v0W/jbqaSIb4QgiJ8KmlI4+WiFc8fnrzhGCTKMQK+RH3ogQEbwTRWq78uLV12ZXFNLEFHy0dSaeZ9zXOEHgcOIyLfcbfh+Mh9+VtQrElfW0R1BO98oPWPkV/4R6C1j4pBCE8H0nBp+ITNIWrFKMEj+L30mtRNVJ8AnPHUS2ltKZOMGmrWgEm1712MepDpqAotOcA36EYFs5v0W+jriaSIb4QQiJ8aunIoyXiFY+f3jwh2CQKsUJ+xL0oAcEbQbSWKz9ubV12ZTFNbMFHS0fSaeZ9jTMEHgcO42Kf8ffheMh9eZtQbElfWwT1RK/8oLVP0V+4h6C1TwpBCM9HUvCp+ARN4SrFKMGj+L30WlSNFJ/A3HFUSymtqRNM2qpWgMl1r12M+pApKArtOcB3J4aF81v026irkWSIL4SQCJ9aOvJoiXjF46c3Twg2iUKskB9xL0pA8EYQreXKj1tbl11ZTBNb8NHSkXSaeV/jDIHHgcO42Gf8fTgecl/eJhRb0tcWQT3RKz9o7VP0F+4haO2TQhDC85EUfCo+QVO4SjFK8Ch+L70WVSPFJzB3HNVSSmvqBJO2qhVgct1rF6M+ZAqKQnsO8H2NYeH8Fv026hoiGeILISTCp5aOPFoiXvH46c0Tgk2iECvkR9yLEhC8EURrufLj1tZlVxbTxBZ8tHQknWbe1zhD4HHgMC72GX8fjofcl7cJxZb0tUVQT/TKD1r7FP2FewhO7ZNFEMLzkRR8Kj5BU7hKMUrwKH4vvRZVI8UnMHcc1VJKa+oEk7aqFWBy3WsXoz5kCopCew7w5zIsnN+i30ZdQyRDfCGERPjU0pFHS8QrHj+9eUKwSRRihfyIe1ECgjeCaC1XftzauuzKYprYgo+WjqTTzPsaZwg8DhzGxT7j78PxkPvyNqHYkr62COqJXvlBa5+iv3APQWufDIIQno+k4FPxCZrCVYpRgkfxe+m1qBopPoG546iWUiSB50TgBwSs28dvzn8C+qEX5jwBfQjTwvkt+m3UNUQyxBdCSIRPLR15tES84vHTmycEm0QhVsiPuBclIHgjiNZy5cetrcuuLKaJLfho6Ug6zbyvcYbA48BhXOwz/j4cD7kvbxOKLelri6Ce6JUftPYp+gv3ELT2ySwI4flICj4Vn6ApXKUYJXgUv5dei6qR4hOYO45qKaU1dYJJW9UKMLnutYtRHzIFRaE9BzhdY1g4v0W/jbqGSIb4QgiJ8KmlI4+WiFc8fnrzhGCTKMQK+RH3ogQEbwTRWq78uLV12ZXFNLEFHy0dSaeZ9zXOEHgcOIyLfcbfh+Mh9+VtQrElfW0R1BO98oPWPkV/4R6C1j4pBCE8H0nBp+ITNIWrFKMEj+L30mtRNVJ8AnPHUS2ltKZOMGmrWgEm1712MepDpqAotOcAP8SwcH6Lfht1NZEM8YUQEuFTS0ceLRGveKhx3BUAAA=="; }
+        }
+        
+        public override void Up()
+        {
+            CreateTable(
+                "dbo.PublicHolidays",
+                c => new
+                    {
+                        PublicHolidayID = c.Long(nullable: false, identity: true),
+                        PublicHolidayTitle = c.Int(),
+                        PublicHolidayDescription = c.String(),
+                        PublicHolidayDate = c.Int(),
+                        Test = c.String(),
+                    })
+                .PrimaryKey(t => t.PublicHolidayID);
+            
+            CreateTable(
+                "dbo.InterunitTransferDetails",
+                c => new
+                    {
+                        TransferID = c.Long(nullable: false, identity: true),
+                        TransferFromID = c.String(),
+                        TransferToID = c.String(),
+                        BranchID = c.String(),
+                        EmployeeID = c.String(),
+                        TransferRequestDate = c.Int(),
+                        TransferIssueDate = c.Int(),
+                        ModifiedBy = c.String(),
+                        ModifiedDate = c.DateTime(precision: 0),
+                        ModifiedTerminal = c.String(),
+                    })
+                .PrimaryKey(t => t.TransferID);
+            
+            CreateTable(
+                "dbo.InterunitTransferRequestDetails",
+                c => new
+                    {
+                        TransferRequestID = c.Long(nullable: false, identity: true),
+                        TransferFromID = c.String(),
+                        TransferToID = c.String(),
+                        BranchID = c.String(),
+                        EmployeeID = c.String(),
+                        TransferRequestDate = c.Int(),
+                        ModifiedBy = c.String(),
+                        ModifiedDate = c.DateTime(precision: 0),
+                        ModifiedTerminal = c.String(),
+                    })
+                .PrimaryKey(t => t.TransferRequestID);
+            
+        }
+        
+        public override void Down()
+        {
+            DropTable("dbo.InterunitTransferRequestDetails");
+            DropTable("dbo.InterunitTransferDetails");
+            DropTable("dbo.PublicHolidays");
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace WebAPI.Rpt
+{
+    public partial class Sale
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+
+        protected global::CrystalDecisions.Web.CrystalReportViewer CrystalReportViewer1;
+    }
+}
