@@ -155,6 +155,18 @@ namespace BusinesEntities
         public virtual PaymentVm paymentVm { get; set; }
 
         /// <summary>
+        /// Cash still owed on the order; with RemainingGoldRatti (gold still owed) it decides
+        /// whether the order is listed for payment.
+        /// </summary>
+        public decimal Remaining()
+        {
+            return CashBalance;
+        }
+
+        [NotMapped]
+        public decimal RemainingGoldRatti { get { return GoldBalance; } }
+
+        /// <summary>
         /// Re-runs OrderDetailsSingleForPrint on every get, so each read rewrites ImagePath and
         /// indexNo on the details.
         /// </summary>

@@ -152,5 +152,17 @@ namespace BusinesEntities
         [NotMapped]
         public virtual List<PurchaseStoneDetail> StoneDetails { get; set; }
 
+        /// <summary>
+        /// Cash still owed on the bill; with RemainingGoldRatti (gold still owed) it decides
+        /// whether the bill is listed for payment.
+        /// </summary>
+        public decimal Remaining()
+        {
+            return RemainingCashBalance;
+        }
+
+        [NotMapped]
+        public decimal RemainingGoldRatti { get { return RemainingGoldBalance; } }
+
     }
 }

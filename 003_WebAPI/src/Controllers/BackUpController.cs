@@ -112,8 +112,6 @@ namespace WebAPI.Controllers
         {
           await connection.OpenAsync();
 
-          // set the license context for ExcelPackage
-          OfficeOpenXml.ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
           foreach (string tableName in backupTables)
           {
             using (SqlCommand cmd = new SqlCommand("SELECT * FROM " + tableName, connection))

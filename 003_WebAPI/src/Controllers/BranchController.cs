@@ -5,6 +5,7 @@ namespace WebAPI.Controllers
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using System.Net.Http;
     using System.Web.Http;
     using WebAPI.Models;
 

@@ -5,6 +5,7 @@ namespace WebAPI.Controllers
     using System.Data;
     using System.Linq;
     using System.Net;
+    using System.Net.Http;
     using System.Web.Http;
     using WebAPI.Models;
     using BusinesEntities;

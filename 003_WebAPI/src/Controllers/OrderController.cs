@@ -8,7 +8,6 @@ using System.Web;
 using System.Web.Http;
 using WebAPI.Models;
 using WebAPI.Providers;
-using WebAPI.Results;
 using BusinesEntities;
 using DAL;
 using WebAPI.Core;

@@ -121,8 +121,8 @@ namespace WebAPI.Controllers
                             var OnlineDetails = db.OnlineDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
                             db.OnlineDetails.RemoveRange(OnlineDetails);
                             db.SaveChanges();
-                            var StoneDetails = db.SalesStoneDetails.Where(a => a.SalesNo == sale.SalesNo && a.BranchId == branchId).ToList();
-                            db.SalesStoneDetails.RemoveRange(StoneDetails);
+                            var OldStoneDetails = db.SalesStoneDetails.Where(a => a.SalesNo == sale.SalesNo && a.BranchId == branchId).ToList();
+                            db.SalesStoneDetails.RemoveRange(OldStoneDetails);
                             db.SaveChanges();
                         }
                         else //save

@@ -8,7 +8,6 @@ using BusinesEntities;
 using WebAPI.Models;
 using System.Net.Mail;
 using DAL;
-using WebAPI.App_Start;
 using Microsoft.AspNet.Identity;
 
 namespace WebAPI.Controllers

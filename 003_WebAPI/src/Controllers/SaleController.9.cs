@@ -27,7 +27,6 @@ using Microsoft.Owin.Security;
 using System.Net.Http.Headers;
 using System.Web.UI.HtmlControls;
 using static System.Web.UI.HtmlControls.HtmlTableRow;
-using DAL.RealTimeModelTableAdapters;
 using OfficeOpenXml.DataValidation;
 using OfficeOpenXml.Drawing.Chart;
 using System.Xml.Serialization;
@@ -35,7 +34,6 @@ using AutoMapper;
 using System.Net.Mail;
 using CrystalDecisions.CrystalReports.Engine;
 using System.Drawing;
-using Microsoft.Ajax.Utilities;
 using System.Security.Principal;
 using OfficeOpenXml;
 using System.Data.Common;
@@ -47,11 +45,6 @@ namespace WebAPI.Controllers
     public partial class SaleController : ApiController
     {
 
-        /// <summary>
-        /// One context per controller instance; the email builder uses it to look up each item's
-        /// main image.
-        /// </summary>
-        ApplicationDbContext db = new ApplicationDbContext();
         List<Voucher> VouchersEntryList = new List<Voucher>();
         List<SalesStoneDetail> StonesDetailsTemp = new List<SalesStoneDetail>();
         Dictionary<int, long> LocalTagMax = new Dictionary<int, long>();

@@ -17,7 +17,7 @@ using Voucher = BusinesEntities.Voucher;
 
 namespace WebAPI.Controllers
 {
-    public class SaleController : ApiController
+    public partial class SaleController : ApiController
     {
         int index;
         ApplicationDbContext db = new ApplicationDbContext();
@@ -42,11 +42,11 @@ namespace WebAPI.Controllers
             int max;
             if (ConfigurationManager.AppSettings["OmanVatNVT"] == "newOman")
             {
-                max = db.Sales.Where(a => a.BranchId == branchId && a.Extra == "Vat").Max(u => u.SaleNo).GetValueOrDefault();
+                max = db.Sales.Where(a => a.BranchId == branchId && a.Extra == "Vat").Max(u => (int?)u.SaleNo).GetValueOrDefault();
             }
             else
             {
-                 max = db.Sales.Where(a => a.BranchId == branchId).Max(u => u.SaleNo).GetValueOrDefault();
+                 max = db.Sales.Where(a => a.BranchId == branchId).Max(u => (int?)u.SaleNo).GetValueOrDefault();
             }
             return this.Request.CreateResponse(HttpStatusCode.OK, max);
         }
@@ -255,13 +255,13 @@ namespace WebAPI.Controllers
             int branchId = db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).FirstOrDefault();
             if(branchId == 1)
             {
-                Amount = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.Status != "Deleted").Sum(u => u.TotalPrice).GetValueOrDefault();
-                GrWeight = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.Status != "Deleted").Sum(u => u.TotalWeight).GetValueOrDefault();
+                Amount = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.Status != "Deleted").Sum(u => (decimal?)u.TotalPrice).GetValueOrDefault();
+                GrWeight = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.Status != "Deleted").Sum(u => (decimal?)u.TotalWeight).GetValueOrDefault();
             }
             else
             {
-                Amount = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.BranchId == branchId && u.Status != "Deleted").Sum(u => u.TotalPrice).GetValueOrDefault();
-                GrWeight = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.BranchId == branchId && u.Status != "Deleted").Sum(u => u.TotalWeight).GetValueOrDefault();
+                Amount = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.BranchId == branchId && u.Status != "Deleted").Sum(u => (decimal?)u.TotalPrice).GetValueOrDefault();
+                GrWeight = db.Sales.Where(u => DbFunctions.TruncateTime(u.SalesDate) == DbFunctions.TruncateTime(date) && u.BranchId == branchId && u.Status != "Deleted").Sum(u => (decimal?)u.TotalWeight).GetValueOrDefault();
             }
             response rs = new response() { Weight = GrWeight, Amount = Amount };
             return this.Request.CreateResponse(HttpStatusCode.OK, new { Date = date, Sale = rs });

@@ -1,6 +1,5 @@
 using AutoMapper;
 using BusinesEntities;
-using BusinesEntities.Helpers;
 using DAL;
 using DAL.Helpers;
 using System;
@@ -29,7 +28,6 @@ using Microsoft.Owin.Security;
 using Owin;
 using System.Security.Claims;
 using WebAPI.Providers;
-using WebAPI.Results;
 using WebAPI.Models;
 using System.ComponentModel;
 using System.Web;

@@ -150,11 +150,11 @@ namespace WebAPI.Controllers
                             select x.BranchId).SingleOrDefault();
                 var stocks = db.Stocks.Where(a => a.TagNo.ToUpper() == tag.ToUpper() && a.BranchId == branchId);
 
-                var stockNetWt = stocks.Sum(c => c.NetWeight) ?? 0;
+                var stockNetWt = stocks.Sum(c => (decimal?)c.NetWeight) ?? 0;
                 var stockQty = stocks.Sum(c => (int?)(int)c.Qty) ?? 0;
 
                 var saleSplit = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper() && a.BranchId == branchId);
-                var splittNetWt = saleSplit.Sum(c => c.NetWeight) ?? 0;
+                var splittNetWt = saleSplit.Sum(c => (decimal?)c.NetWeight) ?? 0;
                 var splitQty = saleSplit.Sum(c => (int?)(int)c.Qty) ?? 0;
                 response data = new response();
                 data.Weight = stockNetWt - splittNetWt;

@@ -11,11 +11,9 @@ using BusinesEntities;
 using Microsoft.AspNet.Identity;
 using WebAPI.Core;
 using WebAPI.Models;
-using DAL.POS;
 using DAL;
 using DAL.Helpers;
 using System.Data.SqlClient;
-using Helpers;
 using System.Configuration;
 
 namespace WebAPI.Controllers

@@ -19,6 +19,7 @@ using DAL;
 using Microsoft.AspNet.Identity;
 using WebAPI.Models;
 using WebAPI.Rpt;
+using Stock = BusinesEntities.Stock;
 
 namespace WebAPI.Controllers
 {
@@ -153,7 +154,7 @@ namespace WebAPI.Controllers
             #region 
             var totalWeight = (from u in db.Stocks
                                where u.Status == "Available" && u.BranchId == branchId
-                               select u.NetWeight).Sum().GetValueOrDefault();
+                               select (decimal?)u.NetWeight).Sum().GetValueOrDefault();
             #endregion
 
 

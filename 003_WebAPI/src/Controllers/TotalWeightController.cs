@@ -61,14 +61,14 @@ namespace WebAPI.Controllers
                 {
                     // itemType is compared with ==, so leaving it out of the query string only
                     // matches rows whose ItemType is null.
-                    purchaseWeight = db.PurchaseDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.Status == "Available").Select(c => c.NetWeight).Sum() ?? 0;
-                    SaleWeight = db.SalesDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.Status == "Available" && a.SaleType == "Bulk").Select(c => c.NetWeight).Sum() ?? 0;
+                    purchaseWeight = db.PurchaseDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.Status == "Available").Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
+                    SaleWeight = db.SalesDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.Status == "Available" && a.SaleType == "Bulk").Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
                     if (item.ItemName.Equals("Scrap Gold") || item.ItemName.Equals("Old Gold"))
                     {
                         // Stock rows tie the item through WorkerId rather than an item column, so
                         // that match is kept as written.
-                        workerReceive = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.Status == "Available").Select(c => c.NetWeight).Sum() ?? 0;
-                        stockWeight = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.Status != "Available").Select(c => c.NetWeight).Sum() ?? 0;
+                        workerReceive = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.Status == "Available").Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
+                        stockWeight = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.Status != "Available").Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
                         returnWeight = db.GoldDetails.Where(a => a.ItemId == item.ItemId && a.FormType == "Voucher" && a.Status == "Paid").Select(c => c.Weight).Sum() ?? 0;
                         quantity = db.GoldDetails.Where(a => a.ItemId == item.ItemId && a.FormType != "Purchase" && a.Status == "Received").Select(c => c.Weight).Sum() ?? 0;
                         if (item.ItemName.Equals("Old Gold") || item.ItemName.Equals("Scrap Gold"))
@@ -84,32 +84,32 @@ namespace WebAPI.Controllers
                     // GoldCashConvert. Entries with any other Conversion value are left out of
                     // both.
                     var givenWeight = db.WorkerDealingDetails.Where(a => a.BranchId == branchId && a.ItemId == item.ItemId && a.ItemType == itemType && a.GiveReceiveType == "Gold Given" && a.Conversion == null).Select(c => c.WeightCash).Sum() ?? 0;
-                    var givenConverted = db.WorkerDealingDetails.Where(a => a.BranchId == branchId && a.ItemId == item.ItemId && a.ItemType == itemType && a.GiveReceiveType == "Gold Given" && a.Conversion == "GoldToCash").Select(c => c.GoldCashConvert).Sum() ?? 0;
+                    var givenConverted = db.WorkerDealingDetails.Where(a => a.BranchId == branchId && a.ItemId == item.ItemId && a.ItemType == itemType && a.GiveReceiveType == "Gold Given" && a.Conversion == "GoldToCash").Select(c => (decimal?)c.GoldCashConvert).Sum() ?? 0;
                     givenWeight += givenConverted;
                     var receivedWeight = db.WorkerDealingDetails.Where(a => a.BranchId == branchId && a.ItemId == item.ItemId && a.ItemType == itemType && a.GiveReceiveType == "Gold Receive" && a.Conversion == null).Select(c => c.WeightCash).Sum() ?? 0;
-                    var receivedConverted = db.WorkerDealingDetails.Where(a => a.BranchId == branchId && a.ItemId == item.ItemId && a.ItemType == itemType && a.GiveReceiveType == "Gold Receive" && a.Conversion == "GoldToCash").Select(c => c.GoldCashConvert).Sum() ?? 0;
+                    var receivedConverted = db.WorkerDealingDetails.Where(a => a.BranchId == branchId && a.ItemId == item.ItemId && a.ItemType == itemType && a.GiveReceiveType == "Gold Receive" && a.Conversion == "GoldToCash").Select(c => (decimal?)c.GoldCashConvert).Sum() ?? 0;
                     receivedWeight += receivedConverted;
                     // Positive when more gold went out to workers than came back, and it lowers
                     // the available weight.
                     workerGive = givenWeight - receivedWeight;
-                    purchaseWeight = db.PurchaseDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.Status == "Available" && a.BranchId == branchId).Select(c => c.NetWeight).Sum() ?? 0;
-                    SaleWeight = db.SalesDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.SaleType == "Bulk" && a.Status == "Available" && a.BranchId == branchId).Select(c => c.NetWeight).Sum() ?? 0;
+                    purchaseWeight = db.PurchaseDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.Status == "Available" && a.BranchId == branchId).Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
+                    SaleWeight = db.SalesDetails.Where(a => a.ItemId == item.ItemId && a.ItemType == itemType && a.SaleType == "Bulk" && a.Status == "Available" && a.BranchId == branchId).Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
                     if (item.ItemName.Equals("Scrap Gold") || item.ItemName.Equals("Old Gold"))
                     {
-                        stockWeight = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.IndexNo == branchId && a.Status != "Available").Select(c => c.NetWeight).Sum() ?? 0;
-                        workerReceive = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.IndexNo == branchId && a.Status == "Available").Select(c => c.NetWeight).Sum() ?? 0;
+                        stockWeight = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.IndexNo == branchId && a.Status != "Available").Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
+                        workerReceive = db.Stocks.Where(a => a.WorkerId == item.ItemId && a.IndexNo == branchId && a.Status == "Available").Select(c => (decimal?)c.NetWeight).Sum() ?? 0;
                         returnWeight = db.GoldDetails.Where(a => a.ItemId == item.ItemId && a.BranchId == branchId && a.FormType == "Voucher" && a.Status == "Paid").Select(c => c.Weight).Sum() ?? 0;
                         quantity = db.GoldDetails.Where(a => a.ItemId == item.ItemId && a.BranchId == branchId && a.FormType != "Purchase" && a.Status == "Received").Select(c => c.Weight).Sum() ?? 0;
                         // ScracpWeight sent from this branch is subtracted and weight sent to it
                         // is added; a transfer whose From and To are both this branch shows up in
                         // both sums, so the two cancel out.
-                        transferWeight = db.StockTransfers.Where(a => a.ItemId == item.ItemId && a.From == branchId).Select(c => c.ScracpWeight).Sum() ?? 0;
-                        toTransferWeight = db.StockTransfers.Where(a => a.ItemId == item.ItemId && a.To == branchId).Select(c => c.ScracpWeight).Sum() ?? 0;
+                        transferWeight = db.StockTransfers.Where(a => a.ItemId == item.ItemId && a.From == branchId).Select(c => (decimal?)c.ScracpWeight).Sum() ?? 0;
+                        toTransferWeight = db.StockTransfers.Where(a => a.ItemId == item.ItemId && a.To == branchId).Select(c => (decimal?)c.ScracpWeight).Sum() ?? 0;
                         // yt and ty cover transfers inside the same branch: yt is weight moved
                         // away from this item and is subtracted, ty is weight moved into it
                         // through ItemIdTo and is added back.
-                        yt = db.StockTransfers.Where(a => a.ItemId == item.ItemId && a.From == branchId && a.To == branchId).Select(c => c.ScracpWeight).Sum() ?? 0;
-                        ty = db.StockTransfers.Where(a => a.ItemIdTo == item.ItemId && a.From == branchId && a.To == branchId).Select(c => c.ScracpWeight).Sum() ?? 0;
+                        yt = db.StockTransfers.Where(a => a.ItemId == item.ItemId && a.From == branchId && a.To == branchId).Select(c => (decimal?)c.ScracpWeight).Sum() ?? 0;
+                        ty = db.StockTransfers.Where(a => a.ItemIdTo == item.ItemId && a.From == branchId && a.To == branchId).Select(c => (decimal?)c.ScracpWeight).Sum() ?? 0;
 
                         if (item.ItemName.Equals("Old Gold") || item.ItemName.Equals("Scrap Gold"))
                         {
@@ -401,12 +401,12 @@ namespace WebAPI.Controllers
                     // never used in this method.
                     dashboardResponse.TodayTrades = db.Sales
                                                       .Where(a => a.Status != "Deleted")
-                                                      .Sum(p => p.TotalQty) ?? 0;
+                                                      .Sum(p => (decimal?)p.TotalQty) ?? 0;
 
 
                     dashboardResponse.TodayRunningTrades = db.Purchases
                                                              .Where(a => a.Status != "Deleted")
-                                                             .Sum(p => p.TotalQty) ?? 0;
+                                                             .Sum(p => (decimal?)p.TotalQty) ?? 0;
 
 
 

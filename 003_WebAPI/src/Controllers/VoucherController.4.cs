@@ -9,7 +9,6 @@ using System.Web.Http;
 using System.Security.Cryptography;
 using WebAPI.Models;
 using WebAPI.Providers;
-using WebAPI.Results;
 using System.Web;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.WebControls;

@@ -6,7 +6,6 @@ using System.Net.Http;
 using System.Web.Http;
 using Newtonsoft.Json.Linq;
 using BusinesEntities;
-using DAL.Repositories;
 using Microsoft.AspNet.Identity;
 using AutoMapper;
 using WebAPI.Models;

@@ -18,7 +18,6 @@ namespace WebAPI.Controllers
 
     public partial class VoucherController : ApiController
     {            
-        ApplicationDbContext db= new ApplicationDbContext();
         List<Voucher> VouchersEntryList = new List<Voucher>();
 
         /// <summary>

@@ -10,7 +10,6 @@ using System.Web.Http;
 using System.Web.Http.Controllers;
 using BusinesEntities;
 using DAL;
-using Microsoft.Ajax.Utilities;
 using Microsoft.AspNet.Identity;
 using Newtonsoft.Json;
 using WebAPI.Models;
@@ -36,7 +35,7 @@ namespace WebAPI.Controllers
 
             var userId = User.Identity.GetUserId();
             int branchId=db.Users.Where(a=>a.Id==userId).Select(b=>b.BranchId).FirstOrDefault();
-            var val = db.Vouchers.Where(a => a.BranchId == branchId).Max(u => u.BillNo);
+            var val = db.Vouchers.Where(a => a.BranchId == branchId).Max(u => (int?)u.BillNo);
             return val.GetValueOrDefault();
         }
 

@@ -266,7 +266,7 @@ namespace WebAPI.Controllers
                                 decimal dmgStkNetWt = context.Stocks.Where(a => a.TagNo == item.TagNo).Select(b => b.NetWeight).SingleOrDefault();
                                 if (item.WeightCash < dmgStkNetWt)
                                 {
-                                    dmgStkNetWt = dmgStkNetWt - item.WeightCash;
+                                    dmgStkNetWt = dmgStkNetWt - item.WeightCash.Value;
                                     StkSplitList.Add(new SaleSplit() { BranchId = olt, UserId = userId, TagNo = item.TagNo, NetWeight = dmgStkNetWt, Qty = 0, ItemId = item.ItemId, Date = workerDealing.Date, Status = "Damage Split",Description="",Karat=item.PMKarat});
                                 }
                                 dmgTagsList.Add(item.TagNo);
@@ -332,7 +332,7 @@ namespace WebAPI.Controllers
                                 decimal dmgStkNetWt = context.Stocks.Where(a => a.TagNo == item.TagNo).Select(b => b.NetWeight).SingleOrDefault();
                                 if (item.WeightCash < dmgStkNetWt)
                                 {
-                                    dmgStkNetWt = dmgStkNetWt - item.WeightCash;
+                                    dmgStkNetWt = dmgStkNetWt - item.WeightCash.Value;
                                     StkSplitList.Add(new SaleSplit() { BranchId = olt, UserId = userId, TagNo = item.TagNo, NetWeight = dmgStkNetWt, Qty = 0, ItemId = item.ItemId,Date = workerDealing.Date, Status = "Damage Split" ,Description="",Karat=item.PMKarat});
                                 }
                                 dmgTagsList.Add(item.TagNo);

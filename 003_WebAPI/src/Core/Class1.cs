@@ -8,7 +8,7 @@ namespace WebAPI.Core
         /// Null and zero both return zero; any other value is rounded to three decimal places, e.g.
         /// 12.34567 becomes 12.346.
         /// </summary>
-        public static decimal GetDoubleValue(decimal? txt)
+        public static decimal GetDoubleValue(this decimal? txt)
         {
             if (txt == null || txt == 0)
             {
@@ -26,6 +26,11 @@ namespace WebAPI.Core
                     return decimal.Zero;
                 }
             }
+        }
+
+        public static decimal GetDoubleValue(this decimal txt)
+        {
+            return GetDoubleValue((decimal?)txt);
         }
 
     }

@@ -5,7 +5,6 @@ namespace WebAPI.Migrations
     using System.Data.Entity.Migrations;
     using System.Data.Entity.Migrations.Infrastructure;
     
-    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
     public sealed partial class VatOman : DbMigration, IMigrationMetadata
     {
         public override void Up()

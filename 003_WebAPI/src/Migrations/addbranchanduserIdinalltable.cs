@@ -33,6 +33,9 @@ namespace WebAPI.Migrations
             get { return Resources.GetString("Target"); }
         }
         
+        // The original Up() is not in the repository; the schema is created from the model (see README).
+        public override void Up() { }
+
         public override void Down()
         {
             // Making UserId required again fails if any row in these stock tables holds a null

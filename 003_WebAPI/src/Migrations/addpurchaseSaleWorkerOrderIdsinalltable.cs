@@ -5,7 +5,6 @@ using System.Data.Entity.Migrations.Infrastructure;
 
 namespace WebAPI.Migrations
 {
-    [GeneratedCode("EntityFramework.Migrations", "6.2.0-61023")]
     public sealed partial class addpurchaseSaleWorkerOrderIdsinalltable : DbMigration, IMigrationMetadata
     {
         public override void Up()

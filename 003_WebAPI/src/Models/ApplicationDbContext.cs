@@ -16,7 +16,8 @@ namespace WebAPI.Models
     // You can add profile data for the user by adding more properties to your ApplicationUser class, please visit https://go.microsoft.com/fwlink/?LinkID=317594 to learn more.
     public class ApplicationUser : IdentityUser
     {
-      
+        public int BranchId { get; set; }
+        public string Role { get; set; }
     }
 
     /// <summary>

@@ -1,0 +1,55 @@
+// Stand-in for the NuGet package Microsoft.AspNet.Identity.Core (GetUserId, DefaultAuthenticationTypes, RoleManager).
+using System;
+using System.Linq;
+using System.Security.Claims;
+using System.Security.Principal;
+
+namespace Microsoft.AspNet.Identity
+{
+    public static class IdentityExtensions
+    {
+        /// <summary>The value of the identity's NameIdentifier claim (the user's Id), or null.</summary>
+        public static string GetUserId(this IIdentity identity)
+        {
+            if (identity == null) throw new ArgumentNullException(nameof(identity));
+            return (identity as ClaimsIdentity)?.FindFirst(ClaimTypes.NameIdentifier)?.Value;
+        }
+    }
+
+    public static class DefaultAuthenticationTypes
+    {
+        public const string ApplicationCookie = "ApplicationCookie";
+        public const string ExternalCookie = "ExternalCookie";
+        public const string ExternalBearer = "ExternalBearer";
+    }
+
+    public interface IRoleStore<TRole> : IDisposable where TRole : class
+    {
+    }
+
+    public interface IQueryableRoleStore<TRole> : IRoleStore<TRole> where TRole : class
+    {
+        IQueryable<TRole> Roles { get; }
+    }
+
+    public class RoleManager<TRole> : IDisposable where TRole : class
+    {
+        public RoleManager(IRoleStore<TRole> store)
+        {
+            Store = store ?? throw new ArgumentNullException(nameof(store));
+        }
+
+        protected IRoleStore<TRole> Store { get; }
+
+        public virtual IQueryable<TRole> Roles =>
+            (Store as IQueryableRoleStore<TRole>)?.Roles ?? throw new NotSupportedException("The role store is not queryable.");
+
+        public void Dispose() => Store.Dispose();
+    }
+}
+
+namespace Microsoft.AspNet.Identity.Owin
+{
+    // Imported by controllers (StocksController.3.cs, StocksController.7.cs) but none of its members are used.
+    internal static class NamespaceMarker { }
+}

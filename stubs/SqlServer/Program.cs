@@ -1,0 +1,34 @@
+// Stand-in for SQL Server: entry point. Listens on 127.0.0.1 and serves each TDS connection on its own thread.
+// Usage: SqlServerStandIn [--port 14330] [--pg "Host=127.0.0.1;Port=5432;Username=...;Password=..."]
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+
+namespace SqlServerStandIn
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            int port = 14330;
+            string pg = Environment.GetEnvironmentVariable("STANDIN_PG") ?? "Host=127.0.0.1;Username=standin;Password=standin";
+            for (int i = 0; i + 1 < args.Length; i += 2)
+            {
+                if (args[i] == "--port") port = int.Parse(args[i + 1]);
+                else if (args[i] == "--pg") pg = args[i + 1];
+                else { Console.Error.WriteLine("unknown argument " + args[i]); return 2; }
+            }
+            var listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            Console.WriteLine($"SQL Server stand-in listening on 127.0.0.1:{port}");
+            while (true)
+            {
+                var client = listener.AcceptTcpClient();
+                client.NoDelay = true;
+                var t = new Thread(() => new TdsConnection(client.GetStream(), () => new PgSession(pg)).Run()) { IsBackground = true };
+                t.Start();
+            }
+        }
+    }
+}
