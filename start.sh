@@ -29,8 +29,8 @@ su postgres -c "psql -qtAc \"select 1 from pg_roles where rolname='standin'\"" |
 
 # 2. The SQL Server stand-in (stubs/SqlServer)
 if ! up $SQL_PORT; then
-  nohup dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll" --port $SQL_PORT \
-    --pg "Host=127.0.0.1;Port=5432;Username=standin;Password=standin" >"$run/standin.log" 2>&1 &
+  setsid nohup dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll" --port $SQL_PORT \
+    --pg "Host=127.0.0.1;Port=5432;Username=standin;Password=standin" </dev/null >"$run/standin.log" 2>&1 &
   echo $! >"$run/standin.pid"
   wait_port $SQL_PORT
 fi
@@ -38,8 +38,10 @@ fi
 
 # 3. The web app under fastcgi-mono-server4, behind nginx
 if ! up $FCGI_PORT; then
-  (cd "$root/003_WebAPI/src" && nohup fastcgi-mono-server4 --applications=/:"$root/003_WebAPI/src" \
-    --socket=tcp:127.0.0.1:$FCGI_PORT --printlog >"$run/fastcgi.log" 2>&1 & echo $! >"$run/fastcgi.pid")
+  cd "$root/003_WebAPI/src"
+  setsid nohup fastcgi-mono-server4 --applications=/:"$root/003_WebAPI/src" \
+    --socket=tcp:127.0.0.1:$FCGI_PORT --printlog </dev/null >"$run/fastcgi.log" 2>&1 &
+  echo $! >"$run/fastcgi.pid"; cd "$root"
   wait_port $FCGI_PORT
 fi
 if [ ! -f "$run/nginx/cert.pem" ]; then
@@ -48,5 +50,5 @@ if [ ! -f "$run/nginx/cert.pem" ]; then
 fi
 sed -e "s#@RUN@#$run#g" -e "s#@ROOT@#$root#g" -e "s#@HTTP@#$HTTP_PORT#g" -e "s#@HTTPS@#$HTTPS_PORT#g" \
   -e "s#@FCGI@#$FCGI_PORT#g" "$root/nginx.conf" >"$run/nginx/nginx.conf"
-if ! up "$HTTP_PORT"; then nginx -p "$run/nginx" -c "$run/nginx/nginx.conf"; wait_port "$HTTP_PORT"; fi
+if ! up "$HTTP_PORT"; then nginx -p "$run/nginx" -c "$run/nginx/nginx.conf" </dev/null >/dev/null 2>&1; wait_port "$HTTP_PORT"; fi
 echo "Back end: http://127.0.0.1:$HTTP_PORT/  https://127.0.0.1:$HTTPS_PORT/ (token: POST https://127.0.0.1:$HTTPS_PORT/token)"

@@ -1,10 +1,10 @@
 #!/usr/bin/env bash
-# Builds everything and runs the tests; starts PostgreSQL and the SQL Server stand-in that they need.
+# Builds everything, starts the program (start.sh) and runs the tests against it.
 set -uo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
 dotnet build BackEnd.sln -nologo -v q -clp:ErrorsOnly || exit 1
-./start.sh db || exit 1
+./start.sh || exit 1
 log=.run/tests.log
 mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
   tests/WebAPI.Tests/bin/Debug/net48/WebAPI.Tests.dll -noshadow -parallel none 2>&1 | tee "$log"

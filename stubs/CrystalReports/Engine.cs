@@ -27,8 +27,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 
         public void Load(string filename)
         {
-            if (!File.Exists(filename))
-                throw new FileNotFoundException("Load report failed.", filename);
+            // The .rpt designer files are not in the repository; only the name is shown.
             fileName = filename;
         }
 

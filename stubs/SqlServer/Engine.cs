@@ -55,7 +55,7 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
 
         public PgSession(string npgsqlConnectionString)
         {
-            var b = new NpgsqlConnectionStringBuilder(npgsqlConnectionString) { SearchPath = "dbo,public", IncludeErrorDetail = true };
+            var b = new NpgsqlConnectionStringBuilder(npgsqlConnectionString) { SearchPath = "dbo,public", IncludeErrorDetail = true, Options = "-c check_function_bodies=off" };
             b.Remove("Database");
             baseConn = b.ConnectionString;
         }
@@ -123,12 +123,10 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
             lock (setupLock)
             {
                 if (cache.Loaded) return;
-                using (var chk = new NpgsqlCommand("SELECT to_regclass('dbo.\"__standin_procs\"') IS NOT NULL", c))
-                    if (!(bool)chk.ExecuteScalar()!)
-                    {
-                        using (var cmd = new NpgsqlCommand(EngineSetupSql, c)) cmd.ExecuteNonQuery();
-                        using (var cmd = new NpgsqlCommand(TSqlTranslator.DatabaseSetupSql, c)) cmd.ExecuteNonQuery();
-                    }
+                // both scripts are idempotent: run once per database and process, so that an updated stand-in updates old databases
+                using (var cmd = new NpgsqlCommand(EngineSetupSql, c)) cmd.ExecuteNonQuery();
+                try { using var cmd = new NpgsqlCommand(TSqlTranslator.DatabaseSetupSql, c); cmd.ExecuteNonQuery(); }
+                catch (PostgresException e) { Console.Error.WriteLine($"stand-in: setup of database {c.Database} failed: {e.Message}"); }
                 using (var cmd = new NpgsqlCommand("SELECT lower, name FROM dbo.\"__standin_names\"", c))
                 using (var r = cmd.ExecuteReader())
                     while (r.Read()) cache.Names[r.GetString(0)] = r.GetString(1);
@@ -216,19 +214,19 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
         }
 
         /// <summary>Runs one PostgreSQL statement with $n parameters; inside a transaction under a savepoint, so that a failure leaves the transaction usable.</summary>
-        PgResult RunPg(string sql, IList<SqlVar> args)
+        PgResult RunPg(string sql, IList<SqlVar> args, Dictionary<string, string>? spellings = null)
         {
             bool sp = InTransaction;
             if (sp) Exec("SAVEPOINT standin_stmt");
             try
             {
                 PgResult res;
-                try { res = RunPgOnce(sql, args, false); }
+                try { res = RunPgOnce(sql, args, false, spellings); }
                 catch (PostgresException e) when (args.Count > 0 && (e.SqlState == "42883" || e.SqlState == "42804" || e.SqlState == "42725"))
                 {
                     // SQL Server converts implicitly (e.g. an nvarchar parameter against an int column): retry with untyped values
                     if (sp) Exec("ROLLBACK TO SAVEPOINT standin_stmt");
-                    res = RunPgOnce(sql, args, true);
+                    res = RunPgOnce(sql, args, true, spellings);
                 }
                 if (sp) Exec("RELEASE SAVEPOINT standin_stmt");
                 return res;
@@ -240,7 +238,7 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
             }
         }
 
-        PgResult RunPgOnce(string sql, IList<SqlVar> args, bool untyped)
+        PgResult RunPgOnce(string sql, IList<SqlVar> args, bool untyped, Dictionary<string, string>? spellings)
         {
             using var cmd = new NpgsqlCommand(sql, conn);
             foreach (var a in args) cmd.Parameters.Add(MakeParam(a, untyped));
@@ -260,7 +258,7 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
                     }
                     if (res.Columns.Count == 0)
                     {
-                        for (int i = 0; i < schema.Count; i++) res.Columns.Add(ColumnFromPg(schema[i], rows, i));
+                        for (int i = 0; i < schema.Count; i++) res.Columns.Add(ColumnFromPg(schema[i], rows, i, spellings));
                         foreach (var row in rows)
                             for (int i = 0; i < row.Length; i++) row[i] = FromPg(row[i], res.Columns[i]);
                         res.Rows = rows;
@@ -486,11 +484,17 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
         }
 
         /// <summary>SQL Server column type for a PostgreSQL result column.</summary>
-        ColumnInfo ColumnFromPg(Npgsql.Schema.NpgsqlDbColumn c, List<object?[]> rows, int i)
+        /// <summary>PostgreSQL gives folded names back in lower case: SQL Server gives them as the query spelt them
+        /// (the statement's identifiers), or for SELECT * as the table was created (the names map).</summary>
+        ColumnInfo ColumnFromPg(Npgsql.Schema.NpgsqlDbColumn c, List<object?[]> rows, int i, Dictionary<string, string>? spellings)
         {
             string name = c.ColumnName ?? "";
             if (name == "?column?") name = "";
-            else if (name == name.ToLowerInvariant() && Cache.Names.TryGetValue(name, out var orig)) name = orig;
+            else if (name == name.ToLowerInvariant())
+            {
+                if (spellings != null && spellings.TryGetValue(name, out var sp)) name = sp;
+                else if (Cache.Names.TryGetValue(name, out var orig)) name = orig;
+            }
             var col = new ColumnInfo { Name = name };
             switch (c.TypeOID)
             {

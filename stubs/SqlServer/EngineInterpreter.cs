@@ -76,7 +76,7 @@ namespace SqlServerStandIn
             currentProc = "";
             try { body(); lastError = 0; }
             catch (SqlErrorException e) { lastError = e.Error.Number; results.Add(e.Error); }
-            catch (NpgsqlException e) { results.Add(new ErrorResult { Message = e.Message }); }
+            catch (Exception e) when (e is not ReturnSignal) { lastError = 50000; results.Add(new ErrorResult { Message = e.Message, Procedure = currentProc }); }
         }
 
         sealed class Arg
@@ -114,6 +114,22 @@ namespace SqlServerStandIn
             return sb.ToString();
         }
 
+        static readonly ConditionalWeakTable<TSqlStatement, Dictionary<string, string>> spellingCache = new ConditionalWeakTable<TSqlStatement, Dictionary<string, string>>();
+
+        /// <summary>lower-case → first spelling of each identifier in a statement.</summary>
+        static Dictionary<string, string> Spellings(TSqlStatement s) => spellingCache.GetValue(s, st =>
+        {
+            var d = new Dictionary<string, string>();
+            for (int i = st.FirstTokenIndex; i <= st.LastTokenIndex; i++)
+            {
+                var t = st.ScriptTokenStream[i];
+                string? id = t.TokenType == TSqlTokenType.Identifier ? t.Text
+                    : t.TokenType == TSqlTokenType.QuotedIdentifier && t.Text.Length > 2 ? t.Text.Substring(1, t.Text.Length - 2) : null;
+                if (id != null) d.TryAdd(id.ToLowerInvariant(), id);
+            }
+            return d;
+        });
+
         static PgStatement Translate(TSqlStatement s)
         {
             if (translations.TryGetValue(s, out var t)) return t;
@@ -142,7 +158,7 @@ namespace SqlServerStandIn
             switch (name.ToLowerInvariant())
             {
                 case "@@rowcount": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, (int)rowCount);
-                case "@@identity": return new SqlVar(new ColumnInfo { Type = SqlType.BigInt }, identity);
+                case "@@identity": return new SqlVar(new ColumnInfo { Type = SqlType.Decimal, Precision = 38, Scale = 0 }, (decimal?)identity);
                 case "@@error": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, lastError);
                 case "@@trancount": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, tranCount);
                 case "@@fetch_status": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, 0);
@@ -312,7 +328,7 @@ namespace SqlServerStandIn
         {
             var pg = Translate(s);
             if (string.IsNullOrWhiteSpace(pg.Sql)) return;
-            var r = RunPg(pg.Sql, Bind(pg, f));
+            var r = RunPg(pg.Sql, Bind(pg, f), pg.ReturnsRows ? Spellings(s) : null);
             var temp = s is CreateTableStatement c0 ? c0.SchemaObjectName : s is SelectStatement s0 ? s0.Into : null;
             if (temp != null && temp.BaseIdentifier.Value.StartsWith("#")) f.TempTables.Add(temp.BaseIdentifier.Value);
             if (pg.AssignTo.Count > 0)
@@ -331,7 +347,7 @@ namespace SqlServerStandIn
             }
             else
             {
-                bool dml = s is InsertStatement || s is UpdateStatement || s is DeleteStatement || s is MergeStatement;
+                bool dml = s is InsertStatement || s is UpdateStatement || s is DeleteStatement || s is MergeStatement || s is SelectStatement;
                 rowCount = dml ? r.Affected : 0;
                 results.Add(new CountResult { RowCount = rowCount, HasCount = dml && !noCount });
             }

@@ -152,7 +152,7 @@ namespace SqlServerStandIn
             switch (t.TokenType)
             {
                 case TSqlTokenType.SingleLineComment: case TSqlTokenType.MultilineComment: return " ";
-                case TSqlTokenType.Semicolon: return "";
+                case TSqlTokenType.Semicolon: case TSqlTokenType.Collate: return "";
                 case TSqlTokenType.UnicodeStringLiteral: return t.Text.Substring(1);
                 case TSqlTokenType.AsciiStringLiteral: return t.Text;
                 case TSqlTokenType.HexLiteral: return "'\\x" + t.Text.Substring(2) + "'::bytea";
@@ -196,6 +196,11 @@ namespace SqlServerStandIn
         public override void Visit(SchemaObjectName node) => On(node, () => Obj(node));
         public override void Visit(VariableReference node) => On(node, () => Var(node.Name));
         public override void Visit(GlobalVariableExpression node) => On(node, () => Var(node.Name));
+
+        public override void Visit(PrimaryExpression node)
+        {
+            if (node.Collation != null) On(node.Collation, () => "");          // x COLLATE name: PostgreSQL has not those names
+        }
 
         public override void Visit(NamedTableReference node) => On(node, () =>
             Obj(node.SchemaObject) + (node.Alias != null ? " AS " + Q(node.Alias.Value) : ""));   // table hints dropped

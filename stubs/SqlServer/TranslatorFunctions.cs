@@ -35,6 +35,7 @@ namespace SqlServerStandIn
                 "DATALENGTH" => () => "octet_length(" + T(0) + ")",
                 "CHARINDEX" => () => "dbo.charindex(" + T(0) + ", " + T(1) + (f.Parameters.Count > 2 ? ", " + A(2) : "") + ")",
                 "PATINDEX" => () => "dbo.patindex(" + T(0) + ", " + T(1) + ")",
+                "STUFF" => () => "overlay(" + T(0) + " placing " + T(3) + " from " + A(1) + " for " + A(2) + ")",
                 "REPLICATE" => () => "repeat(" + T(0) + ", " + A(1) + ")",
                 "SPACE" => () => "repeat(' ', " + A(0) + ")",
                 "CHAR" or "NCHAR" => () => "chr(" + A(0) + ")",

@@ -19,6 +19,10 @@ CREATE SCHEMA IF NOT EXISTS sys;
 UPDATE pg_catalog.pg_cast SET castcontext = 'a'
  WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype AND castcontext <> 'a';
 
+-- SQL Server converts strings implicitly when they are stored in columns of other types." + string.Concat(
+    from src in new[] { "text", "varchar" } from dst in new[] { "integer", "bigint", "smallint", "numeric", "double precision", "timestamp", "date", "boolean", "uuid" }
+    select $"\nDO $$ BEGIN CREATE CAST ({src} AS {dst}) WITH INOUT AS ASSIGNMENT; EXCEPTION WHEN duplicate_object THEN NULL; END $$;") + @"
+
 -- SUM keeps int for int input (SQL Server), not bigint.
 CREATE OR REPLACE FUNCTION dbo.tsum_int2(integer, smallint) RETURNS integer LANGUAGE sql IMMUTABLE AS 'SELECT CASE WHEN $2 IS NULL THEN $1 ELSE coalesce($1, 0) + $2 END';
 CREATE OR REPLACE AGGREGATE dbo.tsum(integer) (SFUNC = int4pl, STYPE = integer);

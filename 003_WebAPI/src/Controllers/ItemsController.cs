@@ -48,7 +48,7 @@ namespace WebAPI.Controllers
         {
             List<string> vs1 = new List<string>();
             List<string> vs2 = new List<string>();
-            string connectionString = @"Data Source=203.0.113.10;Initial Catalog = ExampleShop;User ID = example_user;Password = <password>;TrustServerCertificate = False; ";
+            string connectionString = System.Configuration.ConfigurationManager.ConnectionStrings["ShopConnection"].ConnectionString;
             using (SqlConnection con = new SqlConnection(connectionString))
             {
                 con.Open();
