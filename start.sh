@@ -30,7 +30,8 @@ su postgres -c "psql -qtAc \"select 1 from pg_roles where rolname='standin'\"" |
 # 2. The SQL Server stand-in (stubs/SqlServer)
 if ! up $SQL_PORT; then
   setsid nohup dotnet "$root/stubs/SqlServer/bin/Debug/net10.0/SqlServerStandIn.dll" --port $SQL_PORT \
-    --pg "Host=127.0.0.1;Port=5432;Username=standin;Password=standin" </dev/null >"$run/standin.log" 2>&1 &
+    --pg "Host=127.0.0.1;Port=5432;Username=standin;Password=standin" \
+    --init "ExampleShop=$root/stubs/ExternalShop.sql" </dev/null >"$run/standin.log" 2>&1 &
   echo $! >"$run/standin.pid"
   wait_port $SQL_PORT
 fi

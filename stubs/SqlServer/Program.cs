@@ -1,6 +1,10 @@
 // Stand-in for SQL Server: entry point. Listens on 127.0.0.1 and serves each TDS connection on its own thread.
-// Usage: SqlServerStandIn [--port 14330] [--pg "Host=127.0.0.1;Port=5432;Username=...;Password=..."]
+// Usage: SqlServerStandIn [--port 14330] [--pg "Host=127.0.0.1;Port=5432;Username=...;Password=..."] [--init Database=script.sql]
+// --init creates that database from the T-SQL script (batches split on GO) when it does not exist yet.
 using System;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -17,6 +21,7 @@ namespace SqlServerStandIn
             {
                 if (args[i] == "--port") port = int.Parse(args[i + 1]);
                 else if (args[i] == "--pg") pg = args[i + 1];
+                else if (args[i] == "--init") { var parts = args[i + 1].Split('=', 2); Init(pg, parts[0], parts[1]); }
                 else { Console.Error.WriteLine("unknown argument " + args[i]); return 2; }
             }
             var listener = new TcpListener(IPAddress.Loopback, port);
@@ -29,6 +34,20 @@ namespace SqlServerStandIn
                 var t = new Thread(() => new TdsConnection(client.GetStream(), () => new PgSession(pg)).Run()) { IsBackground = true };
                 t.Start();
             }
+        }
+
+        static void Init(string pg, string database, string script)
+        {
+            using var session = new PgSession(pg);
+            session.Open("master");
+            var exists = session.ExecuteBatch("SELECT db_id(N'" + database.Replace("'", "''") + "')").OfType<RowsResult>().First().Rows[0][0] != null;
+            if (exists) return;
+            session.ExecuteBatch("CREATE DATABASE [" + database + "]").ToList();
+            using var db = new PgSession(pg);
+            db.Open(database);
+            foreach (var batch in Regex.Split(File.ReadAllText(script), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                foreach (var error in db.ExecuteBatch(batch).OfType<ErrorResult>())
+                    Console.Error.WriteLine($"{script}: {error.Message}");
         }
     }
 }
