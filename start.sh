@@ -9,7 +9,7 @@ root=$(cd "$(dirname "$0")" && pwd)
 run=$root/.run
 mkdir -p "$run/tmp" "$run/mail" "$run/nginx"
 export TMPDIR=$run/tmp MONO_IOMAP=all
-SQL_PORT=14330 FCGI_PORT=9100 HTTP_PORT=${HTTP_PORT:-8080} HTTPS_PORT=${HTTPS_PORT:-8443}
+SQL_PORT=14330 SMTP_PORT=2525 FCGI_PORT=9100 HTTP_PORT=${HTTP_PORT:-8080} HTTPS_PORT=${HTTPS_PORT:-8443}
 
 up() { (exec 3<>/dev/tcp/127.0.0.1/$1) 2>/dev/null; }
 wait_port() { for _ in $(seq 1 120); do up "$1" && return 0; sleep 0.5; done; echo "port $1 did not open" >&2; return 1; }
@@ -17,7 +17,7 @@ stop_pid() { [ -f "$run/$1.pid" ] && kill "$(cat "$run/$1.pid")" 2>/dev/null; rm
 
 if [ "${1:-}" = stop ]; then
   [ -f "$run/nginx.pid" ] && nginx -p "$run/nginx" -c "$run/nginx/nginx.conf" -s stop 2>/dev/null || true
-  stop_pid fastcgi; stop_pid standin
+  stop_pid fastcgi; stop_pid standin; stop_pid smtp
   [ -f "$run/pg.started" ] && pg_ctlcluster 15 main stop && rm -f "$run/pg.started"
   exit 0
 fi
@@ -37,7 +37,14 @@ if ! up $SQL_PORT; then
 fi
 [ "${1:-}" = db ] && exit 0
 
-# 3. The web app under fastcgi-mono-server4, behind nginx
+# 3. The SMTP stand-in (stubs/Smtp): every mail the app sends lands in .run/mail
+if ! up $SMTP_PORT; then
+  setsid nohup dotnet "$root/stubs/Smtp/bin/Debug/net10.0/SmtpStandIn.dll" --port $SMTP_PORT --dir "$run/mail" </dev/null >"$run/smtp.log" 2>&1 &
+  echo $! >"$run/smtp.pid"
+  wait_port $SMTP_PORT
+fi
+
+# 4. The web app under fastcgi-mono-server4, behind nginx
 if ! up $FCGI_PORT; then
   cd "$root/003_WebAPI/src"
   setsid nohup fastcgi-mono-server4 --applications=/:"$root/003_WebAPI/src" \

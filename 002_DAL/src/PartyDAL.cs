@@ -16,8 +16,9 @@ namespace DAL
     public class PartyDAL
     {
         /// <summary>
-        /// Saves a new party. The type, country and city come from the objects the client sent
-        /// with it when present, otherwise from the id fields.
+        /// Saves a new party, active like the ledger account made for it. The type, country and
+        /// city come from the objects the client sent with it when present, otherwise from the id
+        /// fields.
         /// </summary>
         public void AddParty(AccountMaster a, SqlTransaction t)
         {
@@ -29,6 +30,7 @@ namespace DAL
             (@Name, @LastName, @Email, @Reference, @ChildCode, @Address, @CuranceyId, @State, @IsActive, @ShopId, @MobileNo, @PhoneNo,
              @House, @Block, @Street, @Near, @AccountTypeId, @Balance, @Type, @CountryId, @CityId, @Making, @Cheejad, @BranchId, @UserId)", t.Connection, t))
             {
+                a.IsActive = true;
                 AddPartyValues(cmd, a);
                 cmd.Parameters.AddWithValue("@ChildCode", Value(a.ChildCode));
                 cmd.Parameters.AddWithValue("@Balance", a.Balance);

@@ -19,7 +19,14 @@ namespace SqlServerStandIn
 
         string Column(ColumnDefinition c)
         {
-            if (c.ComputedColumnExpression != null) throw new NotSupportedException("computed column");
+            if (c.ComputedColumnExpression != null)
+            {
+                // SQL Server infers a computed column's type; PostgreSQL needs it, so it is taken from a CAST/CONVERT around the expression.
+                var e = c.ComputedColumnExpression;
+                while (e is ParenthesisExpression pe) e = pe.Expression;
+                var type = (e as CastCall)?.DataType ?? (e as ConvertCall)?.DataType ?? throw new NotSupportedException("computed column without CAST");
+                return Q(c.ColumnIdentifier.Value) + " " + PgType(type, true) + " GENERATED ALWAYS AS (" + R(c.ComputedColumnExpression) + ") STORED";
+            }
             var parts = new List<string> { Q(c.ColumnIdentifier.Value), R(c.DataType) };
             if (c.IdentityOptions != null)
             {

@@ -698,10 +698,10 @@ namespace WebAPI.Controllers
         // ***
         public void SendEmails(string sFile, string mailTo, string subject, string body, ref string mesg)
         {
-            SmtpClient smtpClient = new SmtpClient("smtp.gmail.com");   //Gmail smtp    
-            smtpClient.Port = 587;
+            SmtpClient smtpClient = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"] ?? "smtp.gmail.com");   //Gmail smtp    
+            smtpClient.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"] ?? "587");
             smtpClient.Credentials = new System.Net.NetworkCredential("inquiries@jewelry-shop.example", "SMTP_PASSWORD");
-            smtpClient.EnableSsl = true;
+            smtpClient.EnableSsl = ConfigurationManager.AppSettings["SmtpSsl"] != "false";
 
             MailMessage mail = new MailMessage();
             //Setting From and To
@@ -956,10 +956,10 @@ namespace WebAPI.Controllers
                 #endregion
 
                 #region Sending Emails
-                SmtpClient smtpClient = new SmtpClient("smtp.gmail.com");
-                smtpClient.Port = 587;
+                SmtpClient smtpClient = new SmtpClient(ConfigurationManager.AppSettings["SmtpHost"] ?? "smtp.gmail.com");
+                smtpClient.Port = int.Parse(ConfigurationManager.AppSettings["SmtpPort"] ?? "587");
                 smtpClient.Credentials = new System.Net.NetworkCredential("inquiries@jewelry-shop.example", "SMTP_PASSWORD");
-                smtpClient.EnableSsl = true;
+                smtpClient.EnableSsl = ConfigurationManager.AppSettings["SmtpSsl"] != "false";
 
                 MailMessage mail = new MailMessage();
                 mail.From = new MailAddress("inquiries@jewelry-shop.example");

@@ -23,7 +23,7 @@ namespace WebAPI.Controllers
             {
                 purchase.ChildAccounts = db.ChildAccounts.SingleOrDefault(a => a.ChildCode == purchase.AccountNo);
                 purchase.AccountMasters = db.AccountMasters.SingleOrDefault(a => a.ChildCode == purchase.AccountNo);
-                purchase.PurcahseDetails = db.PurchaseDetails.Where(a => a.PurchaseId == id).ToList();
+                purchase.PurcahseDetails = db.PurchaseDetails.Where(a => a.PurchaseId == purchase.PurchaseId).ToList();
             }
             return View(purchase);
         }

@@ -183,11 +183,11 @@ namespace WebAPI.Controllers
         {
 
 
-            SmtpClient client = new SmtpClient("smtp.gmail.com");
+            SmtpClient client = new SmtpClient(System.Configuration.ConfigurationManager.AppSettings["SmtpHost"] ?? "smtp.gmail.com");
 
-            client.Port = 587;
+            client.Port = int.Parse(System.Configuration.ConfigurationManager.AppSettings["SmtpPort"] ?? "587");
             client.Credentials = new NetworkCredential(DALHelper.EmailFrom, DALHelper.Password);
-            client.EnableSsl = true;
+            client.EnableSsl = System.Configuration.ConfigurationManager.AppSettings["SmtpSsl"] != "false";
 
             MailMessage mailMsg = new MailMessage();
             mailMsg.From = new MailAddress(DALHelper.EmailFrom);

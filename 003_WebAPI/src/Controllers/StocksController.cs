@@ -289,8 +289,9 @@ namespace WebAPI.Controllers
         {
             var processedImages = new ConcurrentBag<Images>();
             var movedFileNames  = new ConcurrentBag<string>();
-            string imagePath    = HostingEnvironment.MapPath("~/Image/");
-            string tempPath     = HostingEnvironment.MapPath("~/Temp/");
+            // This runs after the request: Mono's MapPath maps only inside a request (null here).
+            string imagePath    = HostingEnvironment.MapPath("~/Image/") ?? Path.Combine(HostingEnvironment.ApplicationPhysicalPath, "Image/");
+            string tempPath     = HostingEnvironment.MapPath("~/Temp/") ?? Path.Combine(HostingEnvironment.ApplicationPhysicalPath, "Temp/");
 
             // ✅ Limit parallelism
             var options = new ParallelOptions { MaxDegreeOfParallelism = 4 };

@@ -770,7 +770,7 @@ namespace WebAPI.Controllers
             voucher.ParentCode = cachAccount.ParentCode;
             voucher.FormType = "Worker";
             voucher.PaymentType = "Cash";
-            voucher.TransactionId = wd.WorkerDealingId;
+            voucher.TransactionId = wd.DealingId;
 
 
 
