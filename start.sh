@@ -1,5 +1,5 @@
 #!/usr/bin/env bash
-# Starts the back end on this machine (127.0.0.1 only): PostgreSQL, the SQL Server stand-in,
+# Starts the back end on this machine (127.0.0.1 only): PostgreSQL, the SQL Server stand-in, the SMTP stand-in,
 # fastcgi-mono-server4 and nginx (http and https).
 #   ./start.sh        everything (build first: dotnet build BackEnd.sln)
 #   ./start.sh db     PostgreSQL and the SQL Server stand-in only (the tests need no more)
@@ -44,7 +44,9 @@ if ! up $SMTP_PORT; then
   wait_port $SMTP_PORT
 fi
 
-# 4. The web app under fastcgi-mono-server4, behind nginx
+# 4. The web app under fastcgi-mono-server4, behind nginx; with the picture folders a deployed site
+#    carries (uploads land in ~/Temp, tagged stock pictures in ~/Image)
+mkdir -p "$root/003_WebAPI/src/Temp" "$root/003_WebAPI/src/Image/Purchase"
 if ! up $FCGI_PORT; then
   cd "$root/003_WebAPI/src"
   setsid nohup fastcgi-mono-server4 --applications=/:"$root/003_WebAPI/src" \

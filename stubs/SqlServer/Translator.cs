@@ -284,6 +284,16 @@ namespace SqlServerStandIn
         {
             if (infoSchema && node.ComparisonType == BooleanComparisonType.Equals)
                 On(node, () => "lower(CAST(" + R(node.FirstExpression) + " AS text)) = lower(CAST(" + R(node.SecondExpression) + " AS text))");
+            // SQL Server ignores trailing spaces when it compares strings ('a ' = 'a'): column against a value.
+            else if (node.ComparisonType is BooleanComparisonType.Equals or BooleanComparisonType.NotEqualToBrackets or BooleanComparisonType.NotEqualToExclamation
+                && (node.FirstExpression is ColumnReferenceExpression && node.SecondExpression is StringLiteral or VariableReference
+                    || node.SecondExpression is ColumnReferenceExpression && node.FirstExpression is StringLiteral or VariableReference))
+                On(node, () =>
+                {
+                    string a = R(node.FirstExpression), b = R(node.SecondExpression);
+                    string eq = "(" + a + " = " + b + " OR rtrim(CAST(" + a + " AS text)) = rtrim(CAST(" + b + " AS text)))";
+                    return node.ComparisonType == BooleanComparisonType.Equals ? eq : "NOT " + eq;
+                });
         }
 
         public override void Visit(InPredicate node)

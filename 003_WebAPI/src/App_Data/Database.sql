@@ -129,6 +129,10 @@ CREATE TABLE dbo.ProductBackups (
     RequestDate datetime NOT NULL DEFAULT GETDATE()
 )
 GO
+-- TalvarelEcomController reads Stocks.Purity, not in the model, and prices with GoldRates column
+-- K<Purity>: the stock's karat as a number (Karat "22" or "22K" gives 22).
+ALTER TABLE dbo.Stocks ADD Purity AS CAST(REPLACE(Karat, 'K', '') AS nvarchar(10))
+GO
 
 -- ===== Scalar functions (StockHelper.GenrateTagNo) =====
 
@@ -322,7 +326,7 @@ GO
 -- ===== Procedures: sale and purchase =====
 
 -- SalesReportController.GetSalesReport and Rpt/Sale.aspx (SaleReports): sold lines with filters
--- (NULL, '' or 0 matches everything).
+-- (NULL, '' or 0 matches everything; Rpt/Sale.aspx sends karat 0 when none is chosen).
 CREATE PROCEDURE dbo.SaleReports
     @ItemId int = NULL,
     @DesignNo nvarchar(50) = NULL,
@@ -349,7 +353,7 @@ BEGIN
     WHERE ISNULL(S.Status, '') <> 'Deleted' AND ISNULL(SD.Status, '') <> 'Deleted'
       AND (@ItemId IS NULL OR @ItemId = 0 OR SD.ItemId = @ItemId)
       AND (ISNULL(@DesignNo, '') = '' OR SD.Design = @DesignNo)
-      AND (ISNULL(@karat, '') = '' OR SD.Karat = @karat)
+      AND (ISNULL(@karat, '') IN ('', '0') OR SD.Karat = @karat)
       AND (ISNULL(@ItemType, '') = '' OR SD.ItemType = @ItemType)
       AND (@DFrom IS NULL OR CAST(S.SalesDate AS date) >= CAST(@DFrom AS date))
       AND (@DTo IS NULL OR CAST(S.SalesDate AS date) <= CAST(@DTo AS date))
@@ -443,7 +447,7 @@ BEGIN
     ORDER BY P.PurchaseNo, PD.PurcahseDetailId
 END
 GO
--- Rpt/Sale.aspx (dataset mode): one sale bill, a row per line.
+-- Rpt/Sale.aspx (dataset mode): one sale bill, a row per line in the order entered (UniqueId).
 CREATE PROCEDURE dbo.SaleBillRpt
     @SaleNo int = NULL,
     @BranchId int = 1
@@ -460,10 +464,11 @@ BEGIN
     LEFT JOIN Branches B ON B.id = S.BranchId
     WHERE S.SaleNo = @SaleNo AND (@BranchId IS NULL OR S.BranchId = @BranchId)
       AND ISNULL(SD.Status, '') <> 'Deleted'
-    ORDER BY SD.Id
+    ORDER BY SD.UniqueId, SD.Id
 END
 GO
--- Rpt/Purchase.aspx: one purchase bill; @PurchaseId carries the bill number (PurchaseNo).
+-- Rpt/Purchase.aspx: one purchase bill; @PurchaseId carries the bill number (PurchaseNo). Lines in
+-- the order entered (UniqueId).
 CREATE PROCEDURE dbo.PurchaseBillRpt
     @PurchaseId int = NULL,
     @BranchId int = 1
@@ -479,13 +484,14 @@ BEGIN
     LEFT JOIN Branches B ON B.id = P.BranchId
     WHERE P.PurchaseNo = @PurchaseId AND (@BranchId IS NULL OR P.BranchId = @BranchId)
       AND PD.Status <> 'Deleted'
-    ORDER BY PD.PurcahseDetailId
+    ORDER BY PD.UniqueId, PD.PurcahseDetailId
 END
 GO
 -- SaleController.SaleDelete, PurchasesController, OrderController, WorkerDealingController:
--- marks the ledger and payment rows of the deleted transaction as Deleted (orders and worker
--- dealings also their lines; sales also put their sold tags back in stock). For orders the id
--- is the key OrdersNo, while vouchers carry OrderNo.
+-- marks the ledger and payment rows of the deleted transaction as Deleted (orders also their
+-- lines; worker dealings lose their lines, which the worker's gold balance sums whatever their
+-- status; sales also put their sold tags back in stock). For orders the id is the key OrdersNo,
+-- while vouchers carry OrderNo.
 CREATE PROCEDURE dbo.DeleteAPI
     @TransactionId int,
     @FormType nvarchar(15),
@@ -500,7 +506,7 @@ BEGIN
         UPDATE OrderDetails SET Status = 'Deleted' WHERE OrdersNo = @OrdersNo
     END
     IF @FormType = 'Worker'
-        UPDATE WorkerDealingDetails SET Status = 'Deleted'
+        DELETE FROM WorkerDealingDetails
         WHERE WorkerDealingId IN (SELECT WorkerDealingId FROM WorkerDealings WHERE DealingId = @TransactionId AND BranchId = @BranchId)
     IF @FormType = 'Sale'
         UPDATE Stocks SET Status = 'Available', SaleDate = NULL
@@ -803,14 +809,15 @@ GO
 
 -- Adds to scan @ScanId a line for every available tag whose RFID (Stocks.DesignName) was read
 -- in that scan (the scan's UserId holds the reading, one RFID or a comma list), only from rack
--- @RackNo (Stocks.UniqueId) when given; tags already in the scan are skipped.
+-- @RackNo (Stocks.UniqueId) when given; tags already in the scan are skipped. @ScanId is the
+-- scan's StockCheckNo, as ScanDetails.ScanId is throughout ScanController.
 CREATE PROCEDURE dbo.ProcessScanDetails
     @ScanId int,
     @RackNo int = NULL
 AS
 BEGIN
     DECLARE @read nvarchar(max), @BranchId int
-    SELECT @read = ',' + REPLACE(ISNULL(UserId, ''), ' ', '') + ',', @BranchId = BranchId FROM Scans WHERE ScanId = @ScanId
+    SELECT @read = ',' + REPLACE(ISNULL(UserId, ''), ' ', '') + ',', @BranchId = BranchId FROM Scans WHERE StockCheckNo = @ScanId
 
     INSERT INTO ScanDetails (ScanId, TagNo, ItemId, NetWeight, WastePerGm, WastePercent, Qty, Pieces, Karat, Description,
         ScanDate, Status, BranchId, UserId)
@@ -830,7 +837,7 @@ CREATE PROCEDURE dbo.OldProcessScanDetails
 AS
 BEGIN
     DECLARE @read nvarchar(max), @BranchId int
-    SELECT @read = ',' + REPLACE(ISNULL(UserId, ''), ' ', '') + ',', @BranchId = BranchId FROM Scans WHERE ScanId = @ScanId
+    SELECT @read = ',' + REPLACE(ISNULL(UserId, ''), ' ', '') + ',', @BranchId = BranchId FROM Scans WHERE StockCheckNo = @ScanId
 
     INSERT INTO ScanDetails (ScanId, TagNo, ItemId, NetWeight, WastePerGm, WastePercent, Qty, Pieces, Karat, Description,
         ScanDate, Status, BranchId, UserId)
@@ -930,6 +937,22 @@ BEGIN
     UPDATE SystemUsers SET Password = @Password WHERE Id = @Id
 END
 GO
+-- EmployeControl.getEmploye / ManagerControl.getManager (called by UsersControl for a user's
+-- employee or manager).
+CREATE PROCEDURE dbo.sp_selectEmploye
+    @Id int
+AS
+BEGIN
+    SELECT Id, Name, LastName FROM Employes WHERE Id = @Id
+END
+GO
+CREATE PROCEDURE dbo.sp_selectManager
+    @Id int
+AS
+BEGIN
+    SELECT Id, Name FROM Managers WHERE Id = @Id
+END
+GO
 CREATE PROCEDURE dbo.sp_selectBackupAllRoles
     @View int = 100,
     @Status int = 0,
@@ -1001,6 +1024,14 @@ IF NOT EXISTS (SELECT 1 FROM MenuMasters WHERE User_Roll = N'Admin')
     INSERT INTO MenuMasters (User_Roll, BranchId, UserId) VALUES (N'Admin', @BranchId, @AdminId)
 IF NOT EXISTS (SELECT 1 FROM MenuMasters WHERE User_Roll = N'SalesMan')
     INSERT INTO MenuMasters (User_Roll, BranchId, UserId) VALUES (N'SalesMan', @BranchId, @AdminId)
+-- Route permissions of the roles (RoleController reads them; nothing in the code writes them).
+IF NOT EXISTS (SELECT 1 FROM UserPermissions)
+BEGIN
+    INSERT INTO UserPermissions (RoleName, Route, Permission, BranchId, UserId) VALUES (N'Admin', N'/dashboard', N'Full', @BranchId, @AdminId)
+    INSERT INTO UserPermissions (RoleName, Route, Permission, BranchId, UserId) VALUES (N'Admin', N'/sale', N'Full', @BranchId, @AdminId)
+    INSERT INTO UserPermissions (RoleName, Route, Permission, BranchId, UserId) VALUES (N'Admin', N'/purchase', N'Full', @BranchId, @AdminId)
+    INSERT INTO UserPermissions (RoleName, Route, Permission, BranchId, UserId) VALUES (N'SalesMan', N'/sale', N'View', @BranchId, @AdminId)
+END
 
 IF NOT EXISTS (SELECT 1 FROM SoftwareSettings)
     INSERT INTO SoftwareSettings (settingDetail, BranchId, UserId)

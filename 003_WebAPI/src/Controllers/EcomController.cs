@@ -627,7 +627,7 @@ namespace WebAPI.Controllers
             try
             {
                 // Fetch gold rate from Kitco
-                var response = ReadTextFromUrl("https://www.kitco.com/charts/gold");
+                var response = ReadTextFromUrl(ConfigurationManager.AppSettings["GoldPriceUrl"] ?? "https://www.kitco.com/charts/gold");
                 var strStart = Convert.ToInt32(response.IndexOf("Ask"));
                 // Reads exactly 10 characters at a fixed offset after the first "Ask" in the page.
                 // If "Ask" is absent, IndexOf gives -1 and the window starts at offset 51. A short

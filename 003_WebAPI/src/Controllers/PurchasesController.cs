@@ -312,7 +312,7 @@ namespace WebAPI.Controllers
 
                             if (purchase.CashPayment > 0 || purchase.CashReceive > 0)
                             {
-                                var CurrencyDetails = DBContext.CurrencyDetails.Where(a => a.FormType == "Purchase" && a.TransactionId == purchase.PurchaseId && a.BranchId == branchId).ToList();
+                                var CurrencyDetails = DBContext.CurrencyDetails.Where(a => a.FormType == "Purchase" && a.TransactionId == purchase.PurchaseNo && a.BranchId == branchId).ToList();
                                 foreach (CurrencyDetail obj in CurrencyDetails)
                                 {
                                     obj.Status = obj.Status == "Paid" ? "Received" : "Paid";
@@ -349,7 +349,7 @@ namespace WebAPI.Controllers
                             }
                             if (purchase.GoldPayment > 0 || purchase.GoldReceive > 0)
                             {
-                                List<GoldDetail> GoldDetails = DBContext.GoldDetails.Where(a => a.FormType == "Purchase" && a.BranchId == branchId && a.TransactionId == purchase.PurchaseId).ToList();
+                                List<GoldDetail> GoldDetails = DBContext.GoldDetails.Where(a => a.FormType == "Purchase" && a.BranchId == branchId && a.TransactionId == purchase.PurchaseNo).ToList();
                                 foreach (GoldDetail obj in GoldDetails)
                                 {
                                     obj.Status = obj.Status == "Paid" ? "Received" : "Paid";

@@ -82,7 +82,7 @@ namespace WebAPI.Controllers
                                 }
 
 
-                                db.AccountMasters.OrderByDescending(a => a.AccountMasterId).Select(a => a.AccountMasterId).FirstOrDefault();
+                                accountmaster.AccountMasterId = db.AccountMasters.OrderByDescending(a => a.AccountMasterId).Select(a => a.AccountMasterId).FirstOrDefault();
                             }
                             else
                             {

@@ -381,7 +381,7 @@ namespace WebAPI.Controllers
                 {
                     // Images are loaded with one extra query per item on the page.
                     item.Images = db.Images.Where(a => a.TagNo == item.TagNo).ToList();
-                    var stonesprice = db.StoneDetails.Where(a => a.TagNo == item.TagNo).Sum(a => a.SalePrice);
+                    var stonesprice = db.StoneDetails.Where(a => a.TagNo == item.TagNo).Sum(a => (decimal?)a.SalePrice);
                 }
 
                 return Request.CreateResponse(HttpStatusCode.OK, items);
@@ -590,7 +590,7 @@ namespace WebAPI.Controllers
             string goldRate = "";
             try
             {
-                string response = ReadTextFromUrl("https://www.kitco.com/charts/gold");
+                string response = ReadTextFromUrl(ConfigurationManager.AppSettings["GoldPriceUrl"] ?? "https://www.kitco.com/charts/gold");
 
                  // If "Ask" is absent, IndexOf gives -1 and the substring starts at offset 51.
                  int goldindex = Convert.ToInt32(response.IndexOf("Ask"));
