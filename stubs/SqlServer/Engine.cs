@@ -127,6 +127,7 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
                 using (var cmd = new NpgsqlCommand(EngineSetupSql, c)) cmd.ExecuteNonQuery();
                 try { using var cmd = new NpgsqlCommand(TSqlTranslator.DatabaseSetupSql, c); cmd.ExecuteNonQuery(); }
                 catch (PostgresException e) { Console.Error.WriteLine($"stand-in: setup of database {c.Database} failed: {e.Message}"); }
+                c.ReloadTypes(); // the setup may have created the citext type
                 using (var cmd = new NpgsqlCommand("SELECT lower, name FROM dbo.\"__standin_names\"", c))
                 using (var r = cmd.ExecuteReader())
                     while (r.Read()) cache.Names[r.GetString(0)] = r.GetString(1);

@@ -180,8 +180,11 @@ namespace SqlServerStandIn
                 SqlDataTypeOption.DateTimeOffset => "timestamptz",
                 SqlDataTypeOption.Date => "date",
                 SqlDataTypeOption.Time => "time",
-                SqlDataTypeOption.VarChar or SqlDataTypeOption.NVarChar => Len("varchar", inCast ? 30 : 1),
-                SqlDataTypeOption.Char or SqlDataTypeOption.NChar => max ? "text" : Len("char", inCast ? 30 : 1),
+                // Columns and variables compare case-insensitively, as under SQL Server's default collation.
+                SqlDataTypeOption.VarChar or SqlDataTypeOption.NVarChar or SqlDataTypeOption.Char or SqlDataTypeOption.NChar
+                    or SqlDataTypeOption.Text or SqlDataTypeOption.NText when !inCast => "citext",
+                SqlDataTypeOption.VarChar or SqlDataTypeOption.NVarChar => Len("varchar", 30),
+                SqlDataTypeOption.Char or SqlDataTypeOption.NChar => max ? "text" : Len("char", 30),
                 SqlDataTypeOption.Text or SqlDataTypeOption.NText or SqlDataTypeOption.Sql_Variant => "text",
                 SqlDataTypeOption.VarBinary or SqlDataTypeOption.Binary or SqlDataTypeOption.Image
                     or SqlDataTypeOption.Timestamp or SqlDataTypeOption.Rowversion => "bytea",

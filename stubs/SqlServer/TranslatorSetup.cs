@@ -15,6 +15,13 @@ namespace SqlServerStandIn
 CREATE SCHEMA IF NOT EXISTS dbo;
 CREATE SCHEMA IF NOT EXISTS sys;
 
+-- Character columns are citext (case-insensitive, as SQL Server's default collation); a citext
+-- compared with a text value (a parameter) compares case-insensitively too.
+CREATE EXTENSION IF NOT EXISTS citext SCHEMA public;" + string.Concat(Comparisons.Select((op, i) => $@"
+CREATE OR REPLACE FUNCTION dbo.ci_text_{i}(citext, text) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1 {op} $2::citext';
+CREATE OR REPLACE FUNCTION dbo.text_ci_{i}(text, citext) RETURNS boolean LANGUAGE sql IMMUTABLE AS 'SELECT $1::citext {op} $2';"
+    + Op(op, "citext", "text", "dbo.ci_text_" + i) + Op(op, "text", "citext", "dbo.text_ci_" + i))) + @"
+
 -- 0/1 into bit (boolean) columns: INSERT/UPDATE may assign an int to a boolean.
 UPDATE pg_catalog.pg_cast SET castcontext = 'a'
  WHERE castsource = 'integer'::regtype AND casttarget = 'boolean'::regtype AND castcontext <> 'a';

@@ -222,7 +222,7 @@ SELECT @no - 1 AS StockNo");
             string card = Pdf("Rpt/Stock.aspx?selectionType=cardreport&TagNo=" + tags[1]);
             Assert.StartsWith("Report: CardReport.rpt Data: CardReport (1 rows)", card);
             Assert.Contains($"{tags[1]} | ", card);
-            Assert.Contains("| 22K | 1.000 | 6.000 | 6.000 |", card);
+            Assert.Contains("| Gold | 22K | 1.000 | 0.000 | 6.000 |", card);
             Assert.Contains("| 1200.000 | card " + tags[1] + " | 2026-01-10 | Available |", card);
             Assert.Contains("(0 rows)", Pdf("Rpt/Stock.aspx?selectionType=cardreport&TagNo=NoSuchTag"));
             int saleNo = Sell(Party(1), tags);
