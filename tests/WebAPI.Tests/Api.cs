@@ -18,6 +18,9 @@ namespace WebAPI.Tests
         public const string User = "admin", Password = "Admin@12345";
         static string token;
 
+        /// <summary>Users log in first; that first login is also what makes the program create its database.</summary>
+        static Api() => token = (string)JObject.Parse(TokenResponse(Https, User, Password).Content.ReadAsStringAsync().Result)["access_token"];
+
         /// <summary>The start command makes a self-signed certificate, so any is accepted.</summary>
         static HttpClient Client() => new HttpClient(new HttpClientHandler
         {
@@ -31,7 +34,7 @@ namespace WebAPI.Tests
                 ["grant_type"] = "password", ["username"] = user, ["password"] = password
             })).Result;
 
-        public static string Token => token ?? (token = (string)JObject.Parse(TokenResponse(Https, User, Password).Content.ReadAsStringAsync().Result)["access_token"]);
+        public static string Token => token;
 
         /// <summary>Sends a request with the bearer token (unless anonymous) and returns status and body.</summary>
         public static (HttpStatusCode Status, string Body) Send(HttpMethod method, string path, object body = null, bool anonymous = false, string bearer = null)
