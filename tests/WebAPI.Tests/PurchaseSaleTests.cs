@@ -108,6 +108,7 @@ namespace WebAPI.Tests
 
             var s = Api.Get($"api/sale/getSale?SaleNo={no}&BranchId=0");
             Assert.Equal(cust.Code, (string)s[0]["AccountNo"]);
+            Assert.Equal(no.ToString(), (string)s[0]["BillNo"]);                                        // no bill-book number: the sale number
             Assert.Equal(tags.Take(2).OrderBy(t => t), s[1].Select(l => (string)l["TagNo"]).OrderBy(t => t));
             Assert.Equal(100000m, (decimal)s[0]["paymentVm"]["CurrencyDetails"][0]["Amount"]);
             Assert.Contains(Api.Get("api/sale/RecentSales"), x => (int)x["SaleNo"] == no);

@@ -152,7 +152,7 @@ namespace WebAPI.Controllers
                             saleold.PreviousCash = saleold.PreviousGold = 0;
                             saleold.NetPrice = sale.NetPrice;
                             if (sale.BillNo == "")
-                                sale.BillNo = sale.SaleNo.ToString();
+                                saleold.BillNo = saleold.SaleNo.ToString();
 
                             saleold.Status = "Available";
                             _context.Sales.Add(saleold);
