@@ -1,5 +1,4 @@
 using System;
-using System.Configuration;
 using System.Data.Entity;
 using System.IO;
 using System.Text.RegularExpressions;
@@ -28,24 +27,10 @@ namespace WebAPI.Models
             }
         }
 
-        /// <summary>
-        /// appSettings "DatabaseScript" when set (tests run from another folder), otherwise
-        /// App_Data/Database.sql under the application folder or next to its bin folder.
-        /// </summary>
+        /// <summary>App_Data/Database.sql under the application folder.</summary>
         private static string ScriptPath()
         {
-            string setting = ConfigurationManager.AppSettings["DatabaseScript"];
-            if (!string.IsNullOrEmpty(setting))
-            {
-                return setting;
-            }
-            string baseDir = AppDomain.CurrentDomain.BaseDirectory;
-            string path = Path.Combine(baseDir, "App_Data", "Database.sql");
-            if (!File.Exists(path))
-            {
-                path = Path.Combine(Path.GetDirectoryName(baseDir.TrimEnd('/', '\\')), "App_Data", "Database.sql");
-            }
-            return path;
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "Database.sql");
         }
     }
 }
