@@ -281,7 +281,7 @@ namespace WebAPI.Controllers
             var branchId = db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
 
             ScanDetail scanDetails = new ScanDetail();
-            int CheckMaxNo = db.Scans.Max(o => (int?)o.ScanId) ?? 0;
+            int CheckMaxNo = db.Scans.Max(o => (int?)o.StockCheckNo) ?? 0;
 
             db.Database.ExecuteSqlCommand("EXEC dbo.ProcessScanDetails @ScanId, @RackNo",
 
@@ -306,7 +306,7 @@ new SqlParameter("@ScanId", CheckMaxNo), new SqlParameter("@RackNo", RackNo));
             var branchId = db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
 
             ScanDetail scanDetails = new ScanDetail();
-            int CheckMaxNo = db.Scans.Max(o => (int?)o.ScanId) ?? 0;
+            int CheckMaxNo = db.Scans.Max(o => (int?)o.StockCheckNo) ?? 0;
 
             db.Database.ExecuteSqlCommand("EXEC dbo.OldProcessScanDetails @ScanId, @RackNo",
 
