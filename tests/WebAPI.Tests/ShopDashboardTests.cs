@@ -254,6 +254,7 @@ namespace WebAPI.Tests
         {
             // a trader buys 2 bars (open buy), then sells them against that purchase (closed trade)
             string u = Api.Unique("T");
+            DateTime today = DateTime.UtcNow.AddHours(5).Date;   // the application's day
             JToken trader = Api.Post("api/account/add", new { Name = u, AccountTypeId = 1, IsActive = true, update = 1, MobileNo = "", AccountTypes = new { AccountTypeId = 1, Name = "Customer", HeadCode = 1 } })["data"];
             var account = new { ChildCode = (string)trader["ChildCode"], ChildName = u, AccountMasters = new { AccountMasterId = (int)trader["AccountMasterId"] } };
             var none = new { CurrencyDetails = new object[0], GoldDetails = new object[0], ChequeDetails = new object[0], OnlineDetails = new object[0] };
@@ -261,7 +262,7 @@ namespace WebAPI.Tests
 
             Api.Post("api/purchase/savePurchase", new
             {
-                Update = 0, PurchaseDate = DateTime.Today, BillNo = "", Description = "", TotalQty = 2, TotalWeight = 116.64, TotalPrice = 0, ChildAccounts = account, StoneDetails = new object[0], paymentVm = none,
+                Update = 0, PurchaseDate = today, BillNo = "", Description = "", TotalQty = 2, TotalWeight = 116.64, TotalPrice = 0, ChildAccounts = account, StoneDetails = new object[0], paymentVm = none,
                 PurcahseDetails = new[] { new { PStatus = "Purchase", PurchaseLineCode = "B1", Image = "", ItemType = "Gold", ItemId = 1, ItemName = "Bar", NetWeight = 116.64, GrossWeight = 116.64, TotalWeight = 116.64, ExtraInt = 5, Karat = "24K", Quantity = 2, BranchId = 1 } }
             });
             int purchase = (int)Api.Get("api/purchase/purchaseMax");
@@ -275,7 +276,7 @@ namespace WebAPI.Tests
             ItemWithStock("Tr" + u, Tag(tag, "Tr" + u, 116.64m, "24"));
             Api.Post("api/sale/saveSale", new
             {
-                Update = 0, SalesDate = DateTime.Today, BillNo = "", OrderNo = purchase, TotalQty = 2, TotalWeight = 116.64, TotalPrice = 0, ChildAccounts = account, SalesMenAccount = (object)null, paymentVm = none,
+                Update = 0, SalesDate = today, BillNo = "", OrderNo = purchase, TotalQty = 2, TotalWeight = 116.64, TotalPrice = 0, ChildAccounts = account, SalesMenAccount = (object)null, paymentVm = none,
                 SalesDetails = new[] { new { TagNo = tag, ItemName = "Bar", ItemType = "Gold", NetWeight = 116.64, GrossWeight = 116.64, TWeight = 116.64, AlloyGrams = 10, Karat = "24K", Qty = 2, SType = "Sale", IsSplit = "False", SaleType = "Tag", SalesStoneDetails = new object[0] } }
             });
             JToken sum2 = Api.Get("api/Trading/OverAllBalance")["data"], dash2 = Api.Get("api/Trading/dashboard")["data"];

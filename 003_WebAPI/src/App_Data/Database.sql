@@ -621,8 +621,9 @@ GO
 CREATE PROCEDURE dbo.sp_GetGoldTradingSummary
 AS
 BEGIN
+    -- the application's day: it stamps its rows with UTC + 5 hours
     DECLARE @today date
-    SET @today = CAST(GETDATE() AS date)
+    SET @today = CAST(DATEADD(HOUR, 5, GETUTCDATE()) AS date)
 
     -- closed trades: a sale closing a purchase of the same account
     CREATE TABLE #c (SalesDate datetime, BuyQty decimal(18,3), SellQty decimal(18,3), Profit decimal(18,3))
@@ -647,7 +648,7 @@ BEGIN
 
     SELECT
         'Data as of: ' + CONVERT(varchar(19), GETDATE(), 120) AS ReportDate,
-        'Today Date: ' + CONVERT(varchar(10), GETDATE(), 120) AS TodayDate,
+        'Today Date: ' + CONVERT(varchar(10), @today, 120) AS TodayDate,
         CAST((SELECT ISNULL(SUM(Profit), 0) FROM #c) AS decimal(18,3)) AS OverallProfitOMR,
         CAST((SELECT ISNULL(SUM(Profit), 0) FROM #c) / 1.56 AS decimal(18,3)) AS OverallProfitUSD,
         CAST((SELECT ISNULL(SUM(Profit), 0) FROM #c WHERE CAST(SalesDate AS date) = @today) AS decimal(18,3)) AS TodayProfitOMR,
