@@ -5,8 +5,8 @@ using System.ComponentModel.DataAnnotations.Schema;
 namespace BusinesEntities
 {
     /// <summary>
-    /// A gold payment line of a bill or voucher. Pureweight and Kaat_Point get (18,4) in
-    /// ApplicationDbContext, one decimal more than Weight.
+    /// A gold payment line of a bill or voucher. Weight gets (18,3), Pureweight and Kaat_Point
+    /// (18,4) in ApplicationDbContext.
     /// </summary>
     public class GoldDetail
     {
@@ -22,8 +22,6 @@ namespace BusinesEntities
         public string ChildCode { get; set; }
         public int ItemId { get; set; }
         public string GoldRate { get; set; }
-
-        [DecimalPrecision(18, 3)]
         public decimal? Weight { get; set; }
         public decimal Pureweight { get; set; }
         public decimal Kaat_Point { get; set; }

@@ -36,7 +36,7 @@ namespace DAL
         /// is made first when it does not exist) and returns its new ChildCode. Runs inside the
         /// caller's transaction. The opening cash and gold are stored as OpeningCash/OpeningGold.
         /// </summary>
-        public string CreateAccount(int headCode, string typeName, string childName, int accountTypeId, int shopId, double opCash, double opGold, SqlConnection con, SqlTransaction tran, int branchId = 0, string userId = "")
+        public string CreateAccount(int headCode, string typeName, string childName, int accountTypeId, int shopId, double opCash, double opGold, SqlConnection con, SqlTransaction tran, int branchId, string userId = "")
         {
             ParentAccount parent = GetParent(typeName, headCode.ToString(), con, tran);
             if (parent == null)

@@ -148,45 +148,32 @@ namespace DAL
         }
 
         /// <summary>
-        /// The stored columns of a log entity: public read/write properties of plain types that
-        /// are neither [NotMapped] nor its [Key] (the key is an identity).
+        /// The stored columns of a log entity: public read/write properties that are neither
+        /// [NotMapped] nor its [Key] (the key is an identity).
         /// </summary>
         private static IEnumerable<PropertyInfo> Columns(Type type)
         {
             return type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
                 .Where(p => p.CanRead && p.CanWrite
                     && !p.IsDefined(typeof(NotMappedAttribute), true)
-                    && !p.IsDefined(typeof(KeyAttribute), true)
-                    && IsPlain(Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType));
-        }
-
-        private static bool IsPlain(Type t)
-        {
-            return t.IsPrimitive || t == typeof(string) || t == typeof(decimal) || t == typeof(DateTime);
+                    && !p.IsDefined(typeof(KeyAttribute), true));
         }
 
         /// <summary>
-        /// A new log row holding the values of the same-named members of the source row. Log
-        /// columns the source does not have keep their defaults.
+        /// A new log row holding the values of the same-named members of the source row (each log
+        /// column has the source's type or its nullable form). Log columns the source does not
+        /// have keep their defaults.
         /// </summary>
         private static T Copy<T>(object source) where T : new()
         {
             T log = new T();
-            Type sourceType = source.GetType();
             foreach (PropertyInfo p in Columns(typeof(T)))
             {
-                PropertyInfo s = sourceType.GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance);
-                if (s == null || !s.CanRead)
+                PropertyInfo s = source.GetType().GetProperty(p.Name, BindingFlags.Public | BindingFlags.Instance);
+                if (s != null)
                 {
-                    continue;
+                    p.SetValue(log, s.GetValue(source, null), null);
                 }
-                object v = s.GetValue(source, null);
-                if (v == null)
-                {
-                    continue;
-                }
-                Type target = Nullable.GetUnderlyingType(p.PropertyType) ?? p.PropertyType;
-                p.SetValue(log, target.IsInstanceOfType(v) ? v : Convert.ChangeType(v, target), null);
             }
             return log;
         }

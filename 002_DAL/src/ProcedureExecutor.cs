@@ -47,7 +47,6 @@ namespace DAL
                 {
                     adapter.Fill(ds);
                 }
-                cmd.Connection = null;
             }
             return ds;
         }
@@ -62,7 +61,6 @@ namespace DAL
                 cmd.Connection = con;
                 con.Open();
                 cmd.ExecuteNonQuery();
-                cmd.Connection = null;
             }
             return "Success";
         }
@@ -72,25 +70,17 @@ namespace DAL
         /// </summary>
         public object ExecuteScalar()
         {
-            object result;
             using (SqlConnection con = new SqlConnection(DALHelper.ConnectionString))
             {
                 cmd.Connection = con;
                 con.Open();
-                result = cmd.ExecuteScalar();
-                cmd.Connection = null;
+                return cmd.ExecuteScalar();
             }
-            return result;
         }
 
         public void Dispose()
         {
-            if (cmd != null)
-            {
-                cmd.Parameters.Clear();
-                cmd.Dispose();
-                cmd = null;
-            }
+            cmd.Dispose();
         }
     }
 }

@@ -3,7 +3,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
-using System.IO;
 using System.Web;
 using CrystalDecisions.Shared;
 using ReportStandIn;
@@ -12,7 +11,7 @@ namespace CrystalDecisions.CrystalReports.Engine
 {
     /// <summary>
     /// Holds what the caller gives the report (the .rpt path, parameter values, text objects,
-    /// data tables, logon) and exports it as a PDF listing. The .rpt file itself is not read, so
+    /// data tables) and exports it as a PDF listing. The .rpt file itself is not read, so
     /// its stored query is not run: the rows shown are those passed to SetDataSource.
     /// </summary>
     public class ReportDocument : IDisposable
@@ -50,19 +49,19 @@ namespace CrystalDecisions.CrystalReports.Engine
         {
         }
 
+        /// <summary>No database is read (see Load), so the logon is not used.</summary>
         public void SetDatabaseLogon(string user, string password, string server, string database)
         {
-            Database.Logon = new ConnectionInfo { UserID = user, Password = password, ServerName = server, DatabaseName = database };
         }
 
-        public Stream ExportToStream(ExportFormatType formatType)
+        byte[] ExportToPdf()
         {
             var pdf = new ReportPdf(fileName);
             pdf.Values("Parameters", parameters);
             pdf.Values("Text objects", ReportDefinition.Sections.TextValues());
             foreach (var t in tables)
                 pdf.Table(string.IsNullOrEmpty(t.TableName) ? "Table" : t.TableName, t);
-            return new MemoryStream(pdf.ToPdf(), false);
+            return pdf.ToPdf();
         }
 
         /// <summary>
@@ -74,7 +73,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         {
             if (response.SuppressContent)
                 return;
-            byte[] bytes = ((MemoryStream)ExportToStream(formatType)).ToArray();
+            byte[] bytes = ExportToPdf();
             response.Clear();
             response.ContentType = "application/pdf";
             response.AddHeader("Content-Disposition", (asAttachment ? "attachment" : "inline") + "; filename=\"" + attachmentName + ".pdf\"");
@@ -84,40 +83,28 @@ namespace CrystalDecisions.CrystalReports.Engine
             HttpContext.Current?.ApplicationInstance?.CompleteRequest();
         }
 
-        public void Close()
+        public void Dispose()
         {
             parameters.Clear();
             tables.Clear();
-        }
-
-        public void Dispose()
-        {
-            Close();
         }
     }
 
     public class Database
     {
-        internal ConnectionInfo Logon;
-
         /// <summary>The tables named in the .rpt; the stand-in does not read the file, so none.</summary>
         public Tables Tables { get; } = new Tables();
     }
 
     public class Tables : IEnumerable
     {
-        readonly List<Table> items = new List<Table>();
-
-        public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+        public IEnumerator GetEnumerator() { return Array.Empty<Table>().GetEnumerator(); }
     }
 
     public class Table
     {
-        internal TableLogOnInfo LogOnInfo;
-
         public void ApplyLogOnInfo(TableLogOnInfo logonInfo)
         {
-            LogOnInfo = logonInfo;
         }
     }
 

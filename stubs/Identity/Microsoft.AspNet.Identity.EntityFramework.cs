@@ -75,13 +75,13 @@ namespace Microsoft.AspNet.Identity.EntityFramework
 
     public class RoleStore<TRole> : IQueryableRoleStore<TRole> where TRole : IdentityRole
     {
+        readonly DbContext context;
+
         public RoleStore(DbContext context)
         {
-            Context = context ?? throw new ArgumentNullException(nameof(context));
+            this.context = context ?? throw new ArgumentNullException(nameof(context));
         }
 
-        public DbContext Context { get; }
-        public IQueryable<TRole> Roles => Context.Set<TRole>();
-        public void Dispose() { }
+        public IQueryable<TRole> Roles => context.Set<TRole>();
     }
 }

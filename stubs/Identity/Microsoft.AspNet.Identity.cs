@@ -23,28 +23,21 @@ namespace Microsoft.AspNet.Identity
         public const string ExternalBearer = "ExternalBearer";
     }
 
-    public interface IRoleStore<TRole> : IDisposable where TRole : class
-    {
-    }
-
-    public interface IQueryableRoleStore<TRole> : IRoleStore<TRole> where TRole : class
+    public interface IQueryableRoleStore<TRole> where TRole : class
     {
         IQueryable<TRole> Roles { get; }
     }
 
-    public class RoleManager<TRole> : IDisposable where TRole : class
+    public class RoleManager<TRole> where TRole : class
     {
-        public RoleManager(IRoleStore<TRole> store)
+        readonly IQueryableRoleStore<TRole> store;
+
+        public RoleManager(IQueryableRoleStore<TRole> store)
         {
-            Store = store ?? throw new ArgumentNullException(nameof(store));
+            this.store = store ?? throw new ArgumentNullException(nameof(store));
         }
 
-        protected IRoleStore<TRole> Store { get; }
-
-        public virtual IQueryable<TRole> Roles =>
-            (Store as IQueryableRoleStore<TRole>)?.Roles ?? throw new NotSupportedException("The role store is not queryable.");
-
-        public void Dispose() => Store.Dispose();
+        public IQueryable<TRole> Roles => store.Roles;
     }
 }
 

@@ -1,7 +1,5 @@
 // Stand-in for the NuGet packages Microsoft.Owin.Cors (CorsOptions, UseCors middleware) and Microsoft.AspNet.Cors (System.Web.Cors: CorsPolicy, CorsPolicyProvider).
 using System;
-using System.Collections.Generic;
-using System.Linq;
 using System.Threading.Tasks;
 using System.Web.Cors;
 
@@ -24,35 +22,33 @@ namespace Microsoft.Owin.Cors
         {
             var request = context.Request;
             var response = context.Response;
-            var origin = request.Headers.Get("Origin");
-            if (origin == null)
+            if (request.Headers.Get("Origin") == null)
             {
                 await next();
                 return;
             }
             var policy = options.PolicyProvider == null ? null : await options.PolicyProvider.GetCorsPolicyAsync(request);
-            bool allowed = policy != null && (policy.AllowAnyOrigin || policy.Origins.Contains(origin, StringComparer.OrdinalIgnoreCase));
+            bool allowed = policy != null && policy.AllowAnyOrigin;
             var requestedMethod = request.Headers.Get("Access-Control-Request-Method");
             bool preflight = string.Equals(request.Method, "OPTIONS", StringComparison.OrdinalIgnoreCase) && requestedMethod != null;
 
             if (allowed)
-                response.Headers.Set("Access-Control-Allow-Origin", policy.AllowAnyOrigin ? "*" : origin);
+                response.Headers.Set("Access-Control-Allow-Origin", "*");
             if (!preflight)
             {
                 await next();
                 return;
             }
-            if (!allowed || !(policy.AllowAnyMethod || policy.Methods.Contains(requestedMethod, StringComparer.OrdinalIgnoreCase)))
+            if (!allowed || !policy.AllowAnyMethod)
             {
                 response.StatusCode = 400;
                 return;
             }
             response.StatusCode = 200;
-            response.Headers.Set("Access-Control-Allow-Methods", policy.AllowAnyMethod ? requestedMethod : string.Join(",", policy.Methods));
+            response.Headers.Set("Access-Control-Allow-Methods", requestedMethod);
             var requestedHeaders = request.Headers.Get("Access-Control-Request-Headers");
-            var headers = policy.AllowAnyHeader ? requestedHeaders : string.Join(",", policy.Headers);
-            if (!string.IsNullOrEmpty(headers))
-                response.Headers.Set("Access-Control-Allow-Headers", headers);
+            if (policy.AllowAnyHeader && !string.IsNullOrEmpty(requestedHeaders))
+                response.Headers.Set("Access-Control-Allow-Headers", requestedHeaders);
         }
     }
 }
@@ -64,9 +60,6 @@ namespace System.Web.Cors
         public bool AllowAnyOrigin { get; set; }
         public bool AllowAnyMethod { get; set; }
         public bool AllowAnyHeader { get; set; }
-        public IList<string> Origins { get; } = new List<string>();
-        public IList<string> Methods { get; } = new List<string>();
-        public IList<string> Headers { get; } = new List<string>();
     }
 
     /// <summary>Gives the policy for a request through <see cref="PolicyResolver"/>.</summary>

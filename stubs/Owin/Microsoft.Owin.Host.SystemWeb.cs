@@ -78,10 +78,9 @@ namespace Microsoft.Owin.Host.SystemWeb
     {
         public List<Func<IOwinContext, Func<Task>, Task>> Middleware { get; } = new List<Func<IOwinContext, Func<Task>, Task>>();
 
-        public IAppBuilder Use(object middleware, params object[] args)
+        public IAppBuilder Use(Func<IOwinContext, Func<Task>, Task> middleware)
         {
-            Middleware.Add(middleware as Func<IOwinContext, Func<Task>, Task>
-                ?? throw new ArgumentException("Only Func<IOwinContext, Func<Task>, Task> middleware is supported.", nameof(middleware)));
+            Middleware.Add(middleware);
             return this;
         }
     }
@@ -92,6 +91,5 @@ namespace System.Web
     public static class HttpContextExtensions
     {
         public static IOwinContext GetOwinContext(this HttpContext context) => OwinContext.For(new HttpContextWrapper(context));
-        public static IOwinContext GetOwinContext(this HttpContextBase context) => OwinContext.For(context);
     }
 }

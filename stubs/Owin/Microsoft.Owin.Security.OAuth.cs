@@ -41,19 +41,16 @@ namespace Microsoft.Owin.Security.OAuth
 
     public abstract class BaseValidatingContext
     {
-        protected BaseValidatingContext(IOwinContext context) { OwinContext = context; }
-        public IOwinContext OwinContext { get; }
         public bool IsValidated { get; private set; }
         public string Error { get; private set; }
         public string ErrorDescription { get; private set; }
 
-        public virtual bool Validated()
+        public bool Validated()
         {
             IsValidated = true;
             Error = ErrorDescription = null;
             return true;
         }
-        public void SetError(string error) => SetError(error, null);
         public void SetError(string error, string errorDescription)
         {
             IsValidated = false;
@@ -64,26 +61,25 @@ namespace Microsoft.Owin.Security.OAuth
 
     public class OAuthValidateClientAuthenticationContext : BaseValidatingContext
     {
-        internal OAuthValidateClientAuthenticationContext(IOwinContext context) : base(context) { }
+        internal OAuthValidateClientAuthenticationContext() { }
     }
 
     public class OAuthGrantResourceOwnerCredentialsContext : BaseValidatingContext
     {
-        internal OAuthGrantResourceOwnerCredentialsContext(IOwinContext context, string userName, string password) : base(context)
+        internal OAuthGrantResourceOwnerCredentialsContext(string userName, string password)
         {
             UserName = userName;
             Password = password;
         }
         public string UserName { get; }
         public string Password { get; }
-        public AuthenticationTicket Ticket { get; private set; }
+        public ClaimsIdentity Identity { get; private set; }
 
-        public bool Validated(AuthenticationTicket ticket)
+        public bool Validated(ClaimsIdentity identity)
         {
-            Ticket = ticket;
+            Identity = identity;
             return Validated();
         }
-        public bool Validated(ClaimsIdentity identity) => Validated(new AuthenticationTicket(identity, new AuthenticationProperties()));
     }
 
     /// <summary>POST TokenEndpointPath with grant_type=password: asks the provider, then answers with a
@@ -117,7 +113,7 @@ namespace Microsoft.Owin.Security.OAuth
                 return;
             }
 
-            var client = new OAuthValidateClientAuthenticationContext(context);
+            var client = new OAuthValidateClientAuthenticationContext();
             await options.Provider.ValidateClientAuthentication(client);
             if (!client.IsValidated)
             {
@@ -125,25 +121,20 @@ namespace Microsoft.Owin.Security.OAuth
                 return;
             }
 
-            var grant = new OAuthGrantResourceOwnerCredentialsContext(context, form["username"], form["password"]);
+            var grant = new OAuthGrantResourceOwnerCredentialsContext(form["username"], form["password"]);
             await options.Provider.GrantResourceOwnerCredentials(grant);
-            if (!grant.IsValidated || grant.Ticket == null)
+            if (!grant.IsValidated || grant.Identity == null)
             {
                 WriteError(context, grant.Error ?? "invalid_grant", grant.ErrorDescription);
                 return;
             }
 
-            var ticket = grant.Ticket;
             var issued = DateTimeOffset.UtcNow;
-            ticket.Properties.IssuedUtc = issued;
-            ticket.Properties.ExpiresUtc = issued + options.AccessTokenExpireTimeSpan;
-            var json = new StringBuilder("{")
-                .Append(JsonPair("access_token", AccessTokenFormat.Protect(ticket))).Append(',')
-                .Append(JsonPair("token_type", "bearer")).Append(',')
-                .Append("\"expires_in\":").Append(((long)options.AccessTokenExpireTimeSpan.TotalSeconds).ToString(CultureInfo.InvariantCulture));
-            foreach (var p in ticket.Properties.Dictionary.Where(p => !p.Key.StartsWith(".", StringComparison.Ordinal)))
-                json.Append(',').Append(JsonPair(p.Key, p.Value));
-            WriteJson(context, 200, json.Append('}').ToString());
+            var json = "{"
+                + JsonPair("access_token", AccessTokenFormat.Protect(grant.Identity, issued, issued + options.AccessTokenExpireTimeSpan)) + ","
+                + JsonPair("token_type", "bearer") + ","
+                + "\"expires_in\":" + ((long)options.AccessTokenExpireTimeSpan.TotalSeconds).ToString(CultureInfo.InvariantCulture) + "}";
+            WriteJson(context, 200, json);
         }
 
         static string JsonPair(string key, string value) =>
@@ -169,11 +160,9 @@ namespace Microsoft.Owin.Security.OAuth
 
     /// <summary>"Authorization: Bearer &lt;token&gt;" with a valid, unexpired token makes the token's identity the
     /// request's user. Anything else leaves the request anonymous. The request always goes on.</summary>
-    internal sealed class OAuthBearerAuthenticationMiddleware
+    internal static class OAuthBearerAuthenticationMiddleware
     {
-        public OAuthBearerAuthenticationMiddleware(OAuthBearerAuthenticationOptions options) { }
-
-        public Task Invoke(IOwinContext context, Func<Task> next)
+        public static Task Invoke(IOwinContext context, Func<Task> next)
         {
             var header = context.Request.Headers.Get("Authorization");
             if (header != null && header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase))
@@ -207,16 +196,16 @@ namespace Microsoft.Owin.Security.OAuth
             throw new ConfigurationErrorsException("No key to sign access tokens: set appSettings \"TokenKey\" or an explicit <machineKey validationKey=\"hex\">.");
         }
 
-        public static string Protect(AuthenticationTicket ticket)
+        public static string Protect(ClaimsIdentity identity, DateTimeOffset issued, DateTimeOffset expires)
         {
             var stream = new MemoryStream();
             using (var writer = new BinaryWriter(stream, Encoding.UTF8))
             {
                 writer.Write(1); // format version
-                writer.Write(ticket.Properties.IssuedUtc.Value.UtcTicks);
-                writer.Write(ticket.Properties.ExpiresUtc.Value.UtcTicks);
-                writer.Write(ticket.Identity.AuthenticationType ?? OAuthDefaults.AuthenticationType);
-                var claims = ticket.Identity.Claims.ToList();
+                writer.Write(issued.UtcTicks);
+                writer.Write(expires.UtcTicks);
+                writer.Write(identity.AuthenticationType ?? OAuthDefaults.AuthenticationType);
+                var claims = identity.Claims.ToList();
                 writer.Write(claims.Count);
                 foreach (var claim in claims)
                 {

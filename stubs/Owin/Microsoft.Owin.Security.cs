@@ -1,8 +1,4 @@
-// Stand-in for the NuGet package Microsoft.Owin.Security (AuthenticationTicket, AuthenticationProperties, IAuthenticationManager).
-using System;
-using System.Collections.Generic;
-using System.Security.Claims;
-
+// Stand-in for the NuGet package Microsoft.Owin.Security (IAuthenticationManager).
 namespace Microsoft.Owin.Security
 {
     public interface IAuthenticationManager
@@ -16,24 +12,5 @@ namespace Microsoft.Owin.Security
     internal sealed class AuthenticationManager : IAuthenticationManager
     {
         public void SignOut(params string[] authenticationTypes) { }
-    }
-
-    public class AuthenticationProperties
-    {
-        /// <summary>Extra values; the token endpoint adds those whose key does not start with "." to its JSON answer.</summary>
-        public IDictionary<string, string> Dictionary { get; } = new Dictionary<string, string>(StringComparer.Ordinal);
-        public DateTimeOffset? IssuedUtc { get; set; }
-        public DateTimeOffset? ExpiresUtc { get; set; }
-    }
-
-    public class AuthenticationTicket
-    {
-        public AuthenticationTicket(ClaimsIdentity identity, AuthenticationProperties properties)
-        {
-            Identity = identity;
-            Properties = properties ?? new AuthenticationProperties();
-        }
-        public ClaimsIdentity Identity { get; }
-        public AuthenticationProperties Properties { get; }
     }
 }

@@ -1,6 +1,5 @@
 // Stand-in for the NuGet package Microsoft.Owin (context, request, response, PathString, OwinStartupAttribute) over System.Web.
 using System;
-using System.Security.Claims;
 using System.Security.Principal;
 using System.Threading;
 using System.Web;

@@ -1,4 +1,4 @@
-// Stand-in for the NuGet package Owin (namespace Owin: IAppBuilder and the Use/UseCors/UseOAuth* extensions).
+// Stand-in for the NuGet package Owin (namespace Owin: IAppBuilder and the UseCors/UseOAuth* extensions).
 using System;
 using System.Threading.Tasks;
 using Microsoft.Owin;
@@ -11,22 +11,14 @@ namespace Owin
     /// <c>Func&lt;IOwinContext, Func&lt;Task&gt;, Task&gt;</c>; <c>next</c> runs the rest of the chain.</summary>
     public interface IAppBuilder
     {
-        IAppBuilder Use(object middleware, params object[] args);
-    }
-
-    public static class AppBuilderUseExtensions
-    {
-        public static IAppBuilder Use(this IAppBuilder app, Func<IOwinContext, Func<Task>, Task> handler)
-        {
-            return app.Use((object)handler);
-        }
+        IAppBuilder Use(Func<IOwinContext, Func<Task>, Task> middleware);
     }
 
     public static class CorsExtensions
     {
         public static IAppBuilder UseCors(this IAppBuilder app, CorsOptions options)
         {
-            return AppBuilderUseExtensions.Use(app, new CorsMiddleware(options).Invoke);
+            return app.Use(new CorsMiddleware(options).Invoke);
         }
     }
 
@@ -34,7 +26,7 @@ namespace Owin
     {
         public static IAppBuilder UseOAuthAuthorizationServer(this IAppBuilder app, OAuthAuthorizationServerOptions options)
         {
-            return AppBuilderUseExtensions.Use(app, new OAuthAuthorizationServerMiddleware(options).Invoke);
+            return app.Use(new OAuthAuthorizationServerMiddleware(options).Invoke);
         }
     }
 
@@ -42,7 +34,7 @@ namespace Owin
     {
         public static IAppBuilder UseOAuthBearerAuthentication(this IAppBuilder app, OAuthBearerAuthenticationOptions options)
         {
-            return AppBuilderUseExtensions.Use(app, new OAuthBearerAuthenticationMiddleware(options).Invoke);
+            return app.Use(OAuthBearerAuthenticationMiddleware.Invoke);
         }
     }
 }

@@ -24,7 +24,7 @@ namespace Microsoft.Reporting.WebForms
             writer.Write("<div id=\"" + ClientID + "\">\n<h3>" + HttpUtility.HtmlEncode(Path.GetFileName(LocalReport.ReportPath)) + "</h3>\n");
             foreach (var ds in LocalReport.DataSources)
             {
-                var table = ds.Value as DataTable;
+                var table = ds.Value;
                 if (table == null) continue;
                 writer.Write("<table border=\"1\">\n<caption>" + HttpUtility.HtmlEncode(ds.Name) + "</caption>\n<tr>");
                 foreach (DataColumn c in table.Columns)
@@ -41,7 +41,7 @@ namespace Microsoft.Reporting.WebForms
             }
             string name = Path.GetFileNameWithoutExtension(LocalReport.ReportPath) + ".pdf";
             writer.Write("<a download=\"" + HttpUtility.HtmlAttributeEncode(name) + "\" href=\"data:application/pdf;base64,"
-                + Convert.ToBase64String(LocalReport.Render("PDF")) + "\">PDF</a>\n</div>\n");
+                + Convert.ToBase64String(LocalReport.RenderPdf()) + "\">PDF</a>\n</div>\n");
         }
     }
 
@@ -60,14 +60,12 @@ namespace Microsoft.Reporting.WebForms
         }
 
         /// <summary>Renders the report as PDF: the report file's name and every data source's rows.</summary>
-        public byte[] Render(string format)
+        internal byte[] RenderPdf()
         {
-            if (!string.Equals(format, "PDF", StringComparison.OrdinalIgnoreCase))
-                throw new NotSupportedException("Only PDF rendering is available: " + format);
             var pdf = new ReportPdf(ReportPath);
             foreach (var ds in DataSources)
-                if (ds.Value is DataTable table)
-                    pdf.Table(ds.Name, table);
+                if (ds.Value != null)
+                    pdf.Table(ds.Name, ds.Value);
             return pdf.ToPdf();
         }
     }
@@ -84,8 +82,8 @@ namespace Microsoft.Reporting.WebForms
             Value = dataSourceValue;
         }
 
-        public string Name { get; set; }
+        public string Name { get; }
 
-        public object Value { get; set; }
+        public DataTable Value { get; }
     }
 }

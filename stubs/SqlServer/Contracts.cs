@@ -14,7 +14,6 @@ namespace SqlServerStandIn
         public SqlType Type;
         public byte Precision = 18, Scale;    // Decimal (and DateTime2/Time scale)
         public int MaxLength = -1;            // NVarChar chars / VarBinary bytes; -1 = max (PLP)
-        public bool Nullable = true;
     }
 
     /// <summary>One item of a batch's outcome, in order.</summary>

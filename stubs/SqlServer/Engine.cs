@@ -94,7 +94,7 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
             try { conn = OpenPg(name); }
             catch (PostgresException e) when (e.SqlState == "3D000")
             {
-                if (name != "master") { pendingDb = true; Connect("master"); db = sqlDb; pendingDb = true; return; }
+                if (name != "master") { Connect("master"); db = sqlDb; pendingDb = true; return; }
                 using (var c = OpenPg("postgres")) CreatePgDatabase(c, "master");
                 conn = OpenPg(name);
             }
@@ -486,8 +486,8 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
             }
         }
 
-        /// <summary>SQL Server column type for a PostgreSQL result column.</summary>
-        /// <summary>PostgreSQL gives folded names back in lower case: SQL Server gives them as the query spelt them
+        /// <summary>SQL Server column type for a PostgreSQL result column.
+        /// PostgreSQL gives folded names back in lower case: SQL Server gives them as the query spelt them
         /// (the statement's identifiers), or for SELECT * as the table was created (the names map).</summary>
         ColumnInfo ColumnFromPg(Npgsql.Schema.NpgsqlDbColumn c, List<object?[]> rows, int i, Dictionary<string, string>? spellings)
         {

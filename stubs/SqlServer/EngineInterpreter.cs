@@ -46,10 +46,7 @@ namespace SqlServerStandIn
             Run(results, () =>
             {
                 CheckPending();
-                var script = Parse(tsql);
-                var frame = new Frame();
-                try { foreach (var b in script.Batches) foreach (var s in b.Statements) Execute(s, frame, results); }
-                catch (ReturnSignal) { }
+                RunScript(tsql, results);
             });
             return results;
         }
@@ -61,8 +58,7 @@ namespace SqlServerStandIn
             {
                 CheckPending();
                 var args = parameters.Select(p => new Arg(p.Name, new SqlVar(p.Type, p.Value), p.IsOutput)).ToList();
-                var name = ProcKey(procName);
-                var (status, outs) = name == "sp_executesql" ? SpExecuteSql(args, results) : CallProc(name, args, results);
+                var (status, outs) = CallProc(ProcKey(procName), args, results);
                 var end = new ProcEndResult { ReturnStatus = status };
                 foreach (var p in parameters.Where(p => p.IsOutput))
                     end.Outputs.Add((p, outs.TryGetValue(p.Name, out var v) ? Coerce(v.Value, p.Type) : p.Value));
@@ -77,6 +73,14 @@ namespace SqlServerStandIn
             try { body(); lastError = 0; }
             catch (SqlErrorException e) { lastError = e.Error.Number; results.Add(e.Error); }
             catch (Exception e) when (e is not ReturnSignal) { lastError = 50000; results.Add(new ErrorResult { Message = e.Message, Procedure = currentProc }); }
+        }
+
+        /// <summary>Runs T-SQL text (a batch, or EXEC of a string) in a new scope.</summary>
+        void RunScript(string tsql, List<SqlResult> results)
+        {
+            var frame = new Frame();
+            try { foreach (var b in Parse(tsql).Batches) foreach (var s in b.Statements) Execute(s, frame, results); }
+            catch (ReturnSignal) { }
         }
 
         sealed class Arg
@@ -133,7 +137,7 @@ namespace SqlServerStandIn
         static PgStatement Translate(TSqlStatement s)
         {
             if (translations.TryGetValue(s, out var t)) return t;
-            try { t = TSqlTranslator.Translate(s, s.ScriptTokenStream); }
+            try { t = TSqlTranslator.Translate(s); }
             catch (SqlErrorException) { throw; }
             catch (Exception e) { throw new SqlErrorException(new ErrorResult { Number = 50000, Line = s.StartLine, Message = "The SQL Server stand-in cannot run this statement: " + e.Message }); }
             translations.AddOrUpdate(s, t);
@@ -387,11 +391,7 @@ namespace SqlServerStandIn
             var spec = ex.ExecuteSpecification;
             if (spec.ExecutableEntity is ExecutableStringList sl)
             {
-                var text = string.Concat(sl.Strings.Select(x => Convert.ToString(Eval(x, f).Value)));
-                var script = Parse(text);
-                var inner = new Frame();
-                try { foreach (var b in script.Batches) foreach (var st in b.Statements) Execute(st, inner, results); }
-                catch (ReturnSignal) { }
+                RunScript(string.Concat(sl.Strings.Select(x => Convert.ToString(Eval(x, f).Value))), results);
                 return;
             }
             var pr = (ExecutableProcedureReference)spec.ExecutableEntity;
@@ -405,8 +405,7 @@ namespace SqlServerStandIn
                 a.Value = new SqlVar(a.Value.Type, a.Value.Value); // a copy: the callee must not change the caller's variable
                 args.Add(a);
             }
-            var key = ProcKey(procName);
-            var (status, outs) = key == "sp_executesql" ? SpExecuteSql(args, results) : CallProc(key, args, results);
+            var (status, outs) = CallProc(ProcKey(procName), args, results);
             for (int i = 0; i < pr.Parameters.Count; i++)
                 if (pr.Parameters[i].IsOutput && pr.Parameters[i].ParameterValue is VariableReference vr)
                 {
@@ -435,6 +434,7 @@ namespace SqlServerStandIn
 
         (int, Dictionary<string, SqlVar>) CallProc(string key, List<Arg> args, List<SqlResult> results)
         {
+            if (key == "sp_executesql") return SpExecuteSql(args, results);
             var def = GetProc(key) ?? throw new SqlErrorException(2812, $"Could not find stored procedure '{key}'.");
             return RunBody(def.Name, def.Parameters, def.Body, args, results);
         }
@@ -556,12 +556,8 @@ namespace SqlServerStandIn
         /// <summary>PL/pgSQL for a function body's statements; T-SQL variables become quoted "@name" variables.</summary>
         void Compile(TSqlStatement s, StringBuilder code, List<string> locals)
         {
-            string Expr(string selectText, bool predicate)
-            {
-                var pg = TranslateSelect(selectText);
-                var sql = Regex.Replace(pg.Sql, @"\$(\d+)", m => QuoteIdent(pg.Variables[int.Parse(m.Groups[1].Value) - 1].ToLowerInvariant()));
-                return "(" + sql + ")" + (predicate ? " = 1" : "");
-            }
+            string Inline(PgStatement pg) => Regex.Replace(pg.Sql, @"\$(\d+)", m => QuoteIdent(pg.Variables[int.Parse(m.Groups[1].Value) - 1].ToLowerInvariant()));
+            string Expr(string selectText, bool predicate) => "(" + Inline(TranslateSelect(selectText)) + ")" + (predicate ? " = 1" : "");
             switch (s)
             {
                 case BeginEndBlockStatement b: foreach (var x in b.StatementList.Statements) Compile(x, code, locals); break;
@@ -594,9 +590,8 @@ namespace SqlServerStandIn
                     {
                         var pg = Translate(sel);
                         if (pg.AssignTo.Count == 0) throw new SqlErrorException(444, "Select statements included within a function cannot return data to a client.");
-                        var sql = Regex.Replace(pg.Sql, @"\$(\d+)", m => QuoteIdent(pg.Variables[int.Parse(m.Groups[1].Value) - 1].ToLowerInvariant()));
                         var targets = string.Join(", ", pg.AssignTo.Select(a => QuoteIdent(a.ToLowerInvariant())));
-                        code.Append($"SELECT * INTO {targets} FROM ({sql}) AS standin_s;\n");
+                        code.Append($"SELECT * INTO {targets} FROM ({Inline(pg)}) AS standin_s;\n");
                         break;
                     }
                 default: throw new SqlErrorException(50000, "The SQL Server stand-in cannot compile this statement in a function: " + s.GetType().Name);

@@ -38,19 +38,11 @@ namespace SqlServerStandIn
         public string Ucs2(int chars) { var s = Encoding.Unicode.GetString(b, Pos, chars * 2); Pos += chars * 2; return s; }
         public string Rest() => Ucs2((b.Length - Pos) / 2);
 
-        /// <summary>ALL_HEADERS (SQLBatch, RPC, TM_REQUEST): skipped; returns the transaction descriptor.</summary>
-        public long AllHeaders()
+        /// <summary>ALL_HEADERS (SQLBatch, RPC, TM_REQUEST): skipped.</summary>
+        public void AllHeaders()
         {
             int start = Pos, total = Int();
-            long descriptor = 0;
-            while (Pos < start + total)
-            {
-                int hstart = Pos, hlen = Int(); ushort htype = UShort();
-                if (htype == 2) descriptor = Long();
-                Pos = hstart + hlen;
-            }
             Pos = start + total;
-            return descriptor;
         }
 
         /// <summary>One RPC request: one or more calls separated by the batch flag.</summary>

@@ -12,7 +12,7 @@ namespace SqlServerStandIn
     public sealed class TdsWriter
     {
         public const byte Done = 0xFD, DoneProc = 0xFE, DoneInProc = 0xFF;
-        public const ushort DoneMore = 0x01, DoneError = 0x02, DoneInXact = 0x04, DoneCount = 0x10, DoneAttn = 0x20;
+        public const ushort DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttn = 0x20;
         public const ushort CmdSelect = 0xC1, CmdDml = 0xC3, CmdExec = 0xE0;
         /// <summary>LCID 0x0409, SQL_Latin1_General_CP1_CI_AS (sort id 52): code page 1252.</summary>
         public static readonly byte[] Collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
@@ -22,7 +22,6 @@ namespace SqlServerStandIn
         readonly BinaryWriter w;
         public TdsWriter() { w = new BinaryWriter(ms, Encoding.Unicode); }
         public byte[] ToArray() => ms.ToArray();
-        public long Length => ms.Length;
         public void Clear() => ms.SetLength(0);
 
         public void Byte(byte b) => w.Write(b);
@@ -81,7 +80,7 @@ namespace SqlServerStandIn
             foreach (var c in cols)
             {
                 Int(0);                                   // UserType
-                UShort(c.Nullable || IsNullableFamily(c.Type) ? 0x0001 : 0x0000);
+                UShort(0x0001);                           // nullable
                 TypeInfo(c);
                 BVarChar(c.Name ?? "");
             }
@@ -101,10 +100,6 @@ namespace SqlServerStandIn
         }
 
         // ---- TYPE_INFO and values ---------------------------------------------------------------
-
-        /// <summary>INTN/BITN/FLTN/MONEYN/DATETIMN are read as fixed types by the client when fNullable is clear.</summary>
-        static bool IsNullableFamily(SqlType t) => t is SqlType.Int or SqlType.BigInt or SqlType.SmallInt or SqlType.TinyInt
-            or SqlType.Bit or SqlType.Float or SqlType.Real or SqlType.Money or SqlType.DateTime;
 
         static bool IsPlp(ColumnInfo c) => c.Type == SqlType.NVarChar ? (c.MaxLength <= 0 || c.MaxLength > 4000) : (c.MaxLength <= 0 || c.MaxLength > 8000);
 

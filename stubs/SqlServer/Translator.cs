@@ -1,7 +1,6 @@
 // Stand-in for SQL Server (not the real product): translates one T-SQL statement (ScriptDom AST + its tokens) into PostgreSQL text.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text;
 using Microsoft.SqlServer.TransactSql.ScriptDom;
@@ -19,19 +18,7 @@ namespace SqlServerStandIn
     public static partial class TSqlTranslator
     {
         /// <summary>Translates one statement. Throws NotSupportedException for what the stand-in does not do.</summary>
-        public static PgStatement Translate(TSqlStatement statement, IList<TSqlParserToken> tokens)
-        {
-            if (tokens == null || statement.FirstTokenIndex < 0 || statement.LastTokenIndex >= tokens.Count)
-            {
-                // A statement built in code has no tokens: script it and parse it again.
-                new Sql160ScriptGenerator().GenerateScript(statement, out string text);
-                var script = (TSqlScript)new TSql160Parser(true).Parse(new StringReader(text), out var errors);
-                if (errors.Count > 0) throw new NotSupportedException(errors[0].Message);
-                statement = script.Batches[0].Statements[0];
-                tokens = script.ScriptTokenStream;
-            }
-            return new Translation(tokens).Run(statement);
-        }
+        public static PgStatement Translate(TSqlStatement statement) => new Translation(statement.ScriptTokenStream).Run(statement);
     }
 
     /// <summary>Token-level rewrite guided by the AST: edits replace the tokens of a fragment; the rest is copied.</summary>

@@ -16,8 +16,7 @@ namespace SqlServerStandIn
             if (f.CallTarget != null)
             {
                 if (f.CallTarget is not MultiPartIdentifierCallTarget mp) throw new NotSupportedException("method call " + f.FunctionName.Value);
-                On(f, () => string.Join(".", mp.MultiPartIdentifier.Identifiers.Select(i => Q(i.Value)).Append(Q(f.FunctionName.Value)))
-                    + Render(f.FunctionName.LastTokenIndex + 1, f.LastTokenIndex));
+                On(f, () => Renamed(f, string.Join(".", mp.MultiPartIdentifier.Identifiers.Select(i => Q(i.Value)).Append(Q(f.FunctionName.Value)))));
                 return;
             }
             string A(int i) => R(f.Parameters[i]);
@@ -184,7 +183,7 @@ namespace SqlServerStandIn
                 SqlDataTypeOption.VarChar or SqlDataTypeOption.NVarChar or SqlDataTypeOption.Char or SqlDataTypeOption.NChar
                     or SqlDataTypeOption.Text or SqlDataTypeOption.NText when !inCast => "citext",
                 SqlDataTypeOption.VarChar or SqlDataTypeOption.NVarChar => Len("varchar", 30),
-                SqlDataTypeOption.Char or SqlDataTypeOption.NChar => max ? "text" : Len("char", 30),
+                SqlDataTypeOption.Char or SqlDataTypeOption.NChar => Len("char", 30),
                 SqlDataTypeOption.Text or SqlDataTypeOption.NText or SqlDataTypeOption.Sql_Variant => "text",
                 SqlDataTypeOption.VarBinary or SqlDataTypeOption.Binary or SqlDataTypeOption.Image
                     or SqlDataTypeOption.Timestamp or SqlDataTypeOption.Rowversion => "bytea",

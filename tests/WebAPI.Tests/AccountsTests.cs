@@ -42,7 +42,7 @@ namespace WebAPI.Tests
             // full update renames the ledger account too; quick edit changes the party only
             a["Name"] = name + "C"; a["update"] = 0;
             Assert.Equal(name + "C", (string)Api.Post("api/account/add", a)["data"]["Name"]);
-            Api.Json(Api.Send(HttpMethod.Put, "api/account/edit/" + b["AccountMasterId"], new { Name = name + "D", MobileNo = "0300", Address = "Street 9" }));
+            Api.Put("api/account/edit/" + b["AccountMasterId"], new { Name = name + "D", MobileNo = "0300", Address = "Street 9" });
             JToken d = Search(name).Single(p => (string)p["Name"] == name + "D");
             Assert.Equal("0300", (string)d["MobileNo"]); Assert.Equal("Street 9", (string)d["Address"]);
             JToken ledger = Api.Get("api/account/getAccountsByTypeName?name=Customer&type=list")["data"];
@@ -50,7 +50,7 @@ namespace WebAPI.Tests
             Assert.Equal(name + "B", (string)ledger.Single(c => (string)c["ChildCode"] == (string)b["ChildCode"])["ChildName"]);
 
             // deactivate: gone from the list, its ledger account inactive; an unknown id is refused
-            Api.Json(Api.Send(HttpMethod.Delete, "api/account/delete?id=" + a["AccountMasterId"]));
+            Api.Delete("api/account/delete?id=" + a["AccountMasterId"]);
             Assert.Equal(new[] { name + "D" }, Search(name).Select(p => (string)p["Name"]));
             Assert.False((bool)Api.Get("api/account/getAccountsByTypeName?name=Customer&type=list")["data"].Single(c => (string)c["ChildCode"] == (string)a["ChildCode"])["IsActive"]);
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Delete, "api/account/delete?id=0").Status);
@@ -128,7 +128,7 @@ namespace WebAPI.Tests
             Assert.Equal("duplicate", (string)Api.Post("api/accountType/saveAccountType", t));
             Assert.Equal(name + "X", (string)Api.Get("api/accountType/getAccountType").Single(x => (int)x["AccountTypeId"] == (int)t["AccountTypeId"])["Name"]);
 
-            Assert.Equal("Successful", (string)Api.Json(Api.Send(HttpMethod.Delete, "api/accountType/delete?id=" + t["AccountTypeId"])));
+            Assert.Equal("Successful", (string)Api.Delete("api/accountType/delete?id=" + t["AccountTypeId"]));
             Assert.DoesNotContain(Api.Get("api/accountType/getAccountType"), x => (int)x["AccountTypeId"] == (int)t["AccountTypeId"]);
             Assert.Equal(HttpStatusCode.NotFound, Api.Send(HttpMethod.Delete, "api/accountType/delete?id=" + t["AccountTypeId"]).Status);
         }
@@ -145,7 +145,7 @@ namespace WebAPI.Tests
             Assert.Equal(2, (int)Api.Get($"api/account/getAccountsByTypeName?name={type}&type=count")["data"]);
 
             // the count takes active parties only, the list every ledger account of the type
-            Api.Json(Api.Send(HttpMethod.Delete, "api/account/delete?id=" + a["AccountMasterId"]));
+            Api.Delete("api/account/delete?id=" + a["AccountMasterId"]);
             Assert.Equal(1, (int)Api.Get($"api/account/getAccountsByTypeName?name={type}&type=count")["data"]);
             Assert.Equal(new[] { name + "A", name + "B" }, Api.Get($"api/account/getAccountsByTypeName?name={type}&type=list")["data"].Select(c => (string)c["ChildName"]));
             Assert.Equal("account not found", (string)Api.Get($"api/account/getAccountsByTypeName?name={type}X&type=count")["message"]);

@@ -16,10 +16,9 @@ namespace WebAPI.Tests
         public static readonly string Http = Environment.GetEnvironmentVariable("BACKEND_HTTP") ?? "http://127.0.0.1:8080/";
         public static readonly string Https = Environment.GetEnvironmentVariable("BACKEND_HTTPS") ?? "https://127.0.0.1:8443/";
         public const string User = "admin", Password = "Admin@12345";
-        static string token;
 
         /// <summary>Users log in first; that first login is also what makes the program create its database.</summary>
-        static Api() => token = (string)JObject.Parse(TokenResponse(Https, User, Password).Content.ReadAsStringAsync().Result)["access_token"];
+        static readonly string Token = (string)JObject.Parse(TokenResponse(Https, User, Password).Content.ReadAsStringAsync().Result)["access_token"];
 
         /// <summary>The start command makes a self-signed certificate, so any is accepted.</summary>
         static HttpClient Client() => new HttpClient(new HttpClientHandler
@@ -34,13 +33,11 @@ namespace WebAPI.Tests
                 ["grant_type"] = "password", ["username"] = user, ["password"] = password
             })).Result;
 
-        public static string Token => token;
-
         /// <summary>Sends a request with the bearer token (unless anonymous) and returns status and body.</summary>
-        public static (HttpStatusCode Status, string Body) Send(HttpMethod method, string path, object body = null, bool anonymous = false, string bearer = null)
+        public static (HttpStatusCode Status, string Body) Send(HttpMethod method, string path, object body = null, bool anonymous = false)
         {
             var request = new HttpRequestMessage(method, Http + path.TrimStart('/'));
-            if (!anonymous) request.Headers.Add("Authorization", "Bearer " + (bearer ?? Token));
+            if (!anonymous) request.Headers.Add("Authorization", "Bearer " + Token);
             if (body != null) request.Content = body as HttpContent ?? new StringContent(JsonConvert.SerializeObject(body), Encoding.UTF8, "application/json");
             using (var client = Client())
             {
@@ -51,6 +48,8 @@ namespace WebAPI.Tests
 
         public static JToken Get(string path, bool anonymous = false) => Json(Send(HttpMethod.Get, path, null, anonymous));
         public static JToken Post(string path, object body, bool anonymous = false) => Json(Send(HttpMethod.Post, path, body, anonymous));
+        public static JToken Put(string path, object body) => Json(Send(HttpMethod.Put, path, body));
+        public static JToken Delete(string path) => Json(Send(HttpMethod.Delete, path));
 
         /// <summary>The body as JSON; fails the test with the body when the call did not succeed.</summary>
         public static JToken Json((HttpStatusCode Status, string Body) r)

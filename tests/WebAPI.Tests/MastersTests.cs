@@ -10,7 +10,6 @@ namespace WebAPI.Tests
     public class MastersTests
     {
         static string Text(JToken t) => (string)t;
-        static JToken Delete(string path) => Api.Json(Api.Send(HttpMethod.Delete, path));
 
         /// <summary>One tag of the item through api/stocks/add (J21), with the given stones.</summary>
         static void TagStock(string itemName, string itemType, params object[] stones) =>
@@ -57,7 +56,7 @@ namespace WebAPI.Tests
             Assert.Equal("duplicate", Text(Api.Post("api/banks/add", new { BankId = idB, BankName = a, update = -1 })));
             Assert.Equal("SuccessfullUpdate", Text(Api.Post("api/banks/add", new { BankId = idA, BankName = a + "z", update = -1 })));
 
-            Assert.Equal("Successfull", Text(Delete("api/banks/delete?id=" + idA)));
+            Assert.Equal("Successfull", Text(Api.Delete("api/banks/delete?id=" + idA)));
             Assert.DoesNotContain(Api.Get("api/Banks/getBanks"), x => (int)x["BankId"] == idA);
             Assert.Equal(HttpStatusCode.NotFound, Api.Send(HttpMethod.Delete, "api/banks/delete?id=" + idA).Status);
         }
@@ -70,15 +69,15 @@ namespace WebAPI.Tests
             JToken bb = Api.Post("api/branch", new { name = b, address = "Street 2", phoneNo = "222" })["data"];
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Post, "api/branch", new { name = a }).Status);
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Put, "api/branch", new { id = (int)bb["id"], name = a }).Status);
-            Api.Json(Api.Send(HttpMethod.Put, "api/branch", new { id = (int)bb["id"], name = b + "x", address = "Street 3", phoneNo = "333" }));
+            Api.Put("api/branch", new { id = (int)bb["id"], name = b + "x", address = "Street 3", phoneNo = "333" });
             JToken list = Api.Get("api/branch", anonymous: true)["data"];
             Assert.Equal("Street 1", Text(list.Single(x => (int)x["id"] == (int)ba["id"])["address"]));
             Assert.Equal("Street 3", Text(list.Single(x => Text(x["name"]) == b + "x")["address"]));
 
-            Delete("api/branch/" + ba["id"]); Delete("api/branch/" + bb["id"]);
+            Api.Delete("api/branch/" + ba["id"]); Api.Delete("api/branch/" + bb["id"]);
             Assert.DoesNotContain(Api.Get("api/branch")["data"], x => (int)x["id"] == (int)ba["id"] || (int)x["id"] == (int)bb["id"]);
             // a deleted branch's name can be used again; an unknown id is refused
-            Api.Json(Api.Send(HttpMethod.Put, "api/branch", new { id = (int)bb["id"], name = a, deleteStatus = true }));
+            Api.Put("api/branch", new { id = (int)bb["id"], name = a, deleteStatus = true });
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Delete, "api/branch/0").Status);
         }
 
@@ -227,7 +226,7 @@ namespace WebAPI.Tests
             TagStock(n + "A", type);
             Assert.Equal(new[] { ab }, Api.Get("api/items/getItemsByType?type=" + type).Select(x => Text(x["Abbreviation"])));
 
-            Assert.Equal("Successful", Text(Delete("api/items/delete?id=" + b["ItemId"])));
+            Assert.Equal("Successful", Text(Api.Delete("api/items/delete?id=" + b["ItemId"])));
             Assert.DoesNotContain(Api.Get("api/items/getAllItems"), x => (int)x["ItemId"] == (int)b["ItemId"]);
             Assert.Equal(HttpStatusCode.NotFound, Api.Send(HttpMethod.Delete, "api/items/delete?id=" + b["ItemId"]).Status);
         }
@@ -257,8 +256,8 @@ namespace WebAPI.Tests
             Assert.Equal("SuccessfullUpdate", Text(Api.Post("api/karatMaster/add", b)));
             Assert.Equal(87.6m, (decimal)Api.Get("api/GetKaratMasters").Single(x => Text(x["KaratCode"]) == k + "C")["StandredPurity"]);
 
-            Assert.Equal("Succfull", Text(Delete("api/karatMaster/delete?id=" + b["KaratMasterId"])));
-            Assert.Equal("Invalid", Text(Delete("api/karatMaster/delete?id=" + b["KaratMasterId"])));
+            Assert.Equal("Succfull", Text(Api.Delete("api/karatMaster/delete?id=" + b["KaratMasterId"])));
+            Assert.Equal("Invalid", Text(Api.Delete("api/karatMaster/delete?id=" + b["KaratMasterId"])));
             Assert.Equal(new[] { k }, Api.Get("api/GetKaratMasters").Select(x => Text(x["KaratCode"])).Where(x => x.StartsWith(k)));
         }
 
@@ -315,8 +314,8 @@ namespace WebAPI.Tests
             // deletes; a second delete of the same id is "Invalid"
             foreach (var (what, id) in new[] { ("name", s2), ("color", colors[1]), ("cut", cuts[1]), ("clearity", clarities[1]), ("type", t2) })
             {
-                Assert.Equal("Successfull", Text(Delete($"api/stones/{what}?id={id}")));
-                Assert.Equal("Invalid", Text(Delete($"api/stones/{what}?id={id}")));
+                Assert.Equal("Successfull", Text(Api.Delete($"api/stones/{what}?id={id}")));
+                Assert.Equal("Invalid", Text(Api.Delete($"api/stones/{what}?id={id}")));
             }
             Assert.Empty(Api.Get("api/stones/getNameByType?id=" + t2));
             Assert.DoesNotContain(Api.Get("api/stones/type"), x => (int)x["StoneTypeId"] == t2);

@@ -1,4 +1,3 @@
-using System;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
@@ -45,7 +44,7 @@ namespace WebAPI.Tests
         /// </summary>
         static int NewOrder(JToken customer, decimal billInCash, decimal cashReceive)
         {
-            using (var cn = new SqlConnection(Environment.GetEnvironmentVariable("BACKEND_DB") ?? "Data Source=127.0.0.1,14330;Initial Catalog=Jewellery;User ID=sa;Password=standin"))
+            using (var cn = new SqlConnection(DAL.DALHelper.ConnectionString))
             using (var cmd = new SqlCommand(@"DECLARE @no int
 SELECT @no = ISNULL(MAX(OrderNo), 0) + 1 FROM Orders
 INSERT INTO Orders (OrderNo, OrderDate, DeliveryDate, BillNo, NetPrice, DiscountPerc, Discount, GoldDiscount, BillinCash, BillinGold, GoldPayment, CashPayment, CashReceive, Vat, GoldReceive, GoldBalance, Status, AccountNo, TotalQty, TotalMaking, PreviousCash, TotalPureWeight, TotalSilverWeight, TotalWeight, GoldPrice, TotalPrice, StonePrice, PreviousGold, AccountMasterId, CashBalance, BranchId, UserId)
@@ -62,8 +61,6 @@ SELECT @no", cn))
                 return (int)cmd.ExecuteScalar();
             }
         }
-
-        static JToken Ids(JToken list) => new JArray(list.Select(o => o["OrderNo"]));
 
         [Fact]
         public void J37_Orders()
@@ -96,7 +93,7 @@ SELECT @no", cn))
             Assert.Equal(no, (int)Api.Get($"api/voucher/getAccountBalances?code={customer["ChildCode"]}&childName=null&FormType=Sale")[3].Single()["OrderNo"]);
 
             // cancel: the order and its lines are Deleted, its vouchers no longer count; twice is refused
-            Assert.Contains("canceled", Api.Json(Api.Send(HttpMethod.Delete, "api/order/deleteOrder/" + no))["Message"].ToString());
+            Assert.Contains("canceled", Api.Delete("api/order/deleteOrder/" + no)["Message"].ToString());
             Assert.Equal(0m, Balance(customer["ChildCode"], "CASH"));
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Delete, "api/order/deleteOrder/" + no).Status);
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Get, "api/order/getOrder/" + no).Status);
@@ -132,16 +129,16 @@ SELECT @no", cn))
             object Deliver(decimal paid) => new { repairNo = no, status = "deliver", discount = 30, cashReceive = 430, CustDeliverSalesMens = salesman, RepairingDetails = new[] { new { LineItemId = l1 }, new { LineItemId = l2 } }, paymentVm = new { CurrencyDetails = new[] { new { Amount = paid } }, OnlineDetails = new object[0] } };
             Assert.Contains("items are repairing", Api.Send(HttpMethod.Put, "api/repairing/updateStatus", Deliver(300)).Body);
             object Collect(string line, decimal price) => new { repairNo = no, RepairingDetails = new[] { new { LineItemId = line, Qty = 1, RepairWeight = 5.6, Karat = "22K", ItemPrice = price, RepairCharges = 50, TotalPrice = price + 50, WorkerReceiveDate = "2026-01-15", SalesMenChildAccount = salesman } } };
-            Api.Json(Api.Send(HttpMethod.Put, "api/repairing/updateStatus", Collect(l1, 100)));
+            Api.Put("api/repairing/updateStatus", Collect(l1, 100));
             Assert.DoesNotContain(no, Api.Get("api/repairing/repairNoList?status=repaired").Value<JArray>("data").Select(n => (int)n));
-            Api.Json(Api.Send(HttpMethod.Put, "api/repairing/updateStatus", Collect(l2, 230)));
+            Api.Put("api/repairing/updateStatus", Collect(l2, 230));
             job = Api.Get($"api/repairing/repairDetailList?repairNo={no}&status=repaired")["data"];
             Assert.Equal("repaired", (string)job["Status"]);
             Assert.Equal(430m, (decimal)job["TotalPrice"]);
             Assert.Equal(2, job["RepairingDetails"].Count(d => (string)d["SalesMenChildAccount"]["ChildCode"] == (string)salesman["ChildCode"]));
 
             // delivery bills 430 to the customer, who pays 300 in cash: 130 stays owed
-            Assert.Equal("delivered", (string)Api.Json(Api.Send(HttpMethod.Put, "api/repairing/updateStatus", Deliver(300)))["data"]["Status"]);
+            Assert.Equal("delivered", (string)Api.Put("api/repairing/updateStatus", Deliver(300))["data"]["Status"]);
             Assert.Equal(130m, Balance(customer["ChildCode"], "CASH"));
             Assert.Equal(2, Api.Get($"api/repairing/repairDetailList?repairNo={no}&status=delivered")["data"]["RepairingDetails"].Count());
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Get, "api/repairing/repairDetailList?repairNo=-1").Status);
@@ -278,14 +275,14 @@ SELECT @no", cn))
             JObject employee = Party(4);
             string code = (string)employee["ChildCode"];
             object Salary(decimal fix, decimal given) => new { ChildAccount = employee, PaymentType = "Cash", FixedSalary = fix, ExtraHours = 2, HoursSalary = 500, ExtraDays = 1, DaysSalary = 1000, SalaryAmount = fix + 1500, SalaryGiven = given, SalaryDate = "2026-01-31", SalaryMonth = "January", Remarks = "", BranchId = 0, UserId = (string)employee["UserId"] };
-            Assert.Equal(0, (int)Api.Json(Api.Send(HttpMethod.Put, "api/voucher/generateSalary", Salary(30000, 0)))["status"]);
+            Assert.Equal(0, (int)Api.Put("api/voucher/generateSalary", Salary(30000, 0))["status"]);
             Assert.Equal(30000m, (decimal)Api.Get("api/dashboard/GetFixedSalary?childAccount=" + code)["fixedSalary"]);
-            Api.Json(Api.Send(HttpMethod.Put, "api/voucher/generateSalary", Salary(32000, 0)));
+            Api.Put("api/voucher/generateSalary", Salary(32000, 0));
             Assert.Equal(32000m, (decimal)Api.Get("api/Dashboard?childAccount=" + code));
             Assert.Equal(-62000m, Balance(code, "CASH"));
 
             // paying in cash settles it; an unknown employee has no fixed salary
-            Api.Json(Api.Send(HttpMethod.Put, "api/voucher/saveExtraSalaryHoursDays", Salary(30000, 62000)));
+            Api.Put("api/voucher/saveExtraSalaryHoursDays", Salary(30000, 62000));
             Assert.Equal(0m, Balance(code, "CASH"));
             Assert.Equal(0m, (decimal)Api.Get("api/dashboard/GetFixedSalary?childAccount=none")["fixedSalary"]);
             Assert.Equal(HttpStatusCode.InternalServerError, Api.Send(HttpMethod.Put, "api/voucher/saveExtraSalaryHoursDays", new { PaymentType = "Cash", ChildAccount = new { ChildCode = "none" }, FixedSalary = 1, ExtraHours = 0, HoursSalary = 0, ExtraDays = 0, DaysSalary = 0, SalaryAmount = 1, SalaryGiven = 1, SalaryDate = "2026-01-31", SalaryMonth = "January" }).Status);

@@ -154,7 +154,7 @@ namespace WebAPI.Tests
                 SaleLine(tags[0], 4, 80000), SaleLine(tags[1], 2, 40000)))["val"];
             Assert.Equal(100000m, Balance(cust.Code));
 
-            var d = Api.Json(Api.Send(HttpMethod.Delete, $"api/sale/deleteSale?SaleNo={no}&Remarks=wrong&BranchId=0"));
+            var d = Api.Delete($"api/sale/deleteSale?SaleNo={no}&Remarks=wrong&BranchId=0");
             Assert.Equal("Deleted", (string)d["Status"]);
             Assert.Equal(0m, Balance(cust.Code));
             Assert.Empty(Api.Get("api/sale/saleTagList?code=" + cust.Code));

@@ -362,8 +362,8 @@ namespace WebAPI.Tests
             Assert.Equal(2, Pending().Length);
             Assert.Equal(7.25m, (decimal)second["GoldForMelting"]);
 
-            var done = Api.Json(Api.Send(HttpMethod.Put, "api/stocks/galaiupdate/" + second["GaiaiId"],
-                new { GoldForMelting = 7.25m, Loss = 0.25m, BarWeight = 7m, TotalPureWeight = 6.42m, Desciption = "melted" }));
+            var done = Api.Put("api/stocks/galaiupdate/" + second["GaiaiId"],
+                new { GoldForMelting = 7.25m, Loss = 0.25m, BarWeight = 7m, TotalPureWeight = 6.42m, Desciption = "melted" });
             Assert.Equal("Galai data updated successfully.", (string)done);
             Assert.Equal(new[] { bill }, Pending().Select(g => (int)g["BillNo"]));
             Assert.Equal(HttpStatusCode.NotFound, Api.Send(HttpMethod.Put, "api/stocks/galaiupdate/0", new { Loss = 1 }).Status);
