@@ -214,7 +214,7 @@ SELECT @no - 1 AS StockNo");
             Assert.Equal("Report: StockDamage.rpt Parameters @ItemId = 3 @DFrom = 2026-01-01 @DTo = 2026-12-31 @DesignNo = D1 @WeightFrom = 0 @WeightTo = 9 @BranchId = 1", Pdf($"Rpt/Stock.aspx?selectionType=stockDamage&item=3&designNo=D1&toWeight=9&{Dates}"));
             Assert.Equal("Report: CompleteStockKarat_ItemRpt.rpt Parameters @karat = 22 @ItemId = 3 @BranchId = 1", Pdf("Rpt/Stock.aspx?selectionType=completeStockKarat&karat=22&item=3&branchId=1"));
             Assert.Equal("Report: StockSummary.rpt Parameters @Karat = 22 @DFrom = 2026-01-01 @DTo = 2026-12-31 @BranchId = 1", Pdf($"Rpt/Stock.aspx?selectionType=completeStockSummary&karat=22&{Dates}"));
-            Assert.Equal("Report: StockEdit.rpt Parameters @TagNo = 123abc @BranchId = 1", Pdf("Rpt/Stock.aspx?selectionType=stockEdit&branchId=1"));
+            Assert.Equal("Report: StockEdit.rpt Parameters @TagNo = EDT0042 @BranchId = 1", Pdf("Rpt/Stock.aspx?selectionType=stockEdit&TagNo=EDT0042&branchId=1"));
             Assert.Equal("Report: StockCheck.rpt Parameters @ScanId = 4 @ItemId = 3 @RackNo = 2 @BranchId = 1", Pdf("Rpt/Stock.aspx?selectionType=stockCheck&ScanNo=4&item=3&rackNo=2&branchId=1"));
 
             // the card and the history show the rows of a tag made and sold through the jobs

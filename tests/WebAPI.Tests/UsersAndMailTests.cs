@@ -117,7 +117,9 @@ namespace WebAPI.Tests
             Assert.Equal("Success", users.changePassword(new PasswordChange { Id = u.Id, Password = "Second#2" }));
             Assert.NotNull(users.LogIn(email, "Second#2"));
             Assert.Null(users.LogIn(email, "First#1"));
-            Assert.Contains("Subject: Password changed", Mail("X-Receiver: " + email));
+            string changed = Mail("X-Receiver: " + email);
+            Assert.Contains("Subject: Password changed", changed);
+            Assert.DoesNotContain("$2", changed);   // no BCrypt hash in the mail
 
             // back-up requests: two products of a role no other test uses
             var backups = new BackUpControl();

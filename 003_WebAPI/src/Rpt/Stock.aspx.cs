@@ -205,7 +205,7 @@ namespace WebAPI.Rpt
                     reportPath = Server.MapPath("~/Reports/Stock/StockEdit.rpt");
                     ExportCrystalReport(reportPath, rpt =>
                     {
-                        rpt.SetParameterValue("@TagNo", "123abc");
+                        rpt.SetParameterValue("@TagNo", tagNo);
                         rpt.SetParameterValue("@BranchId", Convert.ToInt32(DALHelper.isBranch) > 0 ? BranchId : 1);
                     }, "CompleteStockKarat_ItemRpt");
                     break;
