@@ -45,8 +45,9 @@ if ! up $SMTP_PORT; then
 fi
 
 # 4. The web app under fastcgi-mono-server4, behind nginx; with the picture folders a deployed site
-#    carries (uploads land in ~/Temp, tagged stock pictures in ~/Image)
-mkdir -p "$root/003_WebAPI/src/Temp" "$root/003_WebAPI/src/Image/Purchase"
+#    carries (uploads land in ~/Temp, tagged stock pictures in ~/Image); nginx serves a copy of the gold-price page
+mkdir -p "$root/003_WebAPI/src/Temp" "$root/003_WebAPI/src/Image/Purchase" "$run/gold"
+cp "$root/stubs/GoldPrice/index.html" "$run/gold/"
 if ! up $FCGI_PORT; then
   cd "$root/003_WebAPI/src"
   setsid nohup fastcgi-mono-server4 --applications=/:"$root/003_WebAPI/src" \

@@ -21,8 +21,6 @@ namespace BusinesEntities
         [DecimalPrecision(18, 3)]
         public decimal Amount { get; set; }
         public string Remarks { get; set; }
-        public int ChequeNumber { get; set; }
-        public DateTime ChequeDate { get; set; }
         public DateTime Date { get; set; }
         public string ConvertType { get; set; }
         public string Vno { get; set; }

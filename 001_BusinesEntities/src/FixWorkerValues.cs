@@ -16,12 +16,6 @@ namespace BusinesEntities
         public decimal WastePercent { get; set; }
 
         [DecimalPrecision(18, 3)]
-        public decimal WastePerGram { get; set; }
-
-        [DecimalPrecision(18, 3)]
-        public decimal MakingPercent { get; set; }
-
-        [DecimalPrecision(18, 3)]
         public decimal MakingPerGram { get; set; }
 
         [DecimalPrecision(18, 3)]

@@ -21,18 +21,10 @@ namespace BusinesEntities
         public DateTime CreatedOn { get; set; }
 
         [DecimalPrecision(18, 3)]
-        public decimal MakingTola { get; set; }
-
-        [DecimalPrecision(18, 3)]
         public decimal Cheejad { get; set; }
-        public bool isMaking { get; set; }
-        public bool isCheejad { get; set; }
 
         [DecimalPrecision(18, 3)]
         public decimal TotalPure { get; set; }
-
-        [DecimalPrecision(18, 3)]
-        public decimal TotalCash { get; set; }
 
         [DecimalPrecision(18, 3)]
         public decimal TotalMaking { get; set; }
@@ -94,12 +86,6 @@ namespace BusinesEntities
 
         [DecimalPrecision(18, 3)]
         public decimal ReceiveTotalConvertedPure { get; set; }
-
-        [DecimalPrecision(18, 3)]
-        public decimal GivenTotalStonePrice { get; set; }
-
-        [DecimalPrecision(18, 3)]
-        public decimal ReceiveTotalStonePrice { get; set; }
         public string Description { get; set; }
         public int BranchId { get; set; }
         public string UserId { get; set; }

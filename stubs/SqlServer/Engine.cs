@@ -51,7 +51,6 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
         bool noCount;
         long rowCount;
         long? identity;
-        int lastError;
 
         public PgSession(string npgsqlConnectionString)
         {
@@ -194,7 +193,7 @@ CREATE OR REPLACE FUNCTION dbo.""__standin_lastval""() RETURNS bigint LANGUAGE p
         public void Reset()
         {
             if (tranCount > 0) { tranCount = 0; Exec("ROLLBACK"); }
-            noCount = false; rowCount = 0; identity = null; lastError = 0;
+            noCount = false; rowCount = 0; identity = null;
             if (db != loginDb || pendingDb) Connect(loginDb);
             else Exec("DISCARD TEMP");
         }

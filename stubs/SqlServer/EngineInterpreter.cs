@@ -70,9 +70,9 @@ namespace SqlServerStandIn
         void Run(List<SqlResult> results, Action body)
         {
             currentProc = "";
-            try { body(); lastError = 0; }
-            catch (SqlErrorException e) { lastError = e.Error.Number; results.Add(e.Error); }
-            catch (Exception e) when (e is not ReturnSignal) { lastError = 50000; results.Add(new ErrorResult { Message = e.Message, Procedure = currentProc }); }
+            try { body(); }
+            catch (SqlErrorException e) { results.Add(e.Error); }
+            catch (Exception e) when (e is not ReturnSignal) { results.Add(new ErrorResult { Message = e.Message, Procedure = currentProc }); }
         }
 
         /// <summary>Runs T-SQL text (a batch, or EXEC of a string) in a new scope.</summary>
@@ -163,12 +163,6 @@ namespace SqlServerStandIn
             {
                 case "@@rowcount": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, (int)rowCount);
                 case "@@identity": return new SqlVar(new ColumnInfo { Type = SqlType.Decimal, Precision = 38, Scale = 0 }, (decimal?)identity);
-                case "@@error": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, lastError);
-                case "@@trancount": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, tranCount);
-                case "@@fetch_status": return new SqlVar(new ColumnInfo { Type = SqlType.Int }, 0);
-                case "@@spid": return new SqlVar(new ColumnInfo { Type = SqlType.SmallInt }, (short)(conn?.ProcessID ?? 0));
-                case "@@servername": return new SqlVar(new ColumnInfo { Type = SqlType.NVarChar }, "localhost");
-                case "@@version": return new SqlVar(new ColumnInfo { Type = SqlType.NVarChar }, "Microsoft SQL Server 2016 (SP1) - 13.0.4001.0 (stand-in on PostgreSQL)");
             }
             if (f.Vars.TryGetValue(name, out var v)) return v;
             throw new SqlErrorException(137, $"Must declare the scalar variable \"{name}\".");
@@ -304,7 +298,7 @@ namespace SqlServerStandIn
                     try { foreach (var x in tc.TryStatements.Statements) Execute(x, f, results); }
                     catch (SqlErrorException e)
                     {
-                        lastCaught = e.Error; lastError = e.Error.Number;
+                        lastCaught = e.Error;
                         foreach (var x in tc.CatchStatements.Statements) Execute(x, f, results);
                     }
                     return;

@@ -10,7 +10,7 @@ namespace SqlServerStandIn
     public sealed class PgStatement
     {
         public string Sql = "";                          // PostgreSQL text; $1..$n stand for Variables[0..n-1]; "" = nothing to run
-        public List<string> Variables = new();           // T-SQL variables referenced, lower-case with '@' (also @@rowcount, @@identity, @@error)
+        public List<string> Variables = new();           // T-SQL variables referenced, lower-case with '@' (also @@rowcount, @@identity)
         public List<string> AssignTo = new();            // SELECT @a = x, @b = y ... → target variable per result column
         public bool ReturnsRows;                         // the statement sends a result set to the client
     }

@@ -31,28 +31,15 @@ namespace SqlServerStandIn
                 "NEWID" => () => "gen_random_uuid()",
                 "SCOPE_IDENTITY" => () => Var("@@identity"),
                 "LEN" => () => "length(rtrim(" + T(0) + "))",
-                "DATALENGTH" => () => "octet_length(" + T(0) + ")",
                 "CHARINDEX" => () => "dbo.charindex(" + T(0) + ", " + T(1) + (f.Parameters.Count > 2 ? ", " + A(2) : "") + ")",
                 "PATINDEX" => () => "dbo.patindex(" + T(0) + ", " + T(1) + ")",
                 "STUFF" => () => "overlay(" + T(0) + " placing " + T(3) + " from " + A(1) + " for " + A(2) + ")",
-                "REPLICATE" => () => "repeat(" + T(0) + ", " + A(1) + ")",
-                "SPACE" => () => "repeat(' ', " + A(0) + ")",
-                "CHAR" or "NCHAR" => () => "chr(" + A(0) + ")",
-                "UNICODE" => () => "ascii(" + A(0) + ")",
-                "SQUARE" => () => "power(" + A(0) + ", 2)",
                 "ROUND" when f.Parameters.Count == 3 => () => "(CASE WHEN " + A(2) + " = 0 THEN round(" + A(0) + ", " + A(1) + ") ELSE trunc(" + A(0) + ", " + A(1) + ") END)",
                 "YEAR" or "MONTH" or "DAY" => () => "dbo.datepart('" + name.ToLowerInvariant() + "', " + A(0) + ")",
                 "DATEPART" => () => "dbo.datepart(" + Part(0) + ", " + A(1) + ")",
                 "DATEADD" => () => "dbo.dateadd(" + Part(0) + ", " + A(1) + ", " + A(2) + ")",
-                "DATEDIFF" or "DATEDIFF_BIG" => () => "dbo.datediff(" + Part(0) + ", " + A(1) + ", " + A(2) + ")",
-                "EOMONTH" => () => "CAST(date_trunc('month', " + A(0) + ") + interval '1 month - 1 day' AS date)",
-                "DATEFROMPARTS" => () => "make_date(" + A(0) + ", " + A(1) + ", " + A(2) + ")",
                 "COUNT" => () => "CAST(" + Renamed(f, "count") + " AS integer)",   // SQL Server's COUNT is int
-                "COUNT_BIG" => () => Renamed(f, "count"),
                 "SUM" => () => Renamed(f, "dbo.tsum"),                                // int stays int
-                "STRING_AGG" => () => "string_agg(" + T(0) + ", " + A(1)
-                    + (f.WithinGroupClause != null ? " " + R(f.WithinGroupClause.OrderByClause) : "") + ")" + (f.OverClause != null ? " " + R(f.OverClause) : ""),
-                "ISNUMERIC" => () => "dbo.isnumeric(" + T(0) + ")",
                 "SERVERPROPERTY" => () => "dbo.serverproperty(" + A(0) + ")",
                 "DB_ID" => () => f.Parameters.Count == 0 ? "(SELECT oid::integer FROM pg_database WHERE datname = current_database())" : "dbo.db_id(" + A(0) + ")",
                 "DB_NAME" => () => "current_database()",
@@ -62,7 +49,7 @@ namespace SqlServerStandIn
             On(f, gen);
         }
 
-        /// <summary>DATEADD/DATEDIFF/DATEPART part name, SQL Server's abbreviations spelt out.</summary>
+        /// <summary>DATEADD/DATEPART part name, SQL Server's abbreviations spelt out.</summary>
         string DatePart(ScalarExpression e)
         {
             string p = e switch
@@ -93,9 +80,6 @@ namespace SqlServerStandIn
         public override void Visit(LeftFunctionCall f) => On(f, () => "left(CAST(" + R(f.Parameters[0]) + " AS text), " + R(f.Parameters[1]) + ")");
         public override void Visit(RightFunctionCall f) => On(f, () => "right(CAST(" + R(f.Parameters[0]) + " AS text), " + R(f.Parameters[1]) + ")");
 
-        public override void Visit(IIfCall f) => On(f, () =>
-            "(CASE WHEN " + R(f.Predicate) + " THEN " + R(f.ThenExpression) + " ELSE " + R(f.ElseExpression) + " END)");
-
         public override void Visit(ParameterlessCall f) => On(f, () => f.ParameterlessCallType switch
         {
             ParameterlessCallType.CurrentTimestamp => "LOCALTIMESTAMP",
@@ -105,7 +89,6 @@ namespace SqlServerStandIn
         public override void Visit(CastCall f) => On(f, () => Cast(R(f.Parameter), f.DataType, null));
         public override void Visit(ConvertCall f) => On(f, () => Cast(R(f.Parameter), f.DataType, f.Style));
         public override void Visit(TryCastCall f) => On(f, () => "dbo.try_cast(CAST(" + R(f.Parameter) + " AS text), NULL::" + PgType(f.DataType, true) + ")");
-        public override void Visit(TryConvertCall f) => On(f, () => "dbo.try_cast(CAST(" + R(f.Parameter) + " AS text), NULL::" + PgType(f.DataType, true) + ")");
 
         string Cast(string value, DataTypeReference type, ScalarExpression? style)
         {

@@ -88,19 +88,6 @@ SELECT d + CASE part
   WHEN 'millisecond' THEN make_interval(secs => trunc(n) / 1000)
   ELSE make_interval(days => trunc(n)::integer) END $$;
 
--- DATEDIFF counts boundaries crossed, as SQL Server does.
-CREATE OR REPLACE FUNCTION dbo.datediff(part text, a timestamp, b timestamp) RETURNS integer LANGUAGE sql IMMUTABLE AS $$
-SELECT CASE part
-  WHEN 'year' THEN (extract(year FROM b) - extract(year FROM a))::integer
-  WHEN 'quarter' THEN ((extract(year FROM b) * 4 + extract(quarter FROM b)) - (extract(year FROM a) * 4 + extract(quarter FROM a)))::integer
-  WHEN 'month' THEN ((extract(year FROM b) * 12 + extract(month FROM b)) - (extract(year FROM a) * 12 + extract(month FROM a)))::integer
-  WHEN 'week' THEN ((b::date - extract(dow FROM b)::integer) - (a::date - extract(dow FROM a)::integer)) / 7
-  WHEN 'hour' THEN ((extract(epoch FROM date_trunc('hour', b)) - extract(epoch FROM date_trunc('hour', a))) / 3600)::integer
-  WHEN 'minute' THEN ((extract(epoch FROM date_trunc('minute', b)) - extract(epoch FROM date_trunc('minute', a))) / 60)::integer
-  WHEN 'second' THEN (extract(epoch FROM date_trunc('second', b)) - extract(epoch FROM date_trunc('second', a)))::integer
-  WHEN 'millisecond' THEN ((extract(epoch FROM date_trunc('milliseconds', b)) - extract(epoch FROM date_trunc('milliseconds', a))) * 1000)::integer
-  ELSE b::date - a::date END $$;
-
 -- CONVERT with a date style: to text / from text.
 CREATE OR REPLACE FUNCTION dbo.conv_str(timestamp, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1, $2)';
 CREATE OR REPLACE FUNCTION dbo.conv_str(date, text) RETURNS text LANGUAGE sql IMMUTABLE AS 'SELECT to_char($1::timestamp, $2)';
@@ -148,9 +135,6 @@ BEGIN
   RETURN t;
 EXCEPTION WHEN others THEN RETURN NULL;
 END $$;
-
-CREATE OR REPLACE FUNCTION dbo.isnumeric(text) RETURNS integer LANGUAGE sql IMMUTABLE AS
- 'SELECT CASE WHEN $1 ~ ''^\s*[-+]?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?\s*$'' THEN 1 ELSE 0 END';
 
 -- What EF asks the server about itself.
 CREATE OR REPLACE FUNCTION dbo.serverproperty(text) RETURNS text LANGUAGE sql IMMUTABLE AS $$

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -161,8 +162,27 @@ namespace WebAPI.Tests
         [Fact]
         public void J09_ForeignCustomers()
         {
-            // No job writes CartonieTable (it belongs to another product's schema): the query runs and finds nothing.
-            Assert.Empty(Api.Get("api/dashboard/GetCustomers?val=0&search=" + Api.Unique("Cust"))["list"]);
+            // No job writes CartonieTable (another front end does): one customer is written with the rows it joins.
+            string code = Api.Unique("CT");
+            using (var cn = new SqlConnection(DAL.DALHelper.ConnectionString))
+            using (var cmd = new SqlCommand(@"DECLARE @cur int, @cty int, @veh int
+INSERT INTO Currencies (CurrencyName) VALUES ('Omani Rial') SET @cur = SCOPE_IDENTITY()
+INSERT INTO Country (CountryName) VALUES ('Oman') SET @cty = SCOPE_IDENTITY()
+INSERT INTO VehicleCompanyDetail (company, model, VehiclePlate, CapacityType) VALUES ('Isuzu', 'NPR', @code, '3 t') SET @veh = SCOPE_IDENTITY()
+INSERT INTO Driver (driver_code, Name, Branch_id) VALUES (@code, 'Salim', 1)
+INSERT INTO ExtraSalaryDetails (ChildCode, FixedSalary, Klometers, Comission) VALUES (@code, 300, 1200, 5)
+INSERT INTO CartonieTable (Account_ParentCode, Account_ParentName, Account_ChildCode, Account_ChildName, Currency_Id, Currency_Code, Country_Id, Reg_date, Phone, Cell, Email, Address, Driver_code, VehicleCompanyDetail_id, Branch_id)
+VALUES ('1-002', 'Customers', @code, 'Cartonie', @cur, 'OMR', @cty, '2026-03-05', '24', '99', 'c@example.test', 'Muscat', @code, @veh, 1)", cn))
+            {
+                cmd.Parameters.AddWithValue("@code", code);
+                cn.Open();
+                cmd.ExecuteNonQuery();
+            }
+            JToken c = Api.Get("api/dashboard/GetCustomers?val=0&search=" + code)["list"].Single();
+            Assert.Equal(new[] { code, "Cartonie", "OMR", "05-03-2026", "Salim", "Oman", "Omani Rial" },
+                new[] { "Account_Code", "Account_Name", "Currency_Code", "Reg_date", "driverName", "country", "currency" }.Select(k => (string)c[k]));
+            Assert.Equal(new[] { 300m, 1200m, 5m }, new[] { "CFixedSalary", "CKlometers", "CCommission" }.Select(k => (decimal)c["Curreny"][k]));
+            Assert.Equal(new[] { "Isuzu", "NPR", code, "3 t" }, new[] { "Company", "VehicleModel", "VehilclePlate", "VehicleCapacity" }.Select(k => (string)c["vehicle"][k]));
         }
     }
 }

@@ -42,7 +42,7 @@ namespace WebAPI.Tests
         /// No job of the program creates an order (orders come from another front end), so the
         /// test writes one pending order with two lines straight into the stand-in.
         /// </summary>
-        static int NewOrder(JToken customer, decimal billInCash, decimal cashReceive)
+        internal static int NewOrder(JToken customer, decimal billInCash, decimal cashReceive)
         {
             using (var cn = new SqlConnection(DAL.DALHelper.ConnectionString))
             using (var cmd = new SqlCommand(@"DECLARE @no int
@@ -157,7 +157,7 @@ SELECT @no", cn))
             WorkerDealingDeleteDetails = new object[0]
         };
 
-        /// <summary>Records a dealing (WD06) and returns its DealingId, read back as the latest one of the worker.</summary>
+        /// <summary>Records a dealing (POST api/Workerdealing/addWorkerDealing) and returns its DealingId, read back as the latest one of the worker.</summary>
         static int AddDealing(object dealing)
         {
             Assert.Equal("Successfully Saved", (string)Api.Post("api/Workerdealing/addWorkerDealing", dealing)["message"]);

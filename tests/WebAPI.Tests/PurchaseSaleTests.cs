@@ -203,7 +203,7 @@ namespace WebAPI.Tests
 
         // ------------------------------------------------------------------ helpers
 
-        /// <summary>A new party account (AC03) with its ledger account.</summary>
+        /// <summary>A new party account (api/account/add) with its ledger account.</summary>
         static (string Code, int Id, string Name) Party(string prefix, int typeId, string typeName, int headCode)
         {
             string name = Api.Unique(prefix);

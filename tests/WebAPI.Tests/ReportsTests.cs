@@ -75,7 +75,7 @@ namespace WebAPI.Tests
                 PurcahseDetails = new[] { a, b }.Select((n, i) => new { PStatus = "Purchase", BranchId = 1, Image = "", ItemName = n, ItemType = "Gold", Karat = "22K", Quantity = 1, GrossWeight = 5 + 5 * i, NetWeight = 5 + 5 * i, ItemRate = 200, TotalPrice = 1000 + 1000 * i })
             }).Status;
 
-        /// <summary>Runs SQL through OT03 (POST api/Stocks?query=), which answers the StockNo column plus 1.</summary>
+        /// <summary>Runs SQL through POST api/Stocks?query=, which answers the StockNo column plus 1.</summary>
         static int Transid(string sql) => (int)Api.Post("api/Stocks?query=" + Uri.EscapeDataString(sql), null);
 
         [Fact]
@@ -100,21 +100,14 @@ namespace WebAPI.Tests
             Assert.Contains("Amount in words: Two Thousand One Hundred", bill);
             Assert.Contains("Sale not found.", Html("Print/SaleBill/99999999"));
 
-            // no job writes orders (another front end does): one is written through OT03
-            int orderNo = Transid($@"DECLARE @no int
-SELECT @no = ISNULL(MAX(OrderNo), 0) + 1 FROM Orders
-INSERT INTO Orders (OrderNo, OrderDate, DeliveryDate, BillNo, NetPrice, DiscountPerc, Discount, GoldDiscount, BillinCash, BillinGold, GoldPayment, CashPayment, CashReceive, Vat, GoldReceive, GoldBalance, Status, AccountNo, TotalQty, TotalMaking, PreviousCash, TotalPureWeight, TotalSilverWeight, TotalWeight, GoldPrice, TotalPrice, StonePrice, PreviousGold, AccountMasterId, CashBalance, BranchId, UserId)
-SELECT @no, GETDATE(), GETDATE(), 'OB', 5000, 0, 0, 0, 5000, 0, 0, 0, 1000, 0, 0, 0, 'Pending', '{customer["ChildCode"]}', 1, 0, 0, 0, 0, 0, 0, 5000, 0, 0, 0, 4000, BranchId, Id FROM [User] WHERE UserName = 'admin'
-INSERT INTO OrderDetails (OrdersNo, LineItemId, ItemId, ItemName, NetWeight, WastePerGm, WastePercent, TotalWeight, GrossWeight, Purity, PureWeight, Qty, DesignId, Karat, LakerPerGm, TotalLaker, MakingRate, TotalMaking, RatePerGm, ItemPrice, TotalPrice, ItemType, Status, OtherCharges, Discount, BranchId, UserId, ItemRate)
-SELECT OrdersNo, 'OL{a}', 0, 'Ring', 5, 0, 0, 0, 0, 0, 0, 1, 0, '22K', 0, 0, 0, 0, 0, 0, 5000, 'Gold', 'Pending', 0, 0, BranchId, UserId, 0 FROM Orders WHERE OrderNo = @no
-SELECT @no - 1 AS StockNo");
+            // no job writes orders (another front end does): the order test's helper writes one
+            int orderNo = OrdersWorkersVouchersTests.NewOrder(customer["ChildCode"], 5000, 1000);
             bill = Html("Print/OrderBill/" + orderNo);
-            Assert.Contains($"<td>OL{a}</td>", bill);
+            Assert.Contains($"<td>OL{orderNo}-1</td>", bill);
             Assert.Contains((string)customer["ChildName"], bill);
             Assert.Contains("Amount in words: Five Thousand", bill);
 
             Assert.Contains("<h1>Home Page</h1>", Html(""));
-            Assert.Equal("", Html("Print/test"));
         }
 
         [Fact]

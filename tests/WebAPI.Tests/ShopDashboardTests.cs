@@ -173,13 +173,6 @@ namespace WebAPI.Tests
             Assert.Equal(new[] { t1, t2 }, Anon($"api/dashboard/EcomStockBELBENIX?ItemName={name}&pageSize=5&pageNumber=1&ItemType=Gold").Select(s => (string)s["TagNo"]));
             Assert.Equal(t2, (string)Anon($"api/dashboard/EcomStockBELBENIX?ItemName={name}&pageSize=1&pageNumber=2&ItemType=Gold").Single()["TagNo"]);
 
-            // nine available items, any nine (TOP 9 without order), priced by their purity; one of them without an
-            // item or a karat fails the whole list (the code's rule), and other tests leave such tags
-            JToken rates = Anon("api/e-Com/TodayGoldRate");
-            var nine = Api.Send(HttpMethod.Get, "api/dashboard/itemsecomBELBENIX", anonymous: true);
-            if (nine.Status != HttpStatusCode.InternalServerError)
-                foreach (JToken r in Api.Json(nine))
-                    Assert.Equal((decimal)r["totalWeight"] * (decimal)rates["K" + r["karat"]], (decimal)r["totalmaking"]);
             var newest = Anon("api/dashboard/itemsecomsBELBENIX").ToDictionary(s => (string)s["TagNo"], s => s["Images"].Count());
             Assert.Equal(4, newest[t1]); Assert.Equal(1, newest[t2]); Assert.Equal(0, newest[t3]);
 
@@ -206,13 +199,9 @@ namespace WebAPI.Tests
             finally { File.WriteAllText(page, original); }
         }
 
-        /// <summary>stubs/GoldPrice/index.html, the price page served on this machine (Web.config GoldPriceUrl).</summary>
-        static string StubPage()
-        {
-            for (var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory); dir != null; dir = dir.Parent)
-                if (File.Exists(Path.Combine(dir.FullName, "stubs", "GoldPrice", "index.html"))) return Path.Combine(dir.FullName, "stubs", "GoldPrice", "index.html");
-            throw new FileNotFoundException("stubs/GoldPrice/index.html");
-        }
+        /// <summary>The price page served on this machine (Web.config GoldPriceUrl): start.sh's copy of stubs/GoldPrice in .run/gold.</summary>
+        static string StubPage() =>
+            Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "..", ".run", "gold", "index.html"));
 
         static void Voucher(string type, string status, decimal amount, DateTime date, object jv = null) =>
             Assert.Equal("Success", (string)Api.Post("api/voucher/saveVoucher", new

@@ -243,11 +243,11 @@ namespace WebAPI.Tests
             using (var cn = new SqlConnection(DAL.DALHelper.ConnectionString))
             {
                 cn.Open();
-                List<object[]> Rows(string sql)
+                List<object[]> Rows(string sql, object p0 = null)
                 {
                     using (var cmd = new SqlCommand(sql, cn))
                     {
-                        cmd.Parameters.AddWithValue("@t1", tags[0]); cmd.Parameters.AddWithValue("@t2", tags[1]);
+                        cmd.Parameters.AddWithValue("@p0", p0 ?? DBNull.Value); cmd.Parameters.AddWithValue("@t1", tags[0]); cmd.Parameters.AddWithValue("@t2", tags[1]);
                         cmd.Parameters.AddWithValue("@phone", phone); cmd.Parameters.AddWithValue("@no", saleNo);
                         using (var r = cmd.ExecuteReader())
                         {
@@ -264,10 +264,10 @@ namespace WebAPI.Tests
                     "WHERE S.SaleNo = @no AND U.UserName = 'shopuser01' AND S.AccountNo IN (SELECT ChildCode FROM AccountMasters WHERE MobileNo = @phone)").Single();
                 Assert.Equal(new object[] { "Pending", customer[1], customer[0], 35190m, 2m }, sale.Skip(1));
                 // lines: price rounded down to the thousand plus making
-                var lines = Rows("SELECT TagNo, TotalPrice, SaleType FROM SalesDetails WHERE SalesNo = " + sale[0] + " ORDER BY TagNo");
+                var lines = Rows("SELECT TagNo, TotalPrice, SaleType FROM SalesDetails WHERE SalesNo = @p0 ORDER BY TagNo", sale[0]);
                 Assert.Equal(new[] { tags[0] + " 12500.000 e-Sale", tags[1] + " 22500.000 e-Sale" }, lines.Select(l => string.Join(" ", l)));
                 // vouchers e-SAV: the sale (In Hand Cr, customer Dr) and the cash received (In Hand Dr, customer Cr)
-                var vouchers = Rows("SELECT AccountCode, Dr, Cr FROM Vouchers WHERE TransactionId = @no AND VoucheNo LIKE 'e-SAV%' AND AccountCode = '" + customer[1] + "'");
+                var vouchers = Rows("SELECT AccountCode, Dr, Cr FROM Vouchers WHERE TransactionId = @no AND VoucheNo LIKE 'e-SAV%' AND AccountCode = @p0", customer[1]);
                 Assert.Equal(2, vouchers.Count);
                 Assert.Equal(35190m, vouchers.Sum(v => (decimal)v[1]));
                 Assert.Equal(35190m, vouchers.Sum(v => (decimal)v[2]));

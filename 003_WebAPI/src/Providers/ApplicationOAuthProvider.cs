@@ -21,15 +21,14 @@ namespace WebAPI
 
         /// <summary>
         /// The issued identity carries the user's Id as NameIdentifier (read back by
-        /// User.Identity.GetUserId() in the controllers), the user name, and the user's role if set.
+        /// User.Identity.GetUserId() in the controllers).
         /// </summary>
         public override Task GrantResourceOwnerCredentials(OAuthGrantResourceOwnerCredentialsContext context)
         {
             using (var db = new ApplicationDbContext())
             {
                 var user = db.Users.FirstOrDefault(u => u.UserName == context.UserName);
-                if (user == null || string.IsNullOrEmpty(user.PasswordHash)
-                    || !BCrypt.Net.BCrypt.Verify(context.Password ?? string.Empty, user.PasswordHash))
+                if (user == null || !BCrypt.Net.BCrypt.Verify(context.Password, user.PasswordHash))
                 {
                     context.SetError("invalid_grant", "The user name or password is incorrect.");
                     return Task.FromResult(0);
@@ -37,9 +36,6 @@ namespace WebAPI
 
                 var identity = new ClaimsIdentity(OAuthDefaults.AuthenticationType);
                 identity.AddClaim(new Claim(ClaimTypes.NameIdentifier, user.Id));
-                identity.AddClaim(new Claim(ClaimTypes.Name, user.UserName));
-                if (!string.IsNullOrEmpty(user.Role))
-                    identity.AddClaim(new Claim(ClaimTypes.Role, user.Role));
                 context.Validated(identity);
             }
             return Task.FromResult(0);
