@@ -6,7 +6,6 @@ export MONO_IOMAP=all
 dotnet build BackEnd.sln -nologo -v q -clp:ErrorsOnly || exit 1
 # A run starts as a first install does: what a start.sh of this or another checkout left running is stopped,
 # the database is dropped, and the program creates it again through its initializer on the first login.
-./start.sh stop
 running='[S]qlServerStandIn\.dll|[S]mtpStandIn\.dll|[f]astcgi-mono-server4|[n]ginx: master process nginx -p .*/\.run/nginx'
 pkill -f "$running"; for _ in $(seq 1 40); do pgrep -f "$running" >/dev/null || break; sleep 0.5; done
 ./start.sh db && su postgres -c "psql -qc 'DROP DATABASE IF EXISTS jewellery WITH (FORCE)'" || exit 1

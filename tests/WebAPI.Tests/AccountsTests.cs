@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
@@ -164,20 +163,14 @@ namespace WebAPI.Tests
         {
             // No job writes CartonieTable (another front end does): one customer is written with the rows it joins.
             string code = Api.Unique("CT");
-            using (var cn = new SqlConnection(DAL.DALHelper.ConnectionString))
-            using (var cmd = new SqlCommand(@"DECLARE @cur int, @cty int, @veh int
+            UsersAndMailTests.Scalar(@"DECLARE @cur int, @cty int, @veh int
 INSERT INTO Currencies (CurrencyName) VALUES ('Omani Rial') SET @cur = SCOPE_IDENTITY()
 INSERT INTO Country (CountryName) VALUES ('Oman') SET @cty = SCOPE_IDENTITY()
-INSERT INTO VehicleCompanyDetail (company, model, VehiclePlate, CapacityType) VALUES ('Isuzu', 'NPR', @code, '3 t') SET @veh = SCOPE_IDENTITY()
-INSERT INTO Driver (driver_code, Name, Branch_id) VALUES (@code, 'Salim', 1)
-INSERT INTO ExtraSalaryDetails (ChildCode, FixedSalary, Klometers, Comission) VALUES (@code, 300, 1200, 5)
+INSERT INTO VehicleCompanyDetail (company, model, VehiclePlate, CapacityType) VALUES ('Isuzu', 'NPR', @p0, '3 t') SET @veh = SCOPE_IDENTITY()
+INSERT INTO Driver (driver_code, Name, Branch_id) VALUES (@p0, 'Salim', 1)
+INSERT INTO ExtraSalaryDetails (ChildCode, FixedSalary, Klometers, Comission) VALUES (@p0, 300, 1200, 5)
 INSERT INTO CartonieTable (Account_ParentCode, Account_ParentName, Account_ChildCode, Account_ChildName, Currency_Id, Currency_Code, Country_Id, Reg_date, Phone, Cell, Email, Address, Driver_code, VehicleCompanyDetail_id, Branch_id)
-VALUES ('1-002', 'Customers', @code, 'Cartonie', @cur, 'OMR', @cty, '2026-03-05', '24', '99', 'c@example.test', 'Muscat', @code, @veh, 1)", cn))
-            {
-                cmd.Parameters.AddWithValue("@code", code);
-                cn.Open();
-                cmd.ExecuteNonQuery();
-            }
+VALUES ('1-002', 'Customers', @p0, 'Cartonie', @cur, 'OMR', @cty, '2026-03-05', '24', '99', 'c@example.test', 'Muscat', @p0, @veh, 1)", code);
             JToken c = Api.Get("api/dashboard/GetCustomers?val=0&search=" + code)["list"].Single();
             Assert.Equal(new[] { code, "Cartonie", "OMR", "05-03-2026", "Salim", "Oman", "Omani Rial" },
                 new[] { "Account_Code", "Account_Name", "Currency_Code", "Reg_date", "driverName", "country", "currency" }.Select(k => (string)c[k]));

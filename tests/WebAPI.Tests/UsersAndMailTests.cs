@@ -35,7 +35,7 @@ namespace WebAPI.Tests
             return null;
         }
 
-        static int Scalar(string sql, params object[] values)
+        internal static int Scalar(string sql, params object[] values)
         {
             using (var cn = new SqlConnection(DAL.DALHelper.ConnectionString))
             using (var cmd = new SqlCommand(sql, cn))
