@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations;
+
 namespace BusinesEntities
 {
   /// <summary>
@@ -6,9 +8,9 @@ namespace BusinesEntities
   public  class SoftwareSetting
     {
       /// <summary>
-      /// The attribute is written in lower case as it stands here.
+      /// The attribute marks the primary key.
       /// </summary>
-      [key]
+      [Key]
       public int Id { get; set; }
       public string settingDetail { get; set; }
       public int BranchId { get; set; }
