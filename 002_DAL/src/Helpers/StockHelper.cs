@@ -84,10 +84,10 @@ namespace DAL.Helpers
                         do
                         {
                             newTag = reader["maxno"].ToString();
-                            // Convert.ToInt32 throws on a NULL or non-numeric maxno. That
-                            // exception lands in the catch below, which leaves maxno at 0 and also
-                            // resets the five-digit flag.
-                            maxno = Convert.ToInt32(reader["maxno"]);
+                            // A NULL maxno counts as 0. Convert.ToInt32 throws on a non-numeric
+                            // maxno. That exception lands in the catch below, which leaves maxno at
+                            // 0 and also resets the five-digit flag.
+                            maxno = reader["maxno"] == DBNull.Value ? 0 : Convert.ToInt32(reader["maxno"]);
                             abbreviation = reader["Abbreviation"].ToString();
                             year = reader["yr"].ToString();
                         } while (reader.Read());
@@ -139,6 +139,15 @@ namespace DAL.Helpers
             {
                 // The coastline scheme adds no padding: the year digits and the incremented
                 // remainder are joined as they come.
+                if (year == "")
+                {
+                    year = (DateTime.Now.Year % 100).ToString("00");
+                }
+                if (abbreviation == "")
+                {
+                    abbreviation = str;
+                    maxno = 1;
+                }
                 TagNo = abbreviation.ToString() + year + maxno.ToString();
             }
             else
@@ -216,9 +225,9 @@ namespace DAL.Helpers
         public string GenrateOrderTagNo()
         {
             string TagNo = "";
-            // max(TagNo) compares text, not numbers, so O-10000 sorts below O-9999. The next
-            // number is taken from the text maximum.
-            string query = "Select max (TagNo) as TagNo, 'O-'as 'Abbreviation' from Stocks stk where stk.ItemFor='Order'";
+            // Tags are ordered by their numeric value, so O-10000 sorts above O-9999. The next
+            // number is taken from the numeric maximum.
+            string query = "Select top 1 TagNo, 'O-'as 'Abbreviation' from Stocks stk where stk.ItemFor='Order' order by CAST(dbo.GetNumericValue(TagNo) as bigint) desc";
             string abbreviation = "O-";
             int no = 1;
 
