@@ -335,7 +335,7 @@ if (DAL.DALHelper.BrandName == "Mellanix" )
 
                 // SingleOrDefault throws if the code has several child accounts, and a missing one
                 // fails on the next line; both end as an internal server error with nothing saved.
-                ChildAccount childAccount =  db.ChildAccounts.Where(a=>a.ChildCode == accountMaster.ChildCode).SingleOrDefault();
+                ChildAccount childAccount =  db.ChildAccounts.Where(a=>a.ChildCode == accountMaster.ChildCode && a.BranchId == branchId).SingleOrDefault();
 
 
                 childAccount.IsActive = false;
