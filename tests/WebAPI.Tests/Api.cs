@@ -18,7 +18,7 @@ namespace WebAPI.Tests
         public const string User = "admin", Password = "Admin@12345";
 
         /// <summary>Users log in first; that first login is also what makes the program create its database.</summary>
-        static readonly string Token = (string)JObject.Parse(TokenResponse(Https, User, Password).Content.ReadAsStringAsync().Result)["access_token"];
+        internal static readonly string Token = (string)JObject.Parse(TokenResponse(Https, User, Password).Content.ReadAsStringAsync().Result)["access_token"];
 
         /// <summary>The start command makes a self-signed certificate, so any is accepted.</summary>
         static HttpClient Client() => new HttpClient(new HttpClientHandler

@@ -258,13 +258,15 @@ namespace WebAPI.Tests
             // val 0 makes the day's file once; another value (here 1) writes it again; 10 downloads it
             string item = Api.Unique("BkItem");
             Api.Post("api/items/saveItem", new { ItemName = item, Abbreviation = Api.Unique("B"), update = 0 });
-            Assert.Contains((string)Api.Get("api/backup/CreateBackup?val=0", anonymous: true)["message"], new[] { "BackedUP", "Backup already exists" });
-            Assert.Equal("Backup already exists", (string)Api.Get("api/backup/CreateBackup?val=0", anonymous: true)["message"]);
-            Assert.Equal("", (string)Api.Get("api/backup/CreateBackup?val=1", anonymous: true)["message"]);
+            Assert.Equal(HttpStatusCode.Unauthorized, Api.Send(HttpMethod.Get, "api/backup/CreateBackup?val=10", anonymous: true).Status);
+            Assert.Contains((string)Api.Get("api/backup/CreateBackup?val=0")["message"], new[] { "BackedUP", "Backup already exists" });
+            Assert.Equal("Backup already exists", (string)Api.Get("api/backup/CreateBackup?val=0")["message"]);
+            Assert.Equal("", (string)Api.Get("api/backup/CreateBackup?val=1")["message"]);
 
             byte[] file;
             using (var client = new HttpClient())
             {
+                client.DefaultRequestHeaders.Add("Authorization", "Bearer " + Api.Token);
                 var r = client.GetAsync(Api.Http + "api/backup/CreateBackup?val=10").Result;
                 Assert.Equal($"Jewellery_{DateTime.Now:yyyy-MM-dd}.xlsx", r.Content.Headers.ContentDisposition.FileName);
                 file = r.Content.ReadAsByteArrayAsync().Result;

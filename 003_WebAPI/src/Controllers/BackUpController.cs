@@ -28,7 +28,7 @@ namespace WebAPI.Controllers
     // Creates an Excel backup of the database, stores it on the server and optionally returns it for download
     [HttpGet]
     [Route("api/backup/CreateBackup")]
-    [AllowAnonymous]
+    [Authorize]
     public async Task<HttpResponseMessage> CreateBackup(int val)
     {
       try
