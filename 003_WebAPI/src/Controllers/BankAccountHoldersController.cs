@@ -97,6 +97,7 @@ namespace WebAPI.Controllers
                             objBankAccountHolder.IsActive = true;
                             objBankAccountHolder.childCode = new DAL.AccountDAL().CreateAccount(1, "Current Asset", (objBankAccountHolder.AccountHolderNo) + " In Hand", 0, 1, 0, 0, con, trans, BranchId, userId);
                             new DAL.AccountDAL().GetChildByCode(objBankAccountHolder.childCode, con, trans);
+                            var efTrans = context.Database.BeginTransaction();
                             context.BankAccountHolders.Add(objBankAccountHolder);
                             await context.SaveChangesAsync();
                             var customer = new BusinesEntities.AccountMaster()
@@ -130,6 +131,7 @@ namespace WebAPI.Controllers
                             };
                             context.AccountMasters.Add(customer);
                             await context.SaveChangesAsync();
+                            efTrans.Commit();
                             trans.Commit();
 
                             return Request.CreateResponse(HttpStatusCode.OK, "SuccessfullSave");
