@@ -27,7 +27,8 @@ namespace WebAPI.Tests
         public void J10_BanksAndAccountHolders()
         {
             string a = Api.Unique("bank a"), b = Api.Unique("bank b");
-            Assert.Equal("SuccessfullSave", Text(Api.Post("api/banks/add", new { BankName = a, update = 0 }, anonymous: true)));
+            Assert.Equal(HttpStatusCode.Unauthorized, Api.Send(HttpMethod.Post, "api/banks/add", new { BankName = a, update = 0 }, anonymous: true).Status);
+            Assert.Equal("SuccessfullSave", Text(Api.Post("api/banks/add", new { BankName = a, update = 0 })));
             Assert.Equal("SuccessfullSave", Text(Api.Post("api/banks/add", new { BankName = b, update = 0 })));
             Assert.Equal("duplicate", Text(Api.Post("api/banks/add", new { BankName = a.ToUpper(), update = 0 })));
             JToken banks = Api.Get("api/Banks/getBanks");

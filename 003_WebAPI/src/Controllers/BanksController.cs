@@ -10,7 +10,7 @@ namespace WebAPI.Controllers
     using System.Web.Http.Description;
     using WebAPI.Models;
 
-    [AllowAnonymous]
+    [Authorize]
     public class BanksController : ApiController
     {
         private readonly ApplicationDbContext db = new ApplicationDbContext();
