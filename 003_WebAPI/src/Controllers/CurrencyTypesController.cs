@@ -118,6 +118,8 @@ namespace WebAPI.Controllers
                 }
                 else
                 {
+                    trans.Rollback();
+                    con.Close();
                     return Ok("Invalid");
                 }
             }
