@@ -193,11 +193,10 @@ namespace WebAPI.Controllers
                 decimal goldRatePerGram;
                 
                 // A nonzero DALHelper.isAlmas always prices at the 24K rate. Otherwise an unknown
-                // or missing Karat falls back to 24K. A null Karat makes TryGetValue throw, which
-                // ends in the 500 below.
+                // or missing Karat falls back to 24K. A null Karat also falls back to 24K.
                 goldRatePerGram = Convert.ToInt32(DALHelper.isAlmas) > 0
                                     ? karatRates["24"]
-                                    : karatRates.TryGetValue(stock.Karat, out var kRate) ? kRate : karatRates["24"];
+                                    : stock.Karat != null && karatRates.TryGetValue(stock.Karat, out var kRate) ? kRate : karatRates["24"];
                 // Price = weight × rate per gram + stone total + making, then truncated to a whole
                 // unit. Example: 10 g × 20.5 + 30 + 15 = 250. Making is left out for Gold and
                 // Diamond only.
