@@ -93,7 +93,7 @@ namespace WebAPI.Controllers
                 // Drops the time of day so that only calendar days are compared.
                 var finalDate = gr.RateDate.ToString("yyyy-MM-dd");
                 gr.RateDate = Convert.ToDateTime(finalDate);
-                var dateNow = Convert.ToDateTime(DateTime.Now.ToString("yyyy-MM-dd"));
+                var dateNow = Convert.ToDateTime(DateTime.UtcNow.AddHours(5).ToString("yyyy-MM-dd"));
 
 
                 // Rates from an earlier day are answered with the string "null".
