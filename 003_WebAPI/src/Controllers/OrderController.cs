@@ -115,7 +115,8 @@ namespace WebAPI.Controllers
                         st.StoneColor = db.StoneColors.Where(a => a.ColorId == st.ColorId).FirstOrDefault();
                         st.StoneCut = db.StoneCuts.Where(a => a.CutId == st.CutId).FirstOrDefault();
                         st.StoneClearity = db.StoneClearities.Where(a => a.ClearityId == st.ClearityId).FirstOrDefault();
-                        stonedetails.Add(st);
+                        if (!stonedetails.Contains(st))
+                            stonedetails.Add(st);
                     }
                 }
                 order.OrderDetails = details;
@@ -298,7 +299,7 @@ namespace WebAPI.Controllers
                 }
                 else
                 {
-                    v1.Dr = 0;
+                    v1.Dr = tx.GetDoubleValue();
                     v1.Cr = 0;
                 }
 
@@ -471,7 +472,7 @@ namespace WebAPI.Controllers
                 }
                 else
                 {
-                    v1.Dr = 0;
+                    v1.Dr = tx.GetDoubleValue();
                     v1.Cr = 0;
                 }
 
