@@ -52,6 +52,7 @@ namespace WebAPI.Controllers
                 fileName = new string(Path.GetFileNameWithoutExtension
                     (file.FileName).Take(10).ToArray()).Replace(" ", "-") + DateTime.Now.ToString("yyMMddHHmmssfff") + ".jpg";
 
+                Directory.CreateDirectory(HttpContext.Current.Server.MapPath("~/Temp/"));
                 string path = HttpContext.Current.Server.MapPath("~/Temp/" + fileName);
                 string imageUrl = "/Temp/" + fileName;
 
