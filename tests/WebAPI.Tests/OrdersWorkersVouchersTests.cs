@@ -138,7 +138,9 @@ SELECT @no", cn))
             Assert.Equal(2, job["RepairingDetails"].Count(d => (string)d["SalesMenChildAccount"]["ChildCode"] == (string)salesman["ChildCode"]));
 
             // delivery bills 430 to the customer, who pays 300 in cash: 130 stays owed
-            Assert.Equal("delivered", (string)Api.Put("api/repairing/updateStatus", Deliver(300))["data"]["Status"]);
+            JToken delivered = Api.Put("api/repairing/updateStatus", Deliver(300))["data"];
+            Assert.Equal("delivered", (string)delivered["Status"]);
+            Assert.Equal(130m, (decimal)delivered["RemainingCashBalance"]);
             Assert.Equal(130m, Balance(customer["ChildCode"], "CASH"));
             Assert.Equal(2, Api.Get($"api/repairing/repairDetailList?repairNo={no}&status=delivered")["data"]["RepairingDetails"].Count());
             Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Get, "api/repairing/repairDetailList?repairNo=-1").Status);

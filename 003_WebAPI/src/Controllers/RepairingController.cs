@@ -153,6 +153,7 @@ namespace WebAPI.Controllers
                                 payAmount += currency.Amount;
                             }
                             repairing.CashReceive = payAmount;
+                            repairing.RemainingCashBalance = repairing.BillinCash - repairing.CashReceive;
                             if (repairing.BillinCash > 0)
                             {
                                 VoucherEntry("CASH", "REPV", repairing.RepairingNo, repairing, "Paid", repairing.ChildAccount.ChildCode, repairing.BillinCash, 1, null, tr, branchId, userId);
