@@ -131,7 +131,8 @@ namespace WebAPI.Controllers
             var lastTag = context.Stocks
                 .Where(x => x.ItemId == itemId && x.TagNo.StartsWith(prefix))
                 .Select(x => x.TagNo)
-                .OrderByDescending(x => x)
+                .OrderByDescending(x => x.Length)
+                .ThenByDescending(x => x)
                 .FirstOrDefault();
 
             long currentMax = 0;
@@ -139,8 +140,8 @@ namespace WebAPI.Controllers
 
             if (!string.IsNullOrEmpty(lastTag) && lastTag.Length > prefix.Length)
             {
-                // The ordering is by string, so the tag picked is the greatest by text, not by
-                // number; numeric order holds only while all tags share one width.
+                // The ordering is by length, then by text, so a wider tag ranks above a narrower
+                // one and the tag picked is the greatest by number.
                 string numStr = lastTag.Substring(prefix.Length);
                 paddingDigits = numStr.Length;
                 // If the suffix is not a whole number, TryParse leaves currentMax at 0, so the
