@@ -40,12 +40,11 @@ namespace WebAPI.Controllers
             masterAccount = DALHelper.BrandName == "Tradeing" ? daallist.GetAccount(1, "Current Asset", (accountcode != null ? type : "CASH") + " In Hand", tr.Connection, tr) : daallist.GetAccount(1, "Current Asset", (accountcode != null ? type : "SALES") + " In Hand", tr.Connection, tr);
             if (masterAccount == null)
             {
-                // Creation always uses the "SALES" form with a trailing space, while the re-read
-                // below has no space. Under "Tradeing" without accountcode the created name
-                // differs from the looked-up "CASH" name, so masterAccount can still be null after
-                // this.
-                daallist.CreateAccount(1, "Current Asset", (accountcode != null ? type : "SALES") + " In Hand ", 0, 0, 0, 0, tr.Connection, tr, 0, "");
-                masterAccount = daallist.GetAccount(1, "Current Asset", (accountcode != null ? type : "SALES") + " In Hand", tr.Connection, tr);
+                // Creation and the re-read below use the same brand-dependent name as the lookup;
+                // the created name keeps its trailing space, which the name comparison ignores.
+                var inHandName = (accountcode != null ? type : (DALHelper.BrandName == "Tradeing" ? "CASH" : "SALES")) + " In Hand";
+                daallist.CreateAccount(1, "Current Asset", inHandName + " ", 0, 0, 0, 0, tr.Connection, tr, 0, "");
+                masterAccount = daallist.GetAccount(1, "Current Asset", inHandName, tr.Connection, tr);
             }
           
             vouchertrue.ChildAccount = masterAccount;
@@ -397,10 +396,9 @@ namespace WebAPI.Controllers
                     vouchers.Dr = FormControl.GetDoubleValue(tx);
                     vouchers.Cr = 0;
                 }
-                // Unlike the other methods, the counter voucher here takes the current shifted
-                // time as its date, not sale.SalesDate. Its date can therefore differ from the In
-                // Hand leg's date.
-                vouchers.DDate = vouchers.CreatedOn = DateTime.UtcNow.AddHours(5);
+                // The counter voucher takes the In Hand leg's date.
+                vouchers.DDate = vouchertrue.DDate;
+                vouchers.CreatedOn = DateTime.UtcNow.AddHours(5);
                 vouchers.AccountCode = childAccount.ChildCode;
                 vouchers.VoucheNo = vouchertrue.VoucheNo;
                 vouchers.BranchId = branchId;
