@@ -77,7 +77,7 @@ namespace WebAPI.Controllers
 
                     var sales = new List<SalesDetail>();
 
-                    foreach (var item in stock)
+                    foreach (var item in stock ?? new List<Stock>())
                     {
 
                         var sale = new SalesDetail();
@@ -94,6 +94,7 @@ namespace WebAPI.Controllers
                             var mapper = configure.CreateMapper();
 
                             sale = mapper.Map<SalesDetail>(item);
+                            db.Set<SalesDetail>().Add(sale);
                             db.SaveChanges();
                         }
 
