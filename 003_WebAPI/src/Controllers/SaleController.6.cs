@@ -159,7 +159,7 @@ namespace WebAPI.Controllers
             itemout = ((JArray)stk.Stock).ToObject<List<Stock>>();
             using (ApplicationDbContext cnt = new ApplicationDbContext())
             {
-                using (var tran = cnt.Database.BeginTransaction())
+                using (var tran = cnt.Database.BeginTransaction(IsolationLevel.Serializable))
                 {
                     List<string> TagString = new List<string>();
                     SqlTransaction currentTransaction = cnt.Database.CurrentTransaction.UnderlyingTransaction as SqlTransaction;
@@ -398,7 +398,7 @@ namespace WebAPI.Controllers
                     catch (Exception ex)
                     {
                         tran.Rollback();
-                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Msg<Exception>(ex));
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Msg<string>("something wrong to process order"));
 
                     }
                 }
