@@ -130,6 +130,7 @@ namespace WebAPI.Controllers
                     }
                     catch (Exception ex)
                     {
+                        throw;
                     }
                 }
             }
