@@ -74,7 +74,6 @@ namespace WebAPI.Controllers
                 <tbody>";
 
                 decimal totalPrice = 0;
-                AlternateView avHtml = AlternateView.CreateAlternateViewFromString("", null, "text/html");
 
                 // With an empty list the table has only the header, delivery and total rows, and
                 // totalPrice stays 0.
@@ -82,7 +81,6 @@ namespace WebAPI.Controllers
                 {
                     var imageId = "img" + 1.ToString();
                     var image = db.Images.Where(a => a.TagNo.ToUpper() == row.TagNo.ToUpper() && a.IsMain == true).FirstOrDefault();
-                    var imagePath = "http://localhost:63118/assets/fa-logo.jpeg";
                     // Row values other than the name fields above are inserted without HTML
                     // encoding. The fifth image cell has no matching header column.
                     tableBody += $@"
@@ -93,15 +91,6 @@ namespace WebAPI.Controllers
                         <td style='padding:8px; border:1px solid #ccc; text-align:center;'>{row.TotalPrice}</td>
                         <td><img style='width:60px;height:60px' src='cid:{imageId}'/></td>
                     </tr>";
-
-                    // The item image is attached as a base64 linked resource under imageId, which
-                    // the row's cid reference points to. These resources are added to avHtml, a
-                    // view created inside this method, and never reach the string that is
-                    // returned.
-                    LinkedResource lrHTML = new LinkedResource(imagePath, "image/jpeg");
-                    lrHTML.ContentId = imageId;
-                    lrHTML.TransferEncoding = System.Net.Mime.TransferEncoding.Base64;
-                    avHtml.LinkedResources.Add(lrHTML);
 
                     // The price is parsed from its string form, so a value that does not parse is
                     // left out of the sum rather than raising an error.
