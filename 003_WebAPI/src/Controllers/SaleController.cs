@@ -101,7 +101,8 @@ namespace WebAPI.Controllers
             try
             {
                 var userId = User.Identity.GetUserId();
-                int branchId = BranchId != 0 ? BranchId : db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).FirstOrDefault();
+                int userBranchId = db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).FirstOrDefault();
+                int branchId = BranchId != 0 && userBranchId == 1 ? BranchId : userBranchId;
 
                 Sale sale = new Sale();
                 List<SalesDetail> salesDetail = new List<SalesDetail>();
@@ -210,7 +211,8 @@ namespace WebAPI.Controllers
                     {
                         System.Data.SqlClient.SqlTransaction SQLTransaction = dbContextTransaction.UnderlyingTransaction as System.Data.SqlClient.SqlTransaction;
                         var userId = User.Identity.GetUserId();
-                        int branchId = BranchId != 0 ? BranchId : Context.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
+                        int userBranchId = Context.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
+                        int branchId = BranchId != 0 && userBranchId == 1 ? BranchId : userBranchId;
                         sale = Context.Sales.Where(a => a.SaleNo == SaleNo && a.Status == "Available" && a.BranchId == branchId).SingleOrDefault();
                         if (sale != null)
                         {
