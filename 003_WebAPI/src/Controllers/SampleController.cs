@@ -178,9 +178,9 @@ namespace WebAPI.Controllers
                                 item.Status = "Sample";
                                 list.Add(new SampleDetail()
                                 {
-                                    SampleNo = ord.SampleNo,
+                                    SampleNo = sale.Update == 2 ? existing.SampleNo : ord.SampleNo,
                                     TagNo = item.TagNo,
-                                    SampleDate = ord.SampleDate,
+                                    SampleDate = sale.Update == 2 ? existing.SampleDate : ord.SampleDate,
                                     Status = item.Status,
                                     BranchId = branchId,
                                     UserId = userId
@@ -189,7 +189,7 @@ namespace WebAPI.Controllers
                             }
                             else if (item.SType != "Sample")
                             {
-                                long idx = (from b in db.SampleDetails where b.SampleNo == sale.OrderNo && b.TagNo.ToUpper() == item.TagNo.ToUpper() && b.BranchId == branchId select b.Id).FirstOrDefault();
+                                long idx = (from b in context.SampleDetails where b.SampleNo == sale.OrderNo && b.TagNo.ToUpper() == item.TagNo.ToUpper() && b.BranchId == branchId select b.Id).FirstOrDefault();
                                 if (idx == 0)
                                 {
                                     dbContextTransaction.Rollback();
@@ -245,7 +245,9 @@ namespace WebAPI.Controllers
         {
             try
             {
-                var items = db.Samples.Where(a => a.Status == "Available").Select(a => new { OrdersNo = (int)a.SampleNo, OrderNo = (int)a.SampleNo, BillNo = "" }).ToList();
+                var userId = User.Identity.GetUserId();
+                int branchId = (from a in db.Users where a.Id == userId select a.BranchId).SingleOrDefault();
+                var items = db.Samples.Where(a => a.Status == "Available" && a.BranchId == branchId).Select(a => new { OrdersNo = (int)a.SampleNo, OrderNo = (int)a.SampleNo, BillNo = "" }).ToList();
                 return Request.CreateResponse(HttpStatusCode.OK, new { message = "data fetched successfully", Orders = items });
             }
             catch (Exception)
