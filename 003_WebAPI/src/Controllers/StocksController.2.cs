@@ -91,6 +91,8 @@ namespace WebAPI.Controllers
                 if (stockData.StockList == null || !stockData.StockList.Any())
                     return Request.CreateResponse(HttpStatusCode.BadRequest, new { Status = false, Message = "No stock items provided." });
 
+                var transaction = db.Database.BeginTransaction();
+
 
                 if (stockData.StockList.FirstOrDefault().update == 1)
                 {
@@ -126,6 +128,7 @@ namespace WebAPI.Controllers
                 }
 
                 db.SaveChanges();
+                transaction.Commit();
 
                     if (Convert.ToInt32(DAL.DALHelper.IsCasting) == 1)
                     {
@@ -140,12 +143,18 @@ namespace WebAPI.Controllers
                             if (stock.update == 1)
                             {
                                 var wokerDealingList = db.WorkerDealingDetails.Where(a => a.TagNo == stock.TagNo).FirstOrDefault();
+                                if (wokerDealingList != null)
+                                {
                                 var wokerDealing = db.WorkerDealings.Where(a => a.DealingId == wokerDealingList.WorkerDealingId).FirstOrDefault();
+                                if (wokerDealing != null)
+                                {
                                 var itemWorkerVoucher = db.Vouchers.Where(a => a.TransactionId == wokerDealing.WorkerDealingId && a.FormType == "Worker").ToList();
                                 db.WorkerDealings.Remove(wokerDealing);
-                                db.WorkerDealingDetails.Remove(wokerDealingList);
                                 db.Vouchers.RemoveRange(itemWorkerVoucher);
+                                }
+                                db.WorkerDealingDetails.Remove(wokerDealingList);
                                 db.SaveChanges();
+                                }
                             }
 
 
@@ -201,7 +210,7 @@ namespace WebAPI.Controllers
                                 {
                                     string convertType = "GOLD";
                                     string formatType = "GORV";
-                                    int transactionId = dealingId;
+                                    int transactionId = workerDealing.WorkerDealingId;
 
                                     GoldDetail gold = new GoldDetail()
                                     {
