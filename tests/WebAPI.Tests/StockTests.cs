@@ -32,6 +32,12 @@ namespace WebAPI.Tests
             return new ItemRef { Id = (int)d["ItemId"], Name = (string)d["ItemName"], Abb = abb };
         }
 
+        static JObject Diamond()
+        {
+            Api.Post("api/stones/type", new { StoneTypeName = "Diamond" });
+            return (JObject)Api.Get("api/stones/type").Single(t => (string)t["StoneTypeName"] == "Diamond");
+        }
+
         static JObject NewStoneType()
         {
             string name = "Stone" + Letters();
@@ -123,7 +129,7 @@ namespace WebAPI.Tests
 
             Add(Tag(item, t1, 5.5m, design: new { id = 0, name = rfid }, images: new[] { new { ImageName = img, IsMain = true } },
                     stones: new[] { new { StonesType = type, StoneWeight = 0.5m, Qty = 3, Rate = 10, Price = 30 } }),
-                Tag(item, t2, 3.25m, karat: "21K"));
+                Tag(item, t2, 3.25m, karat: "21K", stones: new[] { new { StonesType = Diamond(), StoneWeight = 0.25m, Qty = 1, Rate = 10, Price = 10 } }));
 
             JToken s = Stock(t1);
             int no = (int)s["StockNo"];
@@ -135,6 +141,9 @@ namespace WebAPI.Tests
             Assert.Equal(rfid, (string)s["DesignName"]);
             Assert.Equal(0.5m, (decimal)s["StoneDetails"].Single()["StoneWeight"]);
             Assert.Equal((string)type["StoneTypeName"], (string)s["StoneDetails"][0]["StonesType"]["StoneTypeName"]);
+            // a diamond's weight goes to the first free weight slot; each new tag gets its own unique id
+            Assert.Equal(0.25m, (decimal)Stock(t2)["StoneWeight1"]);
+            Assert.NotEqual((int)s["UniqueId"], (int)Stock(t2)["UniqueId"]);
             // the uploaded picture moved from ~/Temp to ~/Image under the tag's name
             Assert.Equal(t1 + ".jpg", (string)s["Images"].Single()["ImageName"]);
             Assert.Equal(200, JpegSize(Download("Image/" + t1 + ".jpg")).H);

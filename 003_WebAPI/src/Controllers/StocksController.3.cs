@@ -208,6 +208,10 @@ namespace WebAPI.Controllers
                                 {
                                     i = 0;
                                 }
+                                else
+                                {
+                                    i += 1;
+                                }
                                 if (stock.update == 6)
                                 {
                                     if (item.StockId == 0)
@@ -299,19 +303,19 @@ namespace WebAPI.Controllers
                                 {
                                     if (stn.StonesType.StoneTypeName == "Diamond")
                                     {
-                                        if (StockDetail.StoneWeight1 != 0)
+                                        if (StockDetail.StoneWeight1 == 0)
                                         {
                                             StockDetail.StoneWeight1 = stn.StoneWeight;
                                         }
-                                        else if (StockDetail.StoneWeight2 != 0)
+                                        else if (StockDetail.StoneWeight2 == 0)
                                         {
                                             StockDetail.StoneWeight2 = stn.StoneWeight;
                                         }
-                                        else if (StockDetail.StoneWeight3 != 0)
+                                        else if (StockDetail.StoneWeight3 == 0)
                                         {
                                             StockDetail.StoneWeight3 = stn.StoneWeight;
                                         }
-                                        else if (StockDetail.StoneWeight4 != 0)
+                                        else if (StockDetail.StoneWeight4 == 0)
                                         {
                                             StockDetail.StoneWeight4 = stn.StoneWeight;
                                         }
@@ -439,7 +443,7 @@ namespace WebAPI.Controllers
                                         ImageTempPath = ig.ImageName,
                                         IsMain = ig.IsMain,
                                         TagNo = item.TagNo,
-                                        StockId = (int)item.StockId
+                                        StockId = (int)stock1[stock.StockList.ToList().IndexOf(item)].StockId
                                     });
 
                                 }
@@ -455,8 +459,8 @@ namespace WebAPI.Controllers
                                     {
                                         if (ig.ImageTempPath != null)
                                         {
-                                            var imgPath = Path.Combine(sourcePath, ig.ImageTempPath);
-                                            string Destination = HttpContext.Current.Server.MapPath("~/Image/" + ig.ImageName);
+                                            var imgPath = Path.Combine(sourcePath, Path.GetFileName(ig.ImageTempPath));
+                                            string Destination = HttpContext.Current.Server.MapPath("~/Image/" + Path.GetFileName(ig.ImageName));
 
                                             if (File.Exists(imgPath))
                                             {
@@ -497,22 +501,22 @@ namespace WebAPI.Controllers
                                 if (stock.update == 1)
                                 {
 
-                                    var wokerDealingList = db.WorkerDealingDetails.Where(a => a.TagNo == stListUpdate.TagNo).FirstOrDefault();
+                                    var wokerDealingList = context.WorkerDealingDetails.Where(a => a.TagNo == stListUpdate.TagNo).FirstOrDefault();
 
-                                    var wokerDealing = db.WorkerDealings.Where(a => a.DealingId == wokerDealingList.WorkerDealingId).FirstOrDefault();
+                                    var wokerDealing = context.WorkerDealings.Where(a => a.DealingId == wokerDealingList.WorkerDealingId).FirstOrDefault();
 
-                                    var voucherListFilterChildWise = db.Vouchers.Where(a => a.TransactionId == wokerDealing.WorkerDealingId && a.FormType == "Worker").ToList();
-
-
-
-                                    db.WorkerDealings.Remove(wokerDealing);
-
-                                    db.WorkerDealingDetails.Remove(wokerDealingList);
+                                    var voucherListFilterChildWise = context.Vouchers.Where(a => a.TransactionId == wokerDealing.WorkerDealingId && a.FormType == "Worker").ToList();
 
 
-                                    db.Vouchers.RemoveRange(voucherListFilterChildWise);
 
-                                    db.SaveChanges();
+                                    context.WorkerDealings.Remove(wokerDealing);
+
+                                    context.WorkerDealingDetails.Remove(wokerDealingList);
+
+
+                                    context.Vouchers.RemoveRange(voucherListFilterChildWise);
+
+                                    context.SaveChanges();
 
                                 }
                                 if (stockList.Count > 0)
@@ -534,8 +538,8 @@ namespace WebAPI.Controllers
                                     workerDealing.Date = DateTime.Now;
                                     workerDealing.CreatedOn = DateTime.Now;
                                     workerDealing.Status = "Direct Stock";
-                                    workerDealing.PreviousCash = (db.Vouchers.Where(a => a.AccountCode == item && a.Type == "CASH" && (a.Status == "" || a.Status == null)).Sum(b => b.Dr) ?? 0) - (db.Vouchers.Where(a => a.AccountCode == item && a.Type == "CASH" && (a.Status == "" || a.Status == null)).Sum(b => b.Cr) ?? 0);
-                                    workerDealing.PreviousGold = (db.Vouchers.Where(a => a.AccountCode == item && a.Type == "GOLD" && (a.Status == "" || a.Status == null)).Sum(b => b.Dr) ?? 0) - (db.Vouchers.Where(a => a.AccountCode == item && a.Type == "GOLD" && (a.Status == "" || a.Status == null)).Sum(b => b.Cr) ?? 0);
+                                    workerDealing.PreviousCash = (context.Vouchers.Where(a => a.AccountCode == item && a.Type == "CASH" && (a.Status == "" || a.Status == null)).Sum(b => b.Dr) ?? 0) - (context.Vouchers.Where(a => a.AccountCode == item && a.Type == "CASH" && (a.Status == "" || a.Status == null)).Sum(b => b.Cr) ?? 0);
+                                    workerDealing.PreviousGold = (context.Vouchers.Where(a => a.AccountCode == item && a.Type == "GOLD" && (a.Status == "" || a.Status == null)).Sum(b => b.Dr) ?? 0) - (context.Vouchers.Where(a => a.AccountCode == item && a.Type == "GOLD" && (a.Status == "" || a.Status == null)).Sum(b => b.Cr) ?? 0);
 
                                     if (stock.ChildCodeList[i1] == stock.ChildCodeList[0])
                                     {
