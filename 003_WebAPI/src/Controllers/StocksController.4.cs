@@ -190,10 +190,10 @@ namespace WebAPI.Controllers
                     case 1:
                         return Request.CreateResponse(HttpStatusCode.OK,
                             new object[]{
-                                    stocks.Status == "Sample" ? "sample" : "sale",
+                                    stocks?.Status == "Sample" ? "sample" : "sale",
                                     salesDetail,
                                     stocks,
-                                    salesDetail.Images,
+                                    salesDetail?.Images,
                                     null,
                                     null,
                                     null
