@@ -122,13 +122,12 @@ namespace WebAPI.Controllers
                             }
                             // For split sales the weight and quantity are summed across all split
                             // rows, e.g. two splits of 3.5 and 1.5 give NetWeight 5.0, while
-                            // Description and Karat require exactly one split row or
-                            // SingleOrDefault throws.
+                            // Description and Karat are taken from the first split row.
                             SDItem.NetWeight = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper())
                                 .Select(b => b.NetWeight).Sum();
                             SDItem.Qty = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper()).Select(b => b.Qty).Sum();
-                            SDItem.Description = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper()).Select(b => b.Description).SingleOrDefault();
-                            SDItem.Karat = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper()).Select(b => b.Karat).SingleOrDefault();
+                            SDItem.Description = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper()).Select(b => b.Description).FirstOrDefault();
+                            SDItem.Karat = db.SaleSplits.Where(a => a.TagNo.ToUpper() == tag.ToUpper()).Select(b => b.Karat).FirstOrDefault();
                         }
                     }
                 }
