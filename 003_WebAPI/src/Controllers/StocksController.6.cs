@@ -121,13 +121,13 @@ namespace WebAPI.Controllers
 
                     foreach (var stoned in stoneDetails)
                     {
-                        // Value throws if any stone id column is null; a missing key leaves the
+                        // A null stone id column or a missing key leaves the
                         // navigation property null.
-                        StoneNamesDictionary.TryGetValue(stoned.StoneId.Value, out var stonesName);
-                        StoneTypesDictionary.TryGetValue(stoned.StoneTypeId.Value, out var stonesType);
-                        ClearitiesDictionary.TryGetValue(stoned.ClearityId.Value, out var stonesClearity);
-                        CutsDictionary.TryGetValue(stoned.CutId.Value, out var stonesCut);
-                        ColorsDictionary.TryGetValue(stoned.ColorId.Value, out var stonesColor);
+                        var stonesName = stoned.StoneId.HasValue && StoneNamesDictionary.TryGetValue(stoned.StoneId.Value, out var foundName) ? foundName : null;
+                        var stonesType = stoned.StoneTypeId.HasValue && StoneTypesDictionary.TryGetValue(stoned.StoneTypeId.Value, out var foundType) ? foundType : null;
+                        var stonesClearity = stoned.ClearityId.HasValue && ClearitiesDictionary.TryGetValue(stoned.ClearityId.Value, out var foundClearity) ? foundClearity : null;
+                        var stonesCut = stoned.CutId.HasValue && CutsDictionary.TryGetValue(stoned.CutId.Value, out var foundCut) ? foundCut : null;
+                        var stonesColor = stoned.ColorId.HasValue && ColorsDictionary.TryGetValue(stoned.ColorId.Value, out var foundColor) ? foundColor : null;
 
 
                         stoned.StonesName = stonesName;
@@ -149,7 +149,7 @@ namespace WebAPI.Controllers
             }
             catch (Exception e)
             {
-                return Request.CreateResponse(HttpStatusCode.InternalServerError, new { message = e });
+                return Request.CreateResponse(HttpStatusCode.InternalServerError, new { message = "internal server error." });
             }
         }
 
