@@ -264,6 +264,10 @@ namespace WebAPI.Controllers
                 {
                     itemFor = null;
                 }
+                if (status == "null")
+                {
+                    status = null;
+                }
                 // Dates are passed as "yyyy-MM-dd" strings, so any time of day is dropped. For
                 // example, 2020-03-05 14:30 becomes "2020-03-05".
                 string fromDate = null;
@@ -285,8 +289,7 @@ namespace WebAPI.Controllers
                 cmd.Parameters.Add(new SqlParameter("@ItemId", itemId));
                 cmd.Parameters.Add(new SqlParameter("@ItemType", itemType));
                 cmd.Parameters.Add(new SqlParameter("@ItemFor", itemFor));
-                // status is passed as given, and unlike the other filters the text "null" is not
-                // converted here.
+                // As with the other filters, the text "null" for status is passed as null.
                 cmd.Parameters.Add(new SqlParameter("@status", status));
                 cmd.Parameters.Add(new SqlParameter("@fDate", fromDate));
                 cmd.Parameters.Add(new SqlParameter("@tDate", toDate));
