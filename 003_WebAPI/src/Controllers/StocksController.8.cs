@@ -273,7 +273,7 @@ namespace WebAPI.Controllers
             }
             catch (Exception ex)
             { throw ex; }
-            finally { dr.Close(); }
+            finally { cn.Close(); dr.Close(); }
 
             return TransID;
         }
@@ -391,6 +391,8 @@ namespace WebAPI.Controllers
             if (cn.State == ConnectionState.Closed)
                 cn.Open();
 
+            try
+            {
             chAccount = adb.GetAccount(1, "Current Asset", type + " In Hand", cn, tr);
             if (chAccount == null)
             {
@@ -464,6 +466,11 @@ namespace WebAPI.Controllers
                     VouchersEntryList.Add(VDetail);
                 }
             }
+            }
+            finally
+            {
+                cn.Close();
+            }
         }
 
         [Authorize]
@@ -478,7 +485,7 @@ namespace WebAPI.Controllers
             }
             catch (Exception ex)
             {
-                return Request.CreateResponse(HttpStatusCode.InternalServerError, new { Error = ex });
+                return Request.CreateResponse(HttpStatusCode.InternalServerError, new { Error = "internal server error" });
             }
         }
 
