@@ -199,7 +199,9 @@ namespace WebAPI.Controllers
                 {
                     try
                     {
-                        var stock = db.StockTransfers.Where(f => f.Id == id).FirstOrDefault();
+                        var userId = User.Identity.GetUserId();
+                        int branchId = db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).FirstOrDefault();
+                        var stock = db.StockTransfers.Where(f => f.Id == id && f.To == branchId).FirstOrDefault();
                         if (stock != null)
                         {
                             stock.TagNo = "Accepted";
@@ -347,6 +349,17 @@ namespace WebAPI.Controllers
                                 catch (Exception ex)
                                 {
                                     Console.WriteLine($"❌ Move failed {finalName}: {ex.Message}");
+                                    // Keep any existing record for this name so it is not removed
+                                    processedImages.Add(new Images
+                                    {
+                                        BranchId      = stock.BranchId,
+                                        UserId        = stock.UserId,
+                                        ImageName     = finalName,
+                                        ImageTempPath = img.ImageTempPath,
+                                        IsMain        = img.IsMain,
+                                        TagNo         = stock.TagNo,
+                                        StockId       = (int?)stock.StockId
+                                    });
                                 }
                             }));
                         }
