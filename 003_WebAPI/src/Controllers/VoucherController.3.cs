@@ -118,28 +118,28 @@ namespace WebAPI.Controllers
                                     {
                                         if (v.FormType == "Sale" && v.Status == "Received")
                                         {
-                                            var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                            var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                             sDetail.CashReceive = sDetail.CashReceive + v.Net;
                                             sDetail.RemainingCashBalance = sDetail.RemainingCashBalance - v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Order" && v.Status == "Received")
                                         {
-                                            var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                            var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                             oDetail.CashReceive = oDetail.CashReceive + v.Net;
                                             oDetail.CashBalance = oDetail.CashBalance - v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Sale" && v.Status == "Paid")
                                         {
-                                            var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                            var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                             sDetail.CashReceive = sDetail.CashReceive - v.Net;
                                             sDetail.RemainingCashBalance = sDetail.RemainingCashBalance + v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Order" && v.Status == "Paid")
                                         {
-                                            var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                            var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                             oDetail.CashReceive = oDetail.CashReceive - v.Net;
                                             oDetail.CashBalance = oDetail.CashBalance + v.Net;
                                             context.SaveChanges();
@@ -187,28 +187,28 @@ namespace WebAPI.Controllers
                                     {
                                         if (v.FormType == "Sale" && v.Status == "Received")
                                         {
-                                            var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                            var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                             sDetail.CashReceive = sDetail.CashReceive + v.Net;
                                             sDetail.RemainingCashBalance = sDetail.RemainingCashBalance - v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Order" && v.Status == "Received")
                                         {
-                                            var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                            var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                             oDetail.CashReceive = oDetail.CashReceive + v.Net;
                                             oDetail.CashBalance = oDetail.CashBalance - v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Sale" && v.Status == "Paid")
                                         {
-                                            var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                            var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                             sDetail.CashReceive = sDetail.CashReceive - v.Net;
                                             sDetail.RemainingCashBalance = sDetail.RemainingCashBalance + v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Order" && v.Status == "Paid")
                                         {
-                                            var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                            var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                             oDetail.CashReceive = oDetail.CashReceive - v.Net;
                                             oDetail.CashBalance = oDetail.CashBalance + v.Net;
                                             context.SaveChanges();
@@ -229,6 +229,7 @@ namespace WebAPI.Controllers
                                 {
                                     IsGold = true;
                                     listObj[2] = IsGold;
+                                    goldDetails.Clear();
 
                                     foreach (var v in voucher.GoldDetails)
                                     {
@@ -259,28 +260,28 @@ namespace WebAPI.Controllers
                                         {
                                             if (v.FormType == "Sale" && v.Status == "Received")
                                             {
-                                                var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                                var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                                 sDetail.CashReceive = sDetail.CashReceive + v.Net;
                                                 sDetail.RemainingCashBalance = sDetail.RemainingCashBalance - v.Net;
                                                 context.SaveChanges();
                                             }
                                             else if (v.FormType == "Order" && v.Status == "Received")
                                             {
-                                                var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                                var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                                 oDetail.CashReceive = oDetail.CashReceive + v.Net;
                                                 oDetail.CashBalance = oDetail.CashBalance - v.Net;
                                                 context.SaveChanges();
                                             }
                                             else if (v.FormType == "Sale" && v.Status == "Paid")
                                             {
-                                                var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                                var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                                 sDetail.CashReceive = sDetail.CashReceive - v.Net;
                                                 sDetail.RemainingCashBalance = sDetail.RemainingCashBalance + v.Net;
                                                 context.SaveChanges();
                                             }
                                             else if (v.FormType == "Order" && v.Status == "Paid")
                                             {
-                                                var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                                var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                                 oDetail.CashReceive = oDetail.CashReceive - v.Net;
                                                 oDetail.CashBalance = oDetail.CashBalance + v.Net;
                                                 context.SaveChanges();
@@ -327,28 +328,28 @@ namespace WebAPI.Controllers
                                     {
                                         if (v.FormType == "Sale" && v.Status == "Received")
                                         {
-                                            var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                            var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                             sDetail.CashReceive = sDetail.CashReceive + v.Net;
                                             sDetail.RemainingCashBalance = sDetail.RemainingCashBalance - v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Order" && v.Status == "Received")
                                         {
-                                            var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                            var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                             oDetail.CashReceive = oDetail.CashReceive + v.Net;
                                             oDetail.CashBalance = oDetail.CashBalance - v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Sale" && v.Status == "Paid")
                                         {
-                                            var sDetail = db.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
+                                            var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
                                             sDetail.CashReceive = sDetail.CashReceive - v.Net;
                                             sDetail.RemainingCashBalance = sDetail.RemainingCashBalance + v.Net;
                                             context.SaveChanges();
                                         }
                                         else if (v.FormType == "Order" && v.Status == "Paid")
                                         {
-                                            var oDetail = db.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
+                                            var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
                                             oDetail.CashReceive = oDetail.CashReceive - v.Net;
                                             oDetail.CashBalance = oDetail.CashBalance + v.Net;
                                             context.SaveChanges();
