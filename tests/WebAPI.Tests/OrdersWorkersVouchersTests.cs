@@ -245,6 +245,7 @@ SELECT @no", cn))
             int bill = (int)Api.Get("api/voucher/voucherMax")["val"];
             Assert.Equal(-1000m, Balance(code, "CASH"));
             Assert.Equal(code, (string)Api.Get("api/voucher/GetVoucherData?voucherId=" + bill)["AccountCode"]);
+            Assert.Equal("CARV" + bill, (string)Api.Get("api/voucher/GetVoucherData?voucherId=" + bill)["VoucheNo"]);
             JToken edit = Api.Get("api/voucher/GetEditVoucherData?voucherId=" + bill);
             Assert.Equal(code, (string)edit["v"]["paymentVm"]["ChildAccount"]["ChildCode"]);
             Assert.Equal(1000m, (decimal)edit["v"]["paymentVm"]["CurrencyDetails"].Single()["Amount"]);

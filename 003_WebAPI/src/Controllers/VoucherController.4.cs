@@ -118,9 +118,8 @@ namespace WebAPI.Controllers
            }
            vm.CreatedOn = DateTime.UtcNow.AddHours(5);
            vm.DDate = obj.Date;
-           // The voucher number is the prefix plus this entry's own BillNo, read before BillNo is
-           // set from the parent voucher further down.
-           vm.VoucheNo = vno + vm.BillNo.ToString();
+           // The voucher number is the prefix plus the parent voucher's BillNo.
+           vm.VoucheNo = vno + vv.BillNo.ToString();
            if (v == 4 || (vno == "OBV" && vv.JvChildAccounts.ChildCode == "") )
            {
                if (obj.Description.Contains("Making of gold"))
@@ -144,7 +143,7 @@ namespace WebAPI.Controllers
             { vm.Description = obj.Description; }
                else
                {
-                   vm.Description = account.ChildName + " " + obj.Amount.ToString() + " " + type + " " + paiding + ", voucher No:" + vm.TransactionId.ToString();
+                   vm.Description = (account != null ? account.ChildName : "") + " " + obj.Amount.ToString() + " " + type + " " + paiding + ", voucher No:" + vm.TransactionId.ToString();
 
                 }
             vm.Type = type;
@@ -174,9 +173,8 @@ namespace WebAPI.Controllers
                {
 
                    // Max here runs over the vouchers of the branch named on the child account, not
-                   // the posting branch. With no vouchers for that branch the query throws rather
-                   // than returning 0.
-                   id = db.Vouchers.Where(a => a.BranchId == vv.JvChildAccounts.BranchId).Max(a => a.BillNo + 1);
+                   // the posting branch. With no vouchers for that branch the query returns 0.
+                   id = db.Vouchers.Where(a => a.BranchId == vv.JvChildAccounts.BranchId).Max(a => (int?)a.BillNo + 1) ?? 0;
                }
                vm1.ChildAccount = noted;
                vm1.AccountCode = noted.ChildCode;
@@ -202,9 +200,9 @@ namespace WebAPI.Controllers
                }
                else if (vv.GoldDetails != null && vv.GoldDetails[0].Status == "Received" && paiding == "Received")
                {
-                   vm1.Cr = v == 4 ? obj.Amount : FormControl.GetDoubleValue(tx);
-                   // This branch and the "Paid"/"Received" branch below set both Dr and Cr to the
-                   // same value on one entry.
+                   vm1.Cr = 0;
+                   // This branch and the "Paid"/"Received" branch below post the side opposite to
+                   // the in-hand leg.
                    vm1.Dr = v == 4 ? obj.Amount : FormControl.GetDoubleValue(tx); 
                }
                else if (vv.GoldDetails != null && vv.GoldDetails[0].Status == "Received" && paiding == "Paid")
@@ -215,7 +213,7 @@ namespace WebAPI.Controllers
                    else if (vv.GoldDetails != null && vv.GoldDetails[0].Status == "Paid" && paiding == "Received")
                    {
                        vm1.Cr = FormControl.GetDoubleValue(tx);
-                       vm1.Dr = FormControl.GetDoubleValue(tx);
+                       vm1.Dr = 0;
                    }
                    else if (vv.GoldDetails != null && vv.GoldDetails[0].Status == "Paid" && paiding == "Paid")
                    {
@@ -318,7 +316,7 @@ namespace WebAPI.Controllers
            }
            vm.CreatedOn = DateTime.UtcNow.AddHours(5);
            vm.DDate = obj.Date;
-           vm.VoucheNo = vno + vm.BillNo.ToString();
+           vm.VoucheNo = vno + vv.BillNo.ToString();
            if (v == 4 || (vno == "OBV" && vv.JvChildAccounts.ChildCode == ""))
            {
                vm.Description = obj != null ? obj.Description + ", voucher No:" + vm.TransactionId.ToString() : obj.MasterType + " " + obj.Net.ToString() + " Gold Of " + obj.Weight.ToString() + " gram  On Point " + obj.Kaat_Point.ToString() + type + " " + paiding + " On GoldRate: " + obj.GoldRate + " for Voucher No." + vm.TransactionId.ToString() + " From Branch " + getBranch;
@@ -446,7 +444,7 @@ namespace WebAPI.Controllers
            }
            vm.CreatedOn = DateTime.UtcNow.AddHours(5);
            vm.DDate = obj.Date;
-           vm.VoucheNo = vno + vm.BillNo.ToString();
+           vm.VoucheNo = vno + vv.BillNo.ToString();
            if (v == 4 || vno == "OBV")
            {
                if (obj.Description.Contains("Salary"))
