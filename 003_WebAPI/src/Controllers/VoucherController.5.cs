@@ -16,7 +16,7 @@ namespace WebAPI.Controllers
 {
     public partial class VoucherController : ApiController
     {
-        [AllowAnonymous, HttpPut, Route("api/voucher/saveExtraSalaryHoursDays")]
+        [Authorize, HttpPut, Route("api/voucher/saveExtraSalaryHoursDays")]
         public HttpResponseMessage SaveExtraSalaryHoursDays(dynamic body)
         {
             int maxVouchTranID = getVoucherMax();
