@@ -27,7 +27,7 @@ namespace WebAPI.Controllers
             // The cash entry and the voucher both take TransactionId omf + 1, so the two rows
             // share one id. For example, omf 120 gives 121.
             int omf = getVoucherMax();
-            var date = DateTime.Parse(body.SalaryDate.Value);
+            var date = Convert.ToDateTime((object)body.SalaryDate.Value);
             // This is the salaries account the voucher posts against. It is passed on as
             // JvChildAccounts.
             var ChildA = db.ChildAccounts.Where(a => a.ChildCode == "3-004-00001").FirstOrDefault();
