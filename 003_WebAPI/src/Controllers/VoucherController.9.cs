@@ -94,7 +94,7 @@ namespace WebAPI.Controllers
             vouchers1.Type = type;
             vouchers1.BillNo = vv.BillNo;
             vouchers1.RID = vouchers1.DDate.Month;//for reverse record when we will revert
-            if (v != 1 && vouchers1.RID == 0)
+            if (v != 1)
             {
                 vouchers.Add(vouchers1);
             }
