@@ -14,7 +14,7 @@ namespace WebAPI.Migrations
             // The column is non-nullable and has no default, so rows already in the table are
             // filled with 0.
             AddColumn("dbo.StockTransfers", "ItemId", c => c.Int(nullable: false));
-            AddColumn("dbo.StockTransfers", "ScracpWeight", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("dbo.StockTransfers", "ScracpWeight", c => c.Decimal(nullable: false, precision: 18, scale: 3));
             // Procedure parameters are bound to entity properties by name. Renaming one here means
             // changing the model's procedure mapping as well.
             AlterStoredProcedure(
