@@ -36,6 +36,8 @@ namespace WebAPI.Migrations
                         RecieveName = p.String(),
                         UserId = p.Int(),
                         Description = p.String(),
+                        ExtraDes = p.String(),
+                        ExrtaInt = p.Int(),
                     },
                 body:
                     @"INSERT [dbo].[StockTransfers]([ItemId], [ItemIdTo], [Karat], [KaratTo], [Date], [TagNo], [ScracpWeight], [From], [To], [Description], [ExtraDes], [ExrtaInt], [UserId])
@@ -70,6 +72,8 @@ namespace WebAPI.Migrations
                         RecieveName = p.String(),
                         UserId = p.Int(),
                         Description = p.String(),
+                        ExtraDes = p.String(),
+                        ExrtaInt = p.Int(),
                     },
                 body:
                     @"UPDATE [dbo].[StockTransfers]
