@@ -140,7 +140,7 @@ namespace WebAPI.Migrations
 		and head.CmpID=@CmpID
 		and head.GLID = @LocalSales
 
-    INSERT  INTO [VATDB16APR7PM].DBO.StkTrnSaleMst
+    INSERT  INTO DBO.StkTrnSaleMst
             ( InvId ,
               SalPlanDate ,
               InvDateTime ,
@@ -396,10 +396,12 @@ namespace WebAPI.Migrations
       SET LinkGLID=@CardAccId,AmtFc=ABS(CardAmount) 
       FROM StkTrnSaleMst
       WHERE InvType='IV'
-      AND InvId=@InvId
-      AND CmpID=@CmpID
-      AND BrchID=@BrchID
-      AND FnYearID=@FnYearId
+      AND StkTrnSaleMst.InvId=@InvId
+      AND TblAcVoucherDetail.SLCode='IV'
+      AND TblAcVoucherDetail.DocID=StkTrnSaleMst.InvId
+      AND TblAcVoucherDetail.CmpID=@CmpID
+      AND TblAcVoucherDetail.BrchID=@BrchID
+      AND TblAcVoucherDetail.FnYearID=@FnYearId
       AND VoucherNo=@VchrNo
       AND TblAcVoucherDetail.LinkGLID <> @CashAccId
       AND TblAcVoucherDetail.LinkGLID <> @ChequeAccId
@@ -500,7 +502,7 @@ namespace WebAPI.Migrations
 		from 
 		(select vd2.CmpID,vd2.BrchID,vd2.FnYearID,VHID,CostCentreID, (CASE SM.SalReturn WHEN 'N' THEN 'SA' WHEN 'Y' THEN 'SR' WHEN 'O' THEN 'OS' ELSE 'SA' END +'-'+ SM.VchrNo + CASE SM.SalReturn WHEN 'Y' THEN '(-)' WHEN 'O' THEN '(-)' ELSE '' END) as VoucherNoSeq from TblAcVoucherDetail vd2 
      inner join StkTrnSaleMst SM on vd2.DocID = SM.InvId
-     where SLCode = 'IV' and VHID=vouch.VHID
+     where SLCode = 'IV' and vd2.DocID = @InvId
 		and vd2.VoucherlineId = (select top(1) tblAd2.VoucherlineId from TblAcVoucherDetail tblAd2
 		where tblAd2.SLCode='IV' and tblAd2.DocID=vd2.DocID
 		and tblAd2.CmpID=vd2.CmpID
@@ -522,7 +524,7 @@ Update StkTrnSaleMst SET VchrNo = case pLevel when 1 then VchrNo else @VchrNo en
 BILLNO = case pLevel when 1 then BILLNO else @VchrNo end
 where InvId = @InvId
 
-Update StkTrnSaleDtl Set Cost = cast(cast([cost] as decimal(18,3))/0.461 as decimal(18,3)) where SalRtnRefID = N'add'
+Update StkTrnSaleDtl Set Cost = cast(cast([cost] as decimal(18,3))/0.461 as decimal(18,3)) where SalRtnRefID = N'add' and InvId = @InvId
 
     select p.VchrNo, '' As [ERR] from dbo.StkTrnSaleMst p where p.InvId = @InvId
     end");
