@@ -66,9 +66,9 @@ namespace WebAPI.Migrations
                 body:
                     @"SELECT 
 	case when @GroupType = 2  THEN CONCAT(ANAVVAR_NAME , ' ' , ANAVVAR_FAMILY)
-		 WHEN  @GroupType = 1 THEN CONCAT(TITLE_FA , ' ' , LAST_NAME_FA) END AS Title , 
-	CORE_PEOPLE_PID , 
-	GroupType , 
+		 WHEN  @GroupType = 1 THEN CONCAT(PRSN.TITLE_FA , ' ' , LAST_NAME_FA) END AS Title , 
+	KPG.CORE_PEOPLE_PID , 
+	KPG.GroupType , 
 	isnull(PKG1.Title , PKG1.Title_fa) As ParentTitle , 
 	isnull(PKG2.Title , PKG2.Title_fa) As WorkGroupTitle , 
 	KPG.*
