@@ -251,10 +251,10 @@ namespace WebAPI.Migrations
             AddColumn("dbo.DesignationRespBreakdowns", "TSWeight", c => c.Double(nullable: false));
             AddColumn("dbo.DesignationRespBreakdowns", "TSPortion", c => c.Double(nullable: false));
             // The index is created before the constraint so that lookups on ApprovedByUserId,
-            // including those a cascading delete runs, do not scan SchoolFees.
+            // including those a user delete runs, do not scan SchoolFees.
             CreateIndex("dbo.SchoolFees", "ApprovedByUserId");
-            // With cascadeDelete, deleting a user also deletes every fee row that user approved.
-            AddForeignKey("dbo.SchoolFees", "ApprovedByUserId", "dbo.Users", "UserID", cascadeDelete: true);
+            // Without cascadeDelete, deleting a user does not delete the fee rows that user approved.
+            AddForeignKey("dbo.SchoolFees", "ApprovedByUserId", "dbo.Users", "UserID", cascadeDelete: false);
         }
         
         public override void Down()
