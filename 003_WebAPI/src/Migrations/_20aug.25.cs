@@ -13,12 +13,12 @@ namespace WebAPI.Migrations
         public override void Up()
         {
             // A SELECT that assigns a variable and matches no row leaves the variable as passed
-            // in. With several matching rows it keeps one of them. So @Idss enters as a company id
-            // and becomes a head id only when a head row for that company exists. @Idssd and
-            // @Idssdr likewise keep the caller's values when the user has no row. The detail and
-            // earning ids are looked up by user alone, not by head, month or year. On insert, the
-            // head stores the incoming @Idss as Idcompanay, then SCOPE_IDENTITY replaces @Idss so
-            // both child rows get the new head id. The earning row does not store Idssd, so the
+            // in. With several matching rows it keeps one of them. So @Idss enters as a company id,
+            // which is kept in @Idcompanay, and @Idss, @Idssd and @Idssdr are cleared before the
+            // lookups. The detail id is looked up by user, head, month and year, and the earning
+            // id by user and head. When no head exists, one is stored with @Idcompanay as
+            // Idcompanay, then SCOPE_IDENTITY replaces @Idss. When the user has no detail row for
+            // that month, both child rows are inserted under the head. The earning row does not store Idssd, so the
             // two child rows are tied only through Idss and Iduser. On update, Name, Status,
             // Iduser and Idss keep their stored values. The detail row changes only when Idssd,
             // Idss and Iduser all match.
@@ -72,9 +72,13 @@ namespace WebAPI.Migrations
 	SET NOCOUNT ON
 	--EXEC SaveTblSalarySlipDetail 11,1 ,2 ,6 ,2019 ,4, 'Sample Name', 'Working', 0, 0.000,0.000, 0.000, 450.000, 0, 'No',-650, 12.900 ,6.2 ,1.95, 250, 120, 40, 200, 'NO', 10, 180, -5710, 5,  15,  15, 27.75
 
-	SELECT @Idss = Idss FROM TblSalarySlipHead WHERE Idcompanay = @Idss
-		SELECT @Idssd = Idssd FROM TblSalarySlipDetail WHERE Iduser = @Iduser
-		SELECT @Idssdr = Idssdr FROM TblSalarySlipDetailEarningAndAllowance WHERE Iduser = @Iduser
+	DECLARE @Idcompanay int = @Idss
+	SET @Idss = NULL
+	SET @Idssd = NULL
+	SET @Idssdr = NULL
+	SELECT @Idss = Idss FROM TblSalarySlipHead WHERE Idcompanay = @Idcompanay
+		SELECT @Idssd = Idssd FROM TblSalarySlipDetail WHERE Iduser = @Iduser AND Idss = @Idss AND Month = @Month AND Years = @Yearss
+		SELECT @Idssdr = Idssdr FROM TblSalarySlipDetailEarningAndAllowance WHERE Iduser = @Iduser AND Idss = @Idss
 
 		IF @Idss IS NULL
 BEGIN
@@ -83,9 +87,13 @@ BEGIN
 INSERT INTO TblSalarySlipHead
 ( Idcompanay
 ) VALUES(
-@Idss
+@Idcompanay
 )
 SET @Idss = SCOPE_IDENTITY();
+END
+
+IF @Idssd IS NULL
+BEGIN
 
 
 INSERT INTO TblSalarySlipDetail(
@@ -245,9 +253,8 @@ END
                     @"DELETE FROM TblSalarySlipDetail WHERE Idss = @Idss"
             );
             // @Idss is matched against the head's Idcompanay, so callers pass a company id.
-            // Earning rows join on Idss alone, not on user. A head with 3 detail rows and 3
-            // earning rows therefore returns 9 rows, each detail row once per earning row. Rows
-            // are ordered by Iduser.
+            // Earning rows join on Idss and Iduser, so each detail row meets only its own user's
+            // earning rows. Rows are ordered by Iduser.
             CreateStoredProcedure(
                 name: "dbo.ShowSalarySlipDetailByMonthAndYears_OrderByIdUsers",
                 parametersAction: p => new
@@ -274,7 +281,7 @@ END
 	
 	INNER JOIN Tblsalaryslipdetail D  ON  D.Idss=H.Idss
 	
-	INNER JOIN TblSalarySlipDetailEarningAndAllowance DE ON DE.Idss = D.Idss
+	INNER JOIN TblSalarySlipDetailEarningAndAllowance DE ON DE.Idss = D.Idss AND DE.Iduser = D.Iduser
 	WHERE 
 	D.Month = @Month AND D.Years = @Yearss AND H.Idcompanay = @Idss 
 	ORDER BY D.Iduser ASC
@@ -309,7 +316,7 @@ END
 	TblSalarySlipHead H 
 	
 	INNER JOIN Tblsalaryslipdetail D  ON  D.Idss=H.Idss
-	INNER JOIN TblSalarySlipDetailEarningAndAllowance DE ON DE.Idss = D.Idss
+	INNER JOIN TblSalarySlipDetailEarningAndAllowance DE ON DE.Idss = D.Idss AND DE.Iduser = D.Iduser
 	WHERE 
 	Month = @Month AND Years = @Yearss AND H.Idcompanay = @Idss  ORDER BY D.Idssd ASC
 	return
@@ -320,7 +327,7 @@ END
             // category differs from 142, that is, category 142 or no user and type row at all.
             // STRING_AGG over no rows gives NULL. For example, '4,5' with user 4 in category 142
             // and user 5 not gives '4'. Interim rows come back only when no row in the range is
-            // closed and @supervisor is not NULL. Otherwise each Open row in the range comes back
+            // Open and @supervisor is not NULL. Otherwise each Open row in the range comes back
             // as a message row in the same column shape, with the text in Idinterimsalarymaster,
             // blanks elsewhere and Units fixed at 2.
             CreateStoredProcedure(
@@ -337,7 +344,7 @@ END
 declare @supervisor nvarchar(max);
 SET NOCOUNT ON
 --EXEC  GetOvertime @Idss = 3 , @DateFrom ='2019-06-01' , @DateTo = '2019-06-30', @Iduser = '4,5'
-	select @NoClosedRow = COUNT (Date) from interimsalarymaster where status = 'closed' AND date >= @DateFrom AND Date <= @DateTo  AND Idss = @Idss AND iduser in (SELECT value FROM STRING_SPLIT(@Iduser, ','))
+	select @NoClosedRow = COUNT (Date) from interimsalarymaster where status = 'Open' AND date >= @DateFrom AND Date <= @DateTo  AND Idss = @Idss AND iduser in (SELECT value FROM STRING_SPLIT(@Iduser, ','))
 SET @supervisor = (SELECT STRING_AGG(value,',') FROM STRING_SPLIT(@Iduser, ',') WHERE value NOT IN(SELECT U.Iduser FROM TblUserNew U INNER JOIN TblUserType UT ON UT.IdUserType = U.Idusertype WHERE U.Iduser in (SELECT value FROM STRING_SPLIT(@Iduser, ','))and UT.IdCategory!=142));
 IF (@NoClosedRow=0 AND @supervisor IS NOT NULL)
 BEGIN 
@@ -370,7 +377,7 @@ BEGIN
 		 --RETURN
 	IF (@supervisor IS NOT NULL)
 	BEGIN 
-		SELECT predef.name + ' is not supervisor '  AS Idinterimsalarymaster, 
+		SELECT U.Name + ' is not supervisor '  AS Idinterimsalarymaster, 
 			'' AS Idss, '' AS Date, '' AS DepartmentId, '' AS SubDepartmentId, '' AS categoriesid, 
 			'' Iduser, '' AS Name, '' AS AssignTo, '' AS loginTime, '' AS OutTime, '' AS OverTime ,'' AS OperationHours, 
 			'' AS Status, 2 AS Units, '' AS TotalCash 
@@ -786,9 +793,10 @@ VALUES(
 	 */
 	"
             );
-            // Allowance rows are left-joined to earning rows and detail rows, so earning columns
-            // are summed once per matching allowance row. For example, four allowance rows and one
-            // earning row with FixedAllowes 1000 give FIXEDALLOWANCE 4000. The deductions
+            // Allowance rows are left-joined to earning rows and detail rows, so earning and
+            // detail columns repeat on each matching allowance row and are taken with MAX. For
+            // example, four allowance rows and one earning row with FixedAllowes 1000 give
+            // FIXEDALLOWANCE 1000. The deductions
             // subtracted for NETSALARY come from a subquery, so they count once per group. Idss
             // comes from a scalar subquery on tblsalaryslipheadkeys by month, year and from date.
             // It raises an error if more than one key row matches, and yields no result rows if
@@ -814,12 +822,12 @@ SET NOCOUNT ON;
 		,SUM(case when S.Title != 'Absent' AND S.Title != 'overtimeunit' then S.Amount else 0 end) AS TOTALEARN
 		,SUM(CASE WHEN S.Title ='Absent' THEN S.Amount ELSE 0 end) AS 'ABSENT'
 		--, TA.TotalallowanceandSalary
-		,SUM( case when TA.FixedAllowes is not null then TA.FixedAllowes else 0 end) AS FIXEDALLOWANCE
-		,SUM( case when TA.SpeacialIncentive is not null then TA.SpeacialIncentive else 0 end) AS SPECIALINCENTIVE
+		,MAX( case when TA.FixedAllowes is not null then TA.FixedAllowes else 0 end) AS FIXEDALLOWANCE
+		,MAX( case when TA.SpeacialIncentive is not null then TA.SpeacialIncentive else 0 end) AS SPECIALINCENTIVE
 		,SUM( case when S.Title ='Food' then S.Amount else 0 end) AS FOOD
 		,SUM( case when S.Title ='Over Time' then S.Amount else 0 end) AS OT
-		, SUM(isnull(TA.TotalallowanceandSalary,0)) AS TOTALSALARYANDALLOWANCE
-		,SUM(isnull(D.TotalDeduction,0)) AS TOTALDEDUCTION
+		, MAX(isnull(TA.TotalallowanceandSalary,0)) AS TOTALSALARYANDALLOWANCE
+		,MAX(isnull(D.TotalDeduction,0)) AS TOTALDEDUCTION
 		--,SUM(case when TA.TotalallowanceandSalary is not null then TA.TotalallowanceandSalary else 0 end) -
 		--  isnull((select SUM (case when TS.TotalDeduction IS NOT NULL THEN TS.TotalDeduction else 0 end)
 		--		FROM TblSalarySlipDetail TS 
@@ -828,7 +836,7 @@ SET NOCOUNT ON;
 		--		AND TS.fromdate = @FromDate 
 		--		AND TS.Month = @month AND TS.Years = @year),0)
 		-- AS NETSALARY
-		,SUM(case when TA.TotalallowanceandSalary is not null then TA.TotalallowanceandSalary else 0 end) -
+		,MAX(case when TA.TotalallowanceandSalary is not null then TA.TotalallowanceandSalary else 0 end) -
 		 isnull((SELECT SUM (case when TS.TotalDeduction IS NOT NULL THEN TS.TotalDeduction else 0 end)
 				FROM TblSalarySlipDetail TS 
 				WHERE TS.Iduser = U.Iduser
@@ -845,7 +853,7 @@ SET NOCOUNT ON;
 	    INNER JOIN TblUserNew U ON U.Iduser = S.Iduser 
 		where S.Year = @Year 
 		AND S.month = @month
-		AND S.Idss = (select idcategories from tblsalaryslipheadkeys where month = @month AND year = @year AND fromdate = @FromDate) 
+		AND S.Idss = (select Idss from tblsalaryslipheadkeys where month = @month AND year = @year AND fromdate = @FromDate) 
 		AND S.Iduser = @UserNumber
 		 
 		--AND SPROLE.TblSalaryPageroleExtend.IdCategory = TblSalaryPageroleExtend_1.IdCategory
