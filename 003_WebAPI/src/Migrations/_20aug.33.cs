@@ -31,8 +31,8 @@ namespace WebAPI.Migrations {
             // Existing rows get the provider's default for non-null columns, since none is given
             // here.
             AddColumn("dbo.AspNetUsers", "Order", c => c.Int(nullable: false));
-            AddColumn("dbo.AspNetUsers", "LevelInstitute", c => c.String(maxLength: 128));
-            AddColumn("dbo.AspNetUsers", "Qualification", c => c.String(maxLength: 128));
+            AddColumn("dbo.AspNetUsers", "LevelInstitute", c => c.Int());
+            AddColumn("dbo.AspNetUsers", "Qualification", c => c.Int());
             AddColumn("dbo.AspNetUsers", "DateOfFirstAppoint", c => c.DateTime(nullable: false));
             AddColumn("dbo.AspNetUsers", "NameofLastSchool", c => c.String(maxLength: 128));
             AddColumn("dbo.AspNetUsers", "Works", c => c.Boolean(nullable: false));
