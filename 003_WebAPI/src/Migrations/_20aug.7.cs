@@ -47,7 +47,8 @@ namespace WebAPI.Migrations
                         DecimalColumn14 = c.Decimal(nullable: false, precision: 18, scale: 3),
                         DateColumn1 = c.DateTime(),
                         StringColumn9 = c.String(),
-                    });
+                    })
+                .PrimaryKey(t => t.Id);
         }
         
         public override void Down()
