@@ -65,6 +65,8 @@ namespace WebAPI.Migrations
             // must match an AssetInfoTypeMasters row before the foreign key below can be added.
             AddColumn("dbo.DepartureAssetClearances", "InfoID", c => c.Int(nullable: false));
             AddColumn("dbo.Users", "IpAddress", c => c.String());
+            Sql("IF EXISTS (SELECT 1 FROM dbo.DepartureAssetClearances) INSERT INTO dbo.AssetInfoTypeMasters (InfoDescription, Created) VALUES ('Unspecified', GETDATE())");
+            Sql("UPDATE dbo.DepartureAssetClearances SET InfoID = (SELECT MIN(InfoID) FROM dbo.AssetInfoTypeMasters)");
             // This index on the foreign key column must be dropped before the column in Down.
             CreateIndex("dbo.DepartureAssetClearances", "InfoID");
             // Cascade delete: removing an AssetInfoTypeMasters row also deletes every clearance
