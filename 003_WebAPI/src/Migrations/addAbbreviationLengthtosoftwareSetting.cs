@@ -37,8 +37,8 @@ namespace WebAPI.Migrations
                         Date = p.DateTime(),
                     },
                 body:
-                    @"INSERT [dbo].[SoftwareSettings]([Origin], [SaleRateFixing], [ManualKarat], [GoldRateType], [WeightInGm], [ToFixed], [WeightFixed], [DefualtGoldRateType], [DefaulKarat], [ReportPassword], [JewelManagerType], [TWWithStoneW], [AbbreviationLength], [Date])
-                      VALUES (@Origin, @SaleRateFixing, @ManualKarat, @GoldRateType, @WeightInGm, @ToFixed, @WeightFixed, @DefualtGoldRateType, @DefaulKarat, @ReportPassword, @JewelManagerType, @TWWithStoneW, @AbbreviationLength, @Date)
+                    @"INSERT [dbo].[SoftwareSettings]([Origin], [SaleRateFixing], [ManualKarat], [GoldRateType], [WeightInGm], [ToFixed], [WeightFixed], [DefualtGoldRateType], [DefaulKarat], [ReportPassword], [JewelManagerType], [TWWithStoneW], [TWWithAdditionalWeight], [AbbreviationLength], [Date])
+                      VALUES (@Origin, @SaleRateFixing, @ManualKarat, @GoldRateType, @WeightInGm, @ToFixed, @WeightFixed, @DefualtGoldRateType, @DefaulKarat, @ReportPassword, @JewelManagerType, @TWWithStoneW, @TWWithAdditionalWeight, @AbbreviationLength, @Date)
                       
                       DECLARE @Id int
                       SELECT @Id = [Id]
@@ -75,7 +75,7 @@ namespace WebAPI.Migrations
                     },
                 body:
                     @"UPDATE [dbo].[SoftwareSettings]
-                      SET [Origin] = @Origin, [SaleRateFixing] = @SaleRateFixing, [ManualKarat] = @ManualKarat, [GoldRateType] = @GoldRateType, [WeightInGm] = @WeightInGm, [ToFixed] = @ToFixed, [WeightFixed] = @WeightFixed, [DefualtGoldRateType] = @DefualtGoldRateType, [DefaulKarat] = @DefaulKarat, [ReportPassword] = @ReportPassword, [JewelManagerType] = @JewelManagerType, [TWWithStoneW] = @TWWithStoneW, [AbbreviationLength] = @AbbreviationLength, [Date] = @Date
+                      SET [Origin] = @Origin, [SaleRateFixing] = @SaleRateFixing, [ManualKarat] = @ManualKarat, [GoldRateType] = @GoldRateType, [WeightInGm] = @WeightInGm, [ToFixed] = @ToFixed, [WeightFixed] = @WeightFixed, [DefualtGoldRateType] = @DefualtGoldRateType, [DefaulKarat] = @DefaulKarat, [ReportPassword] = @ReportPassword, [JewelManagerType] = @JewelManagerType, [TWWithStoneW] = @TWWithStoneW, [TWWithAdditionalWeight] = @TWWithAdditionalWeight, [AbbreviationLength] = @AbbreviationLength, [Date] = @Date
                       WHERE ([Id] = @Id)"
             );
             
