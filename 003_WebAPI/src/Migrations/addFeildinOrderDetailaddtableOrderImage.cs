@@ -45,8 +45,11 @@ namespace WebAPI.Migrations
             AddColumn("dbo.OrderDetails", "OtherCharges", c => c.Decimal(nullable: false, precision: 18, scale: 2));
             AddColumn("dbo.OrderDetails", "ItemRate", c => c.Decimal(nullable: false, precision: 18, scale: 2));
             AddColumn("dbo.OrderDetails", "DesignName", c => c.String());
-            // Nothing here copies Design into DesignName. Once these three drops run, the old
-            // Design values are gone and DesignName starts out null on every existing row.
+            Sql("UPDATE [dbo].[OrderDetails] SET [DesignName] = [Design]");
+            Sql("UPDATE [dbo].[OrderDetailDeleteLogs] SET [DesignName] = [Design]");
+            Sql("UPDATE [dbo].[OrderDetailEditLogs] SET [DesignName] = [Design]");
+            // Design is copied into DesignName above on every existing row, so once these three
+            // drops run the old Design values remain available in DesignName.
             DropColumn("dbo.OrderDetailDeleteLogs", "Design");
             DropColumn("dbo.OrderDetailEditLogs", "Design");
             // OrderImages_Insert returns the new OrderImageId as a one-row result set, which EF
