@@ -28,7 +28,6 @@ namespace WebAPI.Migrations
         
         public override void Down()
         {
-            AddColumn("dbo.Employee", "EmpTitle", c => c.String());
             // These drops undo Up in reverse order, and their data is lost.
             DropColumn("dbo.Sales", "IsAllocated");
             DropColumn("dbo.Sales", "UserId");
