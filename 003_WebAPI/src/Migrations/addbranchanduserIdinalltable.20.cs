@@ -22,7 +22,7 @@ namespace WebAPI.Migrations {
                 "dbo.tbl_category_master",
                 c => new
                     {
-                        CategoryId = c.Int(nullable: false),
+                        CategoryId = c.Int(nullable: false, identity: true),
                         BranchId = c.Int(nullable: false),
                         CategoryType = c.String(maxLength: 80),
                         CategoryName = c.String(maxLength: 200),
@@ -652,11 +652,10 @@ namespace WebAPI.Migrations {
                         Counter_id = p.Int(),
                         Customer_Name = p.String(maxLength: 50),
                         CP_Status = p.String(maxLength: 30),
-                        Created_By = p.String(maxLength: 50),
                     },
                 body:
-                    @"INSERT [dbo].[tbl_tablemaster]([table_name], [main_section], [Secondary_section], [size], [Assign_PointName], [created_by], [created_date], [Modified_by], [modified_date], [branch_id], [Counter_id], [Customer_Name], [CP_Status], [Created_By])
-                      VALUES (@table_name, @main_section, @Secondary_section, @size, @Assign_PointName, @created_by, @created_date, @Modified_by, @modified_date, @branch_id, @Counter_id, @Customer_Name, @CP_Status, @Created_By)
+                    @"INSERT [dbo].[tbl_tablemaster]([table_name], [main_section], [Secondary_section], [size], [Assign_PointName], [created_by], [created_date], [Modified_by], [modified_date], [branch_id], [Counter_id], [Customer_Name], [CP_Status])
+                      VALUES (@table_name, @main_section, @Secondary_section, @size, @Assign_PointName, @created_by, @created_date, @Modified_by, @modified_date, @branch_id, @Counter_id, @Customer_Name, @CP_Status)
                       
                       DECLARE @table_id int
                       SELECT @table_id = [table_id]
@@ -752,7 +751,7 @@ namespace WebAPI.Migrations {
                       WHERE @@ROWCOUNT > 0 AND t0.[period_no] = @period_no"
             );
             
-            // Drops branch_id and Created_By from the parameters and from the insert.
+            // Drops branch_id from the parameters and from the insert.
             AlterStoredProcedure(
                 "dbo.tbl_tablemaster_Insert",
                 p => new
