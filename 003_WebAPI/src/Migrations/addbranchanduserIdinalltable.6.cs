@@ -69,6 +69,49 @@ namespace WebAPI.Migrations
         
         public override void Down()
         {
+            DropColumn("dbo.Account", "CreatedDate");
+            DropColumn("dbo.Account", "SpendingEstimates_End");
+            DropColumn("dbo.Account", "SpendingEstimates_After");
+            DropColumn("dbo.Account", "SpendingEstimates_Decrease");
+            DropColumn("dbo.Account", "SpendingEstimates_Increase");
+            DropColumn("dbo.Account", "SpendingEstimates_Before");
+            DropColumn("dbo.Account", "SpendingEstimates_Openning");
+            DropColumn("dbo.Account", "BudgetEstimates_End");
+            DropColumn("dbo.Account", "BudgetEstimates_After");
+            DropColumn("dbo.Account", "BudgetEstimates_Decrease");
+            DropColumn("dbo.Account", "BudgetEstimates_Increase");
+            DropColumn("dbo.Account", "BudgetEstimates_Before");
+            DropColumn("dbo.Account", "BudgetEstimates_Openning");
+            DropColumn("dbo.Account", "DebtLongTerm_End");
+            DropColumn("dbo.Account", "DebtLongTerm_After");
+            DropColumn("dbo.Account", "DebtLongTerm_Decrease");
+            DropColumn("dbo.Account", "DebtLongTerm_Increase");
+            DropColumn("dbo.Account", "DebtLongTerm_Before");
+            DropColumn("dbo.Account", "DebtLongTerm_Openning");
+            DropColumn("dbo.Account", "DepreciationOrDeductions_End");
+            DropColumn("dbo.Account", "DepreciationOrDeductions_After");
+            DropColumn("dbo.Account", "DepreciationOrDeductions_Decrease");
+            DropColumn("dbo.Account", "DepreciationOrDeductions_Increase");
+            DropColumn("dbo.Account", "DepreciationOrDeductions_Before");
+            DropColumn("dbo.Account", "DepreciationOrDeductions_Openning");
+            DropColumn("dbo.Account", "DebtFrowarding_End");
+            DropColumn("dbo.Account", "DebtFrowarding_After");
+            DropColumn("dbo.Account", "DebtFrowarding_Decrease");
+            DropColumn("dbo.Account", "DebtFrowarding_Increase");
+            DropColumn("dbo.Account", "DebtFrowarding_Before");
+            DropColumn("dbo.Account", "DebtFrowarding_Openning");
+            DropColumn("dbo.Account", "AccreteDebt_End");
+            DropColumn("dbo.Account", "AccreteDebt_After");
+            DropColumn("dbo.Account", "AccreteDebt_Decrease");
+            DropColumn("dbo.Account", "AccreteDebt_Increase");
+            DropColumn("dbo.Account", "AccreteDebt_Before");
+            DropColumn("dbo.Account", "AccreteDebt_Openning");
+            DropColumn("dbo.Account", "Balance_End");
+            DropColumn("dbo.Account", "Balance_After");
+            DropColumn("dbo.Account", "Balance_Decrease");
+            DropColumn("dbo.Account", "Balance_Increase");
+            DropColumn("dbo.Account", "Balance_Before");
+            DropColumn("dbo.Account", "Balance_Openning");
             // Drops the Account_Group columns in the reverse of the order Up added them.
             DropColumn("dbo.Account_Group", "CreatedDate");
             DropColumn("dbo.Account_Group", "IdUser");
