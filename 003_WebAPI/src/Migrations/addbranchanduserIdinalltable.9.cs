@@ -29,8 +29,8 @@ namespace WebAPI.Migrations
                         Userid = c.Int(nullable: false),
                     })
                 .PrimaryKey(t => t.CategoryId)
-                .Index(t => t.CreatebyId, name: "IX_Userid")
-                .Index(t => t.UpdateById, name: "IX_UserId")
+                .Index(t => t.CreatebyId, name: "IX_CreatebyId")
+                .Index(t => t.UpdateById, name: "IX_UpdateById")
                 .Index(t => t.Userid, name: "IX_Userid1");
             
             // Id is the key. CustomNumberId is a plain required int with no key or index, so
@@ -92,7 +92,7 @@ namespace WebAPI.Migrations
                 "dbo.TblCustomsPayment",
                 c => new
                     {
-                        Id = c.Decimal(nullable: false, precision: 18, scale: 2, identity: true),
+                        Id = c.Decimal(nullable: false, precision: 18, scale: 0, identity: true),
                         CustomNumberId = c.Int(nullable: false),
                         CustomPaymentDate = c.DateTime(nullable: false),
                         CustomPaymentNumber = c.String(),
@@ -117,7 +117,7 @@ namespace WebAPI.Migrations
                 "dbo.tblEmployeeContact",
                 c => new
                     {
-                        EmployeeId = c.Decimal(nullable: false, precision: 18, scale: 2, identity: true),
+                        EmployeeId = c.Decimal(nullable: false, precision: 18, scale: 0, identity: true),
                         ContactType = c.Int(nullable: false),
                         ContactValue = c.String(nullable: false, maxLength: 1000),
                         ContactDesription = c.String(maxLength: 500),
@@ -171,8 +171,8 @@ namespace WebAPI.Migrations
             // These index names must be spelled exactly as Up gave them, letter case included, or
             // DropIndex will not find them.
             DropIndex("dbo.TblCategory", "IX_Userid1");
-            DropIndex("dbo.TblCategory", "IX_UserId");
-            DropIndex("dbo.TblCategory", "IX_Userid");
+            DropIndex("dbo.TblCategory", "IX_UpdateById");
+            DropIndex("dbo.TblCategory", "IX_CreatebyId");
             DropColumn("dbo.TblSettings", "UserId");
             DropColumn("dbo.TblSettings", "BranchId");
             DropColumn("dbo.tblDealReport", "UserId");
