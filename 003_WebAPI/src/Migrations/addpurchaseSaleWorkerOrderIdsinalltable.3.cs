@@ -169,6 +169,8 @@ namespace WebAPI.Migrations
         /// </summary>
         public override void Down()
         {
+            DropStoredProcedure("dbo.JOB_ORDERUpdate");
+            DropStoredProcedure("dbo.JOB_ORDERInsert");
             // Constraints go first so that dropping the indexes and tables does not meet a live
             // foreign key.
             DropForeignKey("dbo.JobOrderWorkerOrders", "WorkerOrderId", "dbo.WorkerOrders");
