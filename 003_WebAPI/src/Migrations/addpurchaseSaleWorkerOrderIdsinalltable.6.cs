@@ -81,7 +81,7 @@ namespace WebAPI.Migrations
                           [Prefix], [SuffixPrefixDet_Id],[TDS_LedgerId],[TDSAmount],[GST_LedgerId],[GSTAmount],[GST_Type],
                           [Round_Amount],[Round_LedgerId],[Round_Amount_L],[Comp_ID],[Company_ID],[Finance_ID])
                             VALUES(
-                          '@CASH_LAST_NO',
+                          @CASH_LAST_NO,
                           @CashVoucher_Date,
                           @CashVoucher_Narration,
                           @CashVoucher_Amount,@Acc_LedgerId,@LedgerName,  @CashBank_Id,@CashBank_LedgerName ,@LoginUserId,
@@ -93,12 +93,12 @@ namespace WebAPI.Migrations
                          END ELSE BEGIN
                                                       
                           Update [CashVoucher] set
-                          [CashVoucherNo] = '' +@CASH_LAST_NO+ '',
+                          [CashVoucherNo] = [CashVoucherNo],
                           [CashVoucher_Date] = @CashVoucher_Date,
                           [CashVoucher_Narration] = @CashVoucher_Narration,
                           [CashVoucher_Amount] = @CashVoucher_Amount,
                           [Acc_LedgerId] = @Acc_LedgerId,[LedgerName] = @LedgerName,[CashBank_Id] = @CashBank_Id,
-                          [CashBank_LedgerName] = @CashBank_LedgerName,[LoginUserId] = @LoginUserId,[Prefix]=''+@CASH_LAST_NO+'' ,
+                          [CashBank_LedgerName] = @CashBank_LedgerName,[LoginUserId] = @LoginUserId,[Prefix]=@Prefix ,
                           [SuffixPrefixDet_Id] = @CashVoucherId,[TDS_LedgerId] = @TDS_LedgerId,
                           [TDSAmount] = @TDSAmount,[GST_LedgerId] = @GST_LedgerId,[GSTAmount] = @GSTAmount,
                           [GST_Type] = @GST_Type,[Round_Amount] = @Round_Amount,[Round_LedgerId] = @Round_LedgerId,
