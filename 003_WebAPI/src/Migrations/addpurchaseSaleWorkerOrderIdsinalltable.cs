@@ -13,13 +13,15 @@ namespace WebAPI.Migrations
             AddColumn("dbo.OrderDetailDeleteLogs", "OrdersNo", c => c.Int(nullable: false));
             AddColumn("dbo.OrderDetailEditLogs", "OrdersNo", c => c.Int(nullable: false));
             AddColumn("dbo.OrderDetails", "OrdersNo", c => c.Int(nullable: false));
-            DropColumn("dbo.Orders", "OrderNo");
-            AddColumn("dbo.Orders", "OrdersNo", c => c.Int(nullable: false, identity: true));
+            RenameColumn("dbo.Orders", "OrderNo", "OrdersNo");
             AddColumn("dbo.Sales", "SaleNo", c => c.Int(nullable: false));
             AddColumn("dbo.WorkerDealings", "DealingId", c => c.Int(nullable: false));
             AlterColumn("dbo.Purchases", "PurchaseNo", c => c.Int(nullable: false));
             
             AddPrimaryKey("dbo.Orders", "OrdersNo");
+            Sql("UPDATE [dbo].[OrderDetailDeleteLogs] SET [OrdersNo] = [OrderNo]");
+            Sql("UPDATE [dbo].[OrderDetailEditLogs] SET [OrdersNo] = [OrderNo]");
+            Sql("UPDATE [dbo].[OrderDetails] SET [OrdersNo] = [OrderNo]");
             DropColumn("dbo.OrderDetailDeleteLogs", "OrderNo");
             DropColumn("dbo.OrderDetailEditLogs", "OrderNo");
             DropColumn("dbo.OrderDetails", "OrderNo");
