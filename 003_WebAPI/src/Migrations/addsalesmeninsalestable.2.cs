@@ -34,7 +34,6 @@ namespace WebAPI.Migrations
         public override void Down()
         {
             DropColumn("dbo.Sales", "SaleMenChildCode");
-            throw new NotSupportedException("Scaffolding create or alter procedure operations is not supported in down methods.");
         }
     }
 }
