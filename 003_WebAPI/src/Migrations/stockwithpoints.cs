@@ -9,10 +9,10 @@ namespace WebAPI.Migrations
         {
             // Both columns must exist before the procedures below are altered, because their
             // bodies name them and SQL Server checks columns of an existing table.
-            AddColumn("dbo.StockTransfers", "Points", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("dbo.StockTransfers", "Points", c => c.Decimal(nullable: false, precision: 18, scale: 3));
             // The column name keeps the spelling NetScracpWeight; the procedure parameters and
             // bodies use the same spelling and must match it.
-            AddColumn("dbo.StockTransfers", "NetScracpWeight", c => c.Decimal(nullable: false, precision: 18, scale: 2));
+            AddColumn("dbo.StockTransfers", "NetScracpWeight", c => c.Decimal(nullable: false, precision: 18, scale: 3));
             // The procedure returns the new Id from scope_identity(); when the insert affects no
             // rows, the @@ROWCOUNT guards leave the result set empty.
             AlterStoredProcedure(
