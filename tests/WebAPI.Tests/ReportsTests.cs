@@ -132,6 +132,7 @@ namespace WebAPI.Tests
             Assert.Contains($"{no} | ", Pdf($"Rpt/Purchase.aspx?selectionType=purchaseBill&fromBill={no + 1}&billStatus=p&branchId=1"));
             Assert.Contains($"| {a} |", Pdf($"Rpt/Purchase.aspx?selectionType=purchaseBill&fromBill={no - 1}&billStatus=n&branchId=1"));
             Assert.Contains($"| {a} |", Pdf($"Rpt/Purchase.aspx?selectionType=purchaseBillBook&fromBill=null&billBook={no}&branchId=1"));
+            Assert.Contains($"| {a} |", Pdf($"Rpt/Purchase.aspx?selectionType=purchaseBillBook&billBook={no}&branchId=1"));
             Assert.Contains("Data: PurchaseBillRpt (0 rows)", Pdf("Rpt/Purchase.aspx?selectionType=purchaseBill&fromBill=99999999&branchId=1"));
             Assert.StartsWith("Error generating report: Input string", Html("Rpt/Purchase.aspx?selectionType=purchaseBillBook&fromBill=null&billBook=abc"));
             Assert.StartsWith("Invalid Selection Type", Html("Rpt/Purchase.aspx?selectionType=other"));

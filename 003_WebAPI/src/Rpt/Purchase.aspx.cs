@@ -236,9 +236,9 @@ namespace WebAPI.Rpt
         /// </summary>
         private void ksd(SqlCommand cmd)
         {
-            // fromBill takes precedence. Otherwise BillBook is parsed as the number, and an empty
-            // value gives 0. A non-numeric BillBook throws a FormatException.
-            int? billNo = fromBill ?? (string.IsNullOrEmpty(BillBook) ? 0 : Convert.ToInt32(BillBook));
+            // A fromBill given in the query string takes precedence. Otherwise BillBook is parsed as
+            // the number, and an empty value gives 0. A non-numeric BillBook throws a FormatException.
+            int? billNo = (string.IsNullOrEmpty(Request.QueryString["fromBill"]) ? null : fromBill) ?? (string.IsNullOrEmpty(BillBook) ? 0 : Convert.ToInt32(BillBook));
             if (billNo == null) throw new ArgumentException("Invalid Bill Number");
 
             // The number is decremented before each existence check. From 10, with 9 and 8 missing
