@@ -171,8 +171,8 @@ namespace WebAPI.Tests
         public void J54_ScrapAndRepairReports()
         {
             // saleType is compared with the URL-encoded text, so the client sends %20 encoded again
-            Assert.Equal("Report: ScrapGoldLedger.rpt Parameters @karat = 22 @DFrom = 2026-01-01 @DTo = 2026-12-31 @BranchId = 1", Pdf($"Rpt/Sale.aspx?selectionType=completeSale&saleType=Scrap%2520Gold&karat=22&{Dates}"));
-            Assert.Equal("Report: ScrapGoldBarLedger.rpt Parameters @DFrom = 2026-01-01 @DTo = 2026-12-31 @BranchId = 1", Pdf($"Rpt/Sale.aspx?selectionType=saleSelection&saleType=Scrap%2520Gold%2520Bar&{Dates}"));
+            Assert.Equal("Report: ScrapGoldLedger.rpt Parameters @karat = 22 @DFrom = 2026-01-01 @DTo = 2026-12-31 @BranchId = 1", Pdf($"Rpt/Sale.aspx?selectionType=completeSale&saleType=Scrap%20Gold&karat=22&{Dates}"));
+            Assert.Equal("Report: ScrapGoldBarLedger.rpt Parameters @DFrom = 2026-01-01 @DTo = 2026-12-31 @BranchId = 1", Pdf($"Rpt/Sale.aspx?selectionType=saleSelection&saleType=Scrap%20Gold%20Bar&{Dates}"));
             Assert.Equal("Report: Repairing.rpt Parameters @DFrom = 2026-01-01 @DTo = 2026-12-31 @BranchId = 1", Pdf($"Rpt/Sale.aspx?selectionType=completeSale&saleType=Repairing&{Dates}"));
             // a range without bill numbers writes nothing
             Assert.DoesNotContain("%PDF", Html("Rpt/Sale.aspx?selectionType=saleRange&fromBill=x&saleType=Repairing"));

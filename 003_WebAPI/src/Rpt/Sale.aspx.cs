@@ -144,7 +144,7 @@ namespace WebAPI.Rpt
             if ((radioSelection == "saleRange" || radioSelection == "saleBillBook") &&
                 (fromBill == null && BillBook == null))
                 return;
-            if (saleType == "Scrap%20Gold")
+            if (saleType == "Scrap Gold")
             {
                 ExportCrystalReport("../Reports/Sale/ScrapGoldLedger.rpt", rpt =>
                 {
@@ -155,7 +155,7 @@ namespace WebAPI.Rpt
                 }, "salereport");
                 return;
             }
-            if (saleType == "Scrap%20Gold%20Bar")
+            if (saleType == "Scrap Gold Bar")
             {
                 ExportCrystalReport("../Reports/Sale/ScrapGoldBarLedger.rpt", rpt =>
                 {
@@ -330,13 +330,13 @@ namespace WebAPI.Rpt
         {
             try { fromDate = Convert.ToDateTime(Request.QueryString["fromDate"]); } catch { }
             try { toDate = Convert.ToDateTime(Request.QueryString["toDate"]); } catch { }
-            try { karat = Convert.ToInt32(Request.QueryString["karat"]); } catch { }
+            try { karat = SafeQuery("karat") == null ? (int?)null : Convert.ToInt32(Request.QueryString["karat"]); } catch { }
             try { designId = Convert.ToInt32(Request.QueryString["designId"]); } catch { }
 
             designNo = SafeQuery("designNo");
 
-            try { ItemId = Convert.ToInt32(Request.QueryString["item"]); } catch { }
-            try { BranchId = Convert.ToInt32(Request.QueryString["branchId"]); } catch { }
+            try { ItemId = SafeQuery("item") == null ? (int?)null : Convert.ToInt32(Request.QueryString["item"]); } catch { }
+            try { BranchId = SafeQuery("branchId") == null ? (int?)null : Convert.ToInt32(Request.QueryString["branchId"]); } catch { }
 
             accCode = SafeQuery("accountCode");
             saleMenAccountCode = SafeQuery("saleMenAccountCode");
@@ -344,8 +344,8 @@ namespace WebAPI.Rpt
             BillBook = SafeQuery("billBook");
             ItemType = SafeQuery("ItemType");
 
-            try { fromBill = Convert.ToInt32(Request.QueryString["fromBill"]); } catch { }
-            try { toBill = Convert.ToInt32(Request.QueryString["toBill"]); } catch { }
+            try { fromBill = SafeQuery("fromBill") == null ? (int?)null : Convert.ToInt32(Request.QueryString["fromBill"]); } catch { }
+            try { toBill = SafeQuery("toBill") == null ? (int?)null : Convert.ToInt32(Request.QueryString["toBill"]); } catch { }
 
             billStatus = SafeQuery("billStatus");
             radioSelection = Request.QueryString["selectionType"];
