@@ -121,7 +121,8 @@ namespace WebAPI.Controllers
             try
             {
                 string userId = User.Identity.GetUserId();
-                var branchId = BranchId != 0 ? BranchId : db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
+                int userBranchId = db.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
+                var branchId = BranchId != 0 && userBranchId == 1 ? BranchId : userBranchId;
                 Purchase purchase = new Purchase();
                 List<PurchaseDetail> purchaseDetail = new List<PurchaseDetail>();
                 List<PurchaseStoneDetail> stonedetailsM = new List<PurchaseStoneDetail>();
@@ -209,7 +210,8 @@ namespace WebAPI.Controllers
                     {
                         SqlTransaction tran = DBContext.Database.CurrentTransaction.UnderlyingTransaction as SqlTransaction;
                         string userId = User.Identity.GetUserId();
-                        var branchId = BranchId != 0 ? BranchId : DBContext.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
+                        int userBranchId = DBContext.Users.Where(a => a.Id == userId).Select(b => b.BranchId).SingleOrDefault();
+                        var branchId = BranchId != 0 && userBranchId == 1 ? BranchId : userBranchId;
 
                         purchase = DBContext.Purchases.Where(a => a.PurchaseNo == PurchaseNo && a.Status == "Available" && a.BranchId == branchId).SingleOrDefault();
 
