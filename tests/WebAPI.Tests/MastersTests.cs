@@ -86,28 +86,29 @@ namespace WebAPI.Tests
         public void J12_CountriesStatesCities()
         {
             string c = Api.Unique("Country");
-            Api.Post("api/Countries/addCountry", new { Name = c + "A", CountryCode = "AA", CreatedOn = DateTime.Today }, anonymous: true);
-            Api.Post("api/Countries/addCountry", new { Name = c + "B", CountryCode = "BB", CreatedOn = DateTime.Today }, anonymous: true);
-            JToken countries = Api.Get("api/Countries/countriesList", anonymous: true);
+            Assert.Equal(HttpStatusCode.Unauthorized, Api.Send(HttpMethod.Post, "api/Countries/addCountry", new { Name = c + "X", CountryCode = "XX" }, anonymous: true).Status);
+            Api.Post("api/Countries/addCountry", new { Name = c + "A", CountryCode = "AA", CreatedOn = DateTime.Today });
+            Api.Post("api/Countries/addCountry", new { Name = c + "B", CountryCode = "BB", CreatedOn = DateTime.Today });
+            JToken countries = Api.Get("api/Countries/countriesList");
             int ca = (int)countries.Single(x => Text(x["Name"]) == c + "A")["id"], cb = (int)countries.Single(x => Text(x["Name"]) == c + "B")["id"];
-            Api.Post("api/Countries/addCountry", new { id = cb, Name = c + "C", CountryCode = "CC", CreatedOn = DateTime.Today }, anonymous: true);
-            Assert.Equal("CC", Text(Api.Get("api/Countries/getcountry?id=" + cb, anonymous: true)["CountryCode"]));
+            Api.Post("api/Countries/addCountry", new { id = cb, Name = c + "C", CountryCode = "CC", CreatedOn = DateTime.Today });
+            Assert.Equal("CC", Text(Api.Get("api/Countries/getcountry?id=" + cb)["CountryCode"]));
 
             // states are stored upper-case; the country comes from CountryId or the nested Country
             string s = Api.Unique("state");
-            Api.Post("api/Countries/addState", new { Name = s + "a", CountryId = ca }, anonymous: true);
-            Api.Post("api/Countries/addState", new { Name = s + "b", Country = new { id = ca } }, anonymous: true);
-            Api.Post("api/Countries/addState", new { Name = s + "c", CountryId = cb }, anonymous: true);
-            JToken states = Api.Get("api/Countries/stateList?id=" + ca, anonymous: true);
+            Api.Post("api/Countries/addState", new { Name = s + "a", CountryId = ca });
+            Api.Post("api/Countries/addState", new { Name = s + "b", Country = new { id = ca } });
+            Api.Post("api/Countries/addState", new { Name = s + "c", CountryId = cb });
+            JToken states = Api.Get("api/Countries/stateList?id=" + ca);
             Assert.Equal(new[] { s.ToUpper() + "A", s.ToUpper() + "B" }, states.Select(x => Text(x["Name"])).OrderBy(x => x));
             Assert.Equal(c + "A", Text(states[0]["Country"]["Name"]));
             int sa = (int)states.Single(x => Text(x["Name"]) == s.ToUpper() + "A")["Id"], sc = (int)Api.Get("api/Countries/statesList").Single(x => Text(x["Name"]) == s.ToUpper() + "C")["Id"];
             Assert.Equal(ca, (int)Api.Get("api/Countries/getstate?id=" + sa)["CountryId"]);
 
             string t = Api.Unique("city");
-            Api.Post("api/Countries/addCity", new { CityName = t + "a", StateId = sa, CreatedOn = DateTime.Today }, anonymous: true);
-            Api.Post("api/Countries/addCity", new { CityName = t + "c", StateId = sc, CreatedOn = DateTime.Today }, anonymous: true);
-            JToken cities = Api.Get("api/Countries/cityList?id=" + ca, anonymous: true);
+            Api.Post("api/Countries/addCity", new { CityName = t + "a", StateId = sa, CreatedOn = DateTime.Today });
+            Api.Post("api/Countries/addCity", new { CityName = t + "c", StateId = sc, CreatedOn = DateTime.Today });
+            JToken cities = Api.Get("api/Countries/cityList?id=" + ca);
             Assert.Equal(t.ToUpper() + "A", Text(cities.Single(x => Text(x["CityName"]).StartsWith(t.ToUpper()))["CityName"]));
             JToken cityC = Api.Get("api/Countries/citiesList").Single(x => Text(x["CityName"]) == t.ToUpper() + "C");
             Assert.Equal(c + "C", Text(cityC["State"]["Country"]["Name"]));

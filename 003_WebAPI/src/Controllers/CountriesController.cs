@@ -11,7 +11,7 @@ using WebAPI.Models;
 
 namespace WebAPI.Controllers
 {
-    [AllowAnonymous]
+    [Authorize]
     public class CountriesController : ApiController
     {
         ApplicationDbContext db = new ApplicationDbContext();
