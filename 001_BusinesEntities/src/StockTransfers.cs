@@ -10,9 +10,9 @@ namespace BusinesEntities
     public class StockTransfers
     {
         /// <summary>
-        /// The attribute is written in lower case as it stands here.
+        /// The attribute marks the primary key.
         /// </summary>
-        [key]
+        [Key]
         public int Id { get; set; }
         public int ItemId { get; set; }
         public int ItemIdTo { get; set; }
