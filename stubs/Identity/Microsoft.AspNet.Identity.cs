@@ -43,6 +43,6 @@ namespace Microsoft.AspNet.Identity
 
 namespace Microsoft.AspNet.Identity.Owin
 {
-    // Imported by controllers (StocksController.3.cs, StocksController.7.cs) but none of its members are used.
+    // Imported by controllers (StocksController.AddStock.cs, StocksController.TagLists.cs) but none of its members are used.
     internal static class NamespaceMarker { }
 }

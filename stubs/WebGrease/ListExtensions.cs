@@ -6,7 +6,7 @@ namespace WebGrease.Css.Extensions
 {
     public static class ListExtensions
     {
-        /// <summary>Runs the action on each element, in order (StocksController.2.cs: stockData.StockList.ForEach).</summary>
+        /// <summary>Runs the action on each element, in order (StocksController.StockSubmit.cs: stockData.StockList.ForEach).</summary>
         public static void ForEach<T>(this IEnumerable<T> list, Action<T> action)
         {
             foreach (var item in list) action(item);

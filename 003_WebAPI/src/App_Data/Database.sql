@@ -5,7 +5,7 @@
 
 -- ===== Tables read by hand-written SQL but not mapped by the model =====
 
--- AccountTypesController.2.cs: main heads and sub heads of the chart of accounts.
+-- AccountTypesController.cs: main heads and sub heads of the chart of accounts.
 CREATE TABLE dbo.MainHeadAccounts (
     Id int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     MainHeadName nvarchar(100) NULL
@@ -185,7 +185,7 @@ BEGIN
     ORDER BY I.ItemName
 END
 GO
--- StocksController.7.cs GetTagNoList / GetTagListByMultoSelection: tags matching the filters
+-- StocksController.TagLists.cs GetTagNoList / GetTagListByMultoSelection: tags matching the filters
 -- (a NULL, '' or 'null' filter matches everything) with one image name per tag.
 CREATE PROCEDURE dbo.getTagList
     @ItemId int = NULL,
@@ -216,7 +216,7 @@ BEGIN
     ORDER BY S.TagNo
 END
 GO
--- StocksController.2.cs AddStockEditLogWithContext: copies the stock row (by id, or by its tag)
+-- StocksController.StockSubmit.cs AddStockEditLogWithContext: copies the stock row (by id, or by its tag)
 -- into StockEditLogs before it is changed.
 CREATE PROCEDURE dbo.AddStockEditLog
     @StockId bigint = NULL,
@@ -242,7 +242,7 @@ BEGIN
        OR (@StockId IS NULL AND S.TagNo = @oldTag)
 END
 GO
--- StocksController.8.cs GetItemKaratAvlWeight: bulk weight available per item and karat:
+-- StocksController.GalaiAndTagging.cs GetItemKaratAvlWeight: bulk weight available per item and karat:
 -- purchased and received gold, less bulk sales and gold paid out, up to @DTo.
 CREATE PROCEDURE dbo.CompleteStockReport
     @DFrom datetime = NULL,
@@ -570,7 +570,7 @@ BEGIN
     ORDER BY C.ChildCode
 END
 GO
--- VoucherController.6.cs GenerateSalaries (through VouchersDAL): one salary line per employee.
+-- VoucherController.GenerateSalary.cs GenerateSalaries (through VouchersDAL): one salary line per employee.
 -- Unsent @BillNo takes the next number, unsent @BranchId the user's branch.
 CREATE PROCEDURE dbo.ExtraSalaryDetails_Insert
     @BillNo bigint = NULL,
@@ -995,7 +995,7 @@ GO
 
 -- ===== Seed rows of a fresh install =====
 -- Logins (BCrypt hashes): admin / Admin@12345 (role Admin) and shopuser01 / Shop@12345 (the
--- online-shop user that SaleController.6.cs looks up by name).
+-- online-shop user that SaleController.OnlineOrder.cs looks up by name).
 DECLARE @BranchId int, @AdminId nvarchar(128), @ShopId nvarchar(128), @RoleId nvarchar(128)
 SET @AdminId = 'a0c6f3e2-3b61-4d4e-9a51-0a3f7b2c1d01'
 SET @ShopId = 'a0c6f3e2-3b61-4d4e-9a51-0a3f7b2c1d02'

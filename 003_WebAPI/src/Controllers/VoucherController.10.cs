@@ -1,8 +1,0 @@
-using System.Web.Http;
-
-namespace WebAPI.Controllers
-{
-    public partial class VoucherController : ApiController
-    {
-    }
-}
