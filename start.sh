@@ -46,11 +46,11 @@ fi
 
 # 4. The web app under fastcgi-mono-server4, behind nginx; with the picture folders a deployed site
 #    carries (uploads land in ~/Temp, tagged stock pictures in ~/Image); nginx serves a copy of the gold-price page
-mkdir -p "$root/003_WebAPI/src/Temp" "$root/003_WebAPI/src/Image/Purchase" "$run/gold"
+mkdir -p "$root/WebAPI/src/Temp" "$root/WebAPI/src/Image/Purchase" "$run/gold"
 cp "$root/stubs/GoldPrice/index.html" "$run/gold/"
 if ! up $FCGI_PORT; then
-  cd "$root/003_WebAPI/src"
-  setsid nohup fastcgi-mono-server4 --applications=/:"$root/003_WebAPI/src" \
+  cd "$root/WebAPI/src"
+  setsid nohup fastcgi-mono-server4 --applications=/:"$root/WebAPI/src" \
     --socket=tcp:127.0.0.1:$FCGI_PORT --printlog </dev/null >"$run/fastcgi.log" 2>&1 &
   echo $! >"$run/fastcgi.pid"; cd "$root"
   wait_port $FCGI_PORT
