@@ -22,6 +22,7 @@ using System.Data.Entity.Migrations;
 using System.Data.OleDb;
 using System.IO;
 using System.Web;
+using WebAPI.Helpers;
 
 
 namespace WebAPI.Controllers
@@ -186,7 +187,7 @@ namespace WebAPI.Controllers
             }
             catch (Exception e)
             {
-                return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
             }
         }
 
@@ -249,7 +250,7 @@ namespace WebAPI.Controllers
                     catch (Exception e)
                     {
                         dbTran.Rollback();
-                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }
             }
@@ -415,12 +416,12 @@ namespace WebAPI.Controllers
                             #endregion
                             DBContext.SaveChanges();
                             dbTran.Commit();
-                            return Request.CreateResponse(HttpStatusCode.OK, new q<string>("purchase returned successfully"));
+                            return Request.CreateResponse(HttpStatusCode.OK, new Response<string>("purchase returned successfully"));
                         }
                         else
                         {
                             dbTran.Rollback();
-                            return Request.CreateResponse(HttpStatusCode.BadRequest, new q<string>("purchase not found"));
+                            return Request.CreateResponse(HttpStatusCode.BadRequest, new Response<string>("purchase not found"));
                         }
 
                     }
@@ -428,7 +429,7 @@ namespace WebAPI.Controllers
                     catch (Exception e)
                     {
                         dbTran.Rollback();
-                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }
             }
@@ -469,7 +470,7 @@ namespace WebAPI.Controllers
                             if (DBContext.Purchases.Where(a => a.PurchaseId == purchase.PurchaseId).SingleOrDefault() == null)
                             {
                                 dbTran.Rollback();
-                                return Request.CreateResponse(HttpStatusCode.BadRequest, new q<string>("sale not found."));
+                                return Request.CreateResponse(HttpStatusCode.BadRequest, new Response<string>("sale not found."));
 
                             }
                             maxValueT = DBContext.PurchaseDetails.Max(u => (int?)u.UniqueId) ?? 0;
@@ -950,12 +951,12 @@ namespace WebAPI.Controllers
                         #endregion
 
                         dbTran.Commit();
-                        return Request.CreateResponse(HttpStatusCode.OK, new q<string>("Purchase Updated Successfully"));
+                        return Request.CreateResponse(HttpStatusCode.OK, new Response<string>("Purchase Updated Successfully"));
                     }
                     catch (Exception e)
                     {
                         dbTran.Rollback();
-                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }
             }

@@ -55,7 +55,7 @@ namespace WebAPI.Controllers
             }
             catch (Exception)
             {
-                return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error."));
+                return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error."));
             }
         }
 
@@ -164,7 +164,7 @@ namespace WebAPI.Controllers
             }
             catch (Exception)
             {
-                return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error."));
+                return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error."));
             }
         }
         [Authorize]
@@ -176,14 +176,14 @@ namespace WebAPI.Controllers
             {
                 if (tag == null)
                 {
-                    return Request.CreateResponse(HttpStatusCode.BadRequest, new q<string>("tag is required"));
+                    return Request.CreateResponse(HttpStatusCode.BadRequest, new Response<string>("tag is required"));
                 }
                 tag = tag.ToUpper();
                 var salesDetail = db.SalesDetails.Where(a => a.TagNo == tag).SingleOrDefault();
                 var stocks = db.Stocks.Where(a => a.TagNo == tag && a.Status == "Available" && (a.OrderNo ?? 0) == 0).SingleOrDefault();
                 if (salesDetail == null && stocks == null)
                 {
-                    return Request.CreateResponse(HttpStatusCode.NotFound, new q<string>("tag not found"));
+                    return Request.CreateResponse(HttpStatusCode.NotFound, new Response<string>("tag not found"));
                 }
                 switch (val)
                 {

@@ -10,6 +10,7 @@ using System.Net;
 using System.Net.Http;
 using System.Web.Http;
 using WebAPI.Models;
+using WebAPI.Helpers;
 
 namespace WebAPI.Controllers
 {
@@ -408,14 +409,14 @@ namespace WebAPI.Controllers
                         catch (Exception)
                         {
                             dbtran.Rollback();
-                            return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                            return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                         }
                     }
                 }
 
 
             }
-            return Request.CreateResponse(HttpStatusCode.BadRequest, new q<string>("invalid data"));
+            return Request.CreateResponse(HttpStatusCode.BadRequest, new Response<string>("invalid data"));
 
 
         }

@@ -15,6 +15,7 @@ using DAL;
 using Microsoft.AspNet.Identity;
 using WebAPI.Core;
 using WebAPI.Models;
+using WebAPI.Helpers;
 
 namespace WebAPI.Controllers
 {
@@ -163,13 +164,13 @@ namespace WebAPI.Controllers
                     db.FixWorkerValues.Add(FixWorkerValues);
                     db.SaveChanges();
                     contextTransaction.Commit();
-                    return Request.CreateResponse(HttpStatusCode.OK, new q<string>("Save Successfully"));
+                    return Request.CreateResponse(HttpStatusCode.OK, new Response<string>("Save Successfully"));
                 }
                 catch (Exception ex)
                 {
 
                     contextTransaction.Rollback();
-                    return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                    return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                 }
             }
         }
@@ -476,12 +477,12 @@ namespace WebAPI.Controllers
                         }
 
                         contextTransaction.Commit();
-                        return Request.CreateResponse(HttpStatusCode.OK, new q<string>("Successfully Saved"));
+                        return Request.CreateResponse(HttpStatusCode.OK, new Response<string>("Successfully Saved"));
                     }
                     catch (Exception ex)
                     {
                         var res = ex.InnerException.Message;
-                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }
             }
@@ -625,12 +626,12 @@ namespace WebAPI.Controllers
                         }
 
                         contextTransaction.Commit();
-                        return Request.CreateResponse(HttpStatusCode.OK, new q<string>("Successfully Saved"));
+                        return Request.CreateResponse(HttpStatusCode.OK, new Response<string>("Successfully Saved"));
                     }
                     catch (Exception ex)
                     {
                         var res = ex.InnerException.Message;
-                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new q<string>("internal server error"));
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }
             }

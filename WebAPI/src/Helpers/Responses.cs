@@ -32,19 +32,6 @@ namespace WebAPI.Helpers
 namespace WebAPI.Controllers
 {
     /// <summary>
-    /// Response body carrying a message, serialized as { "message": ... }.
-    /// </summary>
-    public class q<T>
-    {
-        public T message { get; set; }
-
-        public q(T message)
-        {
-            this.message = message;
-        }
-    }
-
-    /// <summary>
     /// Error body made from an exception: { "message": the exception's message }.
     /// </summary>
     public class ErrorResponse
