@@ -127,7 +127,7 @@ namespace WebAPI.Rpt
                     reportPath = Server.MapPath("~/Reports/Purchase/PurchaseBillRpt.rpt");
                     // The stored procedure name and the DataSet table name are both
                     // "PurchaseBillRpt"; the report binds to that table name.
-                    ExportWithDataset(reportPath, "PurchaseBillRpt", "PurchaseBillRpt", ksd);
+                    ExportWithDataset(reportPath, "PurchaseBillRpt", "PurchaseBillRpt", FillBillParameters);
                     break;
 
                 default:
@@ -234,7 +234,7 @@ namespace WebAPI.Rpt
         /// Fills the bill procedure's parameters. "p" steps to the previous existing bill, "n" to
         /// the next one, and anything else keeps the requested number.
         /// </summary>
-        private void ksd(SqlCommand cmd)
+        private void FillBillParameters(SqlCommand cmd)
         {
             // A fromBill given in the query string takes precedence. Otherwise BillBook is parsed as
             // the number, and an empty value gives 0. A non-numeric BillBook throws a FormatException.
