@@ -113,8 +113,9 @@ namespace WebAPI.Controllers
                 {
                     string itemFor = "Sale";
 
-                    // In branch mode the filter is on IndexNo, not BranchId, and still compares it
-                    // with the user's branch id. Otherwise tags from every branch are returned.
+                    // In branch mode the filter is on IndexNo, the branch the stock is in now (a
+                    // transfer changes it), compared with the user's branch id. Otherwise tags from
+                    // every branch are returned.
                     if (Convert.ToInt32(DALHelper.isBranch) > 0)
                     {
 
