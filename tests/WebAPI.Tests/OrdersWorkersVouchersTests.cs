@@ -102,12 +102,15 @@ SELECT @no", cn))
         }
 
         static JToken SaveVoucher(JObject account, int update, object detail, int? orderNo = null, object gold = null, int transactionId = 0) =>
-            Api.Post("api/voucher/saveVoucher", new
-            {
-                Update = update, TransactionId = transactionId, OrderNO = orderNo, ChildAccounts = account, JvChildAccounts = new { ChildCode = "" },
-                CurrencyDetails = detail == null ? new object[0] : new[] { detail }, GoldDetails = gold == null ? new object[0] : new[] { gold },
-                ChequeDetails = new object[0], OnlineDetails = new object[0]
-            });
+            Api.Post("api/voucher/saveVoucher", VoucherBody(account, update, detail, orderNo, gold, transactionId));
+
+        /// <summary>A voucher as the voucher page posts it; jv is the account a journal voucher moves it to.</summary>
+        static object VoucherBody(JObject account, int update, object detail, int? orderNo = null, object gold = null, int transactionId = 0, JObject jv = null) => new
+        {
+            Update = update, TransactionId = transactionId, OrderNO = orderNo, ChildAccounts = account, JvChildAccounts = jv ?? JObject.FromObject(new { ChildCode = "" }),
+            CurrencyDetails = detail == null ? new object[0] : new[] { detail }, GoldDetails = gold == null ? new object[0] : new[] { gold },
+            ChequeDetails = new object[0], OnlineDetails = new object[0]
+        };
 
         [Fact]
         public void J38_Repairing()
@@ -218,6 +221,14 @@ SELECT @no", cn))
             Assert.Equal(new[] { tags[1] }, Api.Get("api/Workerdealing/getDamageTags").Select(x => (string)x["TagNo"]).Where(tags.Contains));
             Assert.Equal("Damaged", (string)Api.Get("api/Workerdealing/getStock?tagNo=" + tags[0])["Status"]);
             Assert.Equal(JTokenType.Null, Api.Get("api/Workerdealing/getStock?tagNo=none").Type);
+
+            // gold bought from the worker for cash: the cash leaves CASH In Hand
+            decimal inHand = Balance("1-001-00001", "CASH");
+            var bought = JObject.FromObject(Dealing(worker, "", 0, 0));
+            bought["GivenTotalConvertedPure"] = 0.5;
+            bought["WorkerDealingDetails"] = JArray.FromObject(new[] { new { LineItemId = "V", ItemType = "Gold", GiveReceiveType = "Gold Given", Conversion = "CashToGold", GoldCashConvert = 10000, WeightCash = 0.5, WorkerStoneDetails = new object[0] } });
+            AddDealing(bought);
+            Assert.Equal(inHand - 10000m, Balance("1-001-00001", "CASH"));
         }
 
         [Fact]
@@ -256,6 +267,11 @@ SELECT @no", cn))
             Assert.Equal(-1500m, Balance(code, "CASH"));
             Assert.Equal(1500m, (decimal)Api.Get("api/voucher/GetEditVoucherData?voucherId=" + bill)["v"]["paymentVm"]["CurrencyDetails"].Single()["Amount"]);
 
+            // an edit that fails part way (a receipt against a sale that is not there) leaves the voucher as it was
+            var failing = new { PaymentType = "Cash", ConvertType = "Cash", CurrencyRate = 1, Amount = 900, Net = 900, Date = "2026-01-10", Remarks = "r", Description = "", Status = "Received", Vno = "CARV", FormType = "Sale", TransactionId = -1 };
+            Assert.Equal(HttpStatusCode.InternalServerError, Api.Send(HttpMethod.Post, "api/voucher/saveVoucher", VoucherBody(customer, 1, failing, transactionId: bill)).Status);
+            Assert.Equal(-1500m, Balance(code, "CASH"));
+
             // a received scrap bar (item 15) is listed until its voucher is deleted
             int goldBill = bill + 1;
             SaveVoucher(customer, 0, null, gold: new { PaymentType = "Gold", ConvertType = "Gold", ItemId = 15, Karat = "24K", Kaat_Point = 0, Weight = 20, Pureweight = 20, Net = 20, Date = "2026-01-10", Description = "", Status = "Received", Vno = "GORV", FormType = "Voucher", TransactionId = goldBill });
@@ -266,6 +282,12 @@ SELECT @no", cn))
             Assert.DoesNotContain(Api.Get("api/voucher/GetScrapGoldbar"), g => (string)g["ChildCode"] == code);
             Assert.Equal(0m, Balance(code, "GOLD"));
             Assert.Equal(-1500m, Balance(code, "CASH"));
+
+            // gold received against an order and journalled to another account settles the order once
+            int order = NewOrder(code, 5000, 1000);
+            object gold = new { PaymentType = "Gold", ConvertType = "Gold", ItemId = 0, Karat = "24K", Kaat_Point = 0, Weight = 1, Pureweight = 1, Net = 700, Date = "2026-01-10", Description = "", Status = "Received", Vno = "GORV", FormType = "Order", TransactionId = order };
+            Assert.Equal("Success", (string)Api.Post("api/voucher/saveVoucher", VoucherBody(customer, 0, null, order, gold, jv: Party(1)))[0]);
+            Assert.Equal(3300m, (decimal)Api.Get("api/order/getOrder/" + order)["order"]["CashBalance"]);
 
             // unknown bill numbers
             Assert.Equal(JTokenType.Null, Api.Get("api/voucher/GetVoucherData?voucherId=-1").Type);

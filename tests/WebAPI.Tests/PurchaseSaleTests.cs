@@ -121,12 +121,16 @@ namespace WebAPI.Tests
             var edit = Sale(cust, DateTime.Today, no, 120000, SaleLine(tags[0], 10, 200000), SaleLine(tags[2], 3, 60000));
             edit["Update"] = 1; edit["SaleNo"] = no; edit["SalesNo"] = s[0]["SalesNo"]; edit["BranchId"] = s[0]["BranchId"];
             edit["SalesDetails"][0]["Id"] = s[1].First(l => (string)l["TagNo"] == tags[0])["Id"];
+            edit["SalesDetails"][0]["UniqueId"] = s[1].First(l => (string)l["TagNo"] == tags[0])["UniqueId"];
             edit["SalesDetails"][0]["BranchId"] = edit["SalesDetails"][1]["BranchId"] = s[0]["BranchId"];
             edit["SalesDetails1"] = s[1];
             Assert.Equal(no, (int)Api.Post("api/sale/saveSale", edit)["val"]);
             Assert.Equal(new[] { tags[0], tags[2] }.OrderBy(t => t), Api.Get("api/sale/saleTagList?code=" + cust.Code).Select(t => (string)t).OrderBy(t => t));
             Assert.Equal(tags[1], (string)Api.Get("api/stocks/getStockCheckTagNo?tag=" + tags[1])["TagNo"]);
             Assert.Equal(140000m, Balance(cust.Code));
+            var edited = Api.Get($"api/sale/getSale?SaleNo={no}&BranchId=0")[1];                     // the kept line keeps its line id, the new line gets a new one
+            Assert.Equal((int)s[1].First(l => (string)l["TagNo"] == tags[0])["UniqueId"], (int)edited.First(l => (string)l["TagNo"] == tags[0])["UniqueId"]);
+            Assert.Equal(2, edited.Select(l => (int)l["UniqueId"]).Distinct().Count());
 
             // in-bill return: a later bill takes tag 3 back and sells tag 2 again
             var ret = Sale(cust, DateTime.Today, no + 1, 0, SaleLine(tags[1], 5, 100000), SaleLine(tags[2], 3, 60000, "Return"));
@@ -134,6 +138,24 @@ namespace WebAPI.Tests
             Api.Post("api/sale/saveSale", ret);
             Assert.Equal(new[] { tags[0], tags[1] }.OrderBy(t => t), Api.Get("api/sale/saleTagList?code=" + cust.Code).Select(t => (string)t).OrderBy(t => t));
             Assert.Equal(180000m, Balance(cust.Code));                                                  // + SAV 100000 - SRV 60000
+            var retLine = Api.Get($"api/sale/getSale?SaleNo={(int)Api.Get("api/sale/SaleMax")}&BranchId=0")[1].Single();
+            Assert.DoesNotContain((int)retLine["UniqueId"], edited.Select(l => (int)l["UniqueId"]));     // a new bill's line ids follow the highest one
+
+            // an edit that fails part way (its account does not exist) leaves the sale as it was
+            var failing = (JObject)edit.DeepClone();
+            failing["ChildAccounts"]["ChildCode"] = "1-999-99999";
+            Assert.Equal(HttpStatusCode.InternalServerError, Api.Send(HttpMethod.Post, "api/sale/saveSale", failing).Status);
+            Assert.Equal(new[] { tags[0] }, Api.Get($"api/sale/getSale?SaleNo={no}&BranchId=0")[1].Select(l => (string)l["TagNo"]));
+            Assert.Equal(180000m, Balance(cust.Code));
+
+            // a split: 4 of a 10 g tag are sold under a new tag; the split keeps the 6 g left
+            string whole = Tags((10, 100000, 200000))[0];
+            var split = SaleLine(whole, 4, 80000);
+            split["IsSplit"] = "True"; split["ItemId"] = Api.Get("api/stocks/getStockCheckTagNo?tag=" + whole)["ItemId"]; split["StonesDetails"] = new JArray();
+            int splitNo = (int)Api.Post("api/sale/saveSale", Sale(cust, DateTime.Today, 0, 0, split))["val"];
+            string part = (string)Api.Get($"api/sale/getSale?SaleNo={splitNo}&BranchId=0")[1].Single()["TagNo"];
+            Assert.NotEqual(whole, part);
+            Assert.Equal(6m, (decimal)Api.Get($"api/stocks/getStockTagNos?tag={part}&val=1&saleStatus=split")[3]["NetWeight"]);
 
             // errors: edit of an unknown sale; a sale for an account that does not exist saves nothing
             edit["SalesNo"] = int.MaxValue;

@@ -53,15 +53,16 @@ namespace WebAPI.Tests
             Assert.Contains(Api.Get("api/stockcheck/scanList"), s => (int)s["ScanId"] == no && (int)s["ItemID"] == item);
             Assert.Equal(new[] { 3m, 1m, 2m }, Qty(item, no));
 
-            // the reader's push (anonymous): the tags whose RFID was read join a new completed scan
-            Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Post, "api/custom_model", new { RFID = " " }, anonymous: true).Status);
-            Assert.True((bool)Api.Post("api/custom_model", new { RFID = rfid1 + "," + rfid2 }, anonymous: true)["result"]);
+            // the reader's push (with its token): the tags whose RFID was read join a new completed scan
+            Assert.Equal(HttpStatusCode.Unauthorized, Api.Send(HttpMethod.Post, "api/custom_model", new { RFID = rfid1 }, anonymous: true).Status);
+            Assert.Equal(HttpStatusCode.BadRequest, Api.Send(HttpMethod.Post, "api/custom_model", new { RFID = " " }).Status);
+            Assert.True((bool)Api.Post("api/custom_model", new { RFID = rfid1 + "," + rfid2 })["result"]);
             int pushed = (int)Api.Get("api/stockcheck/scanMax");
             Assert.Equal(no + 1, pushed);
             Assert.Equal(1m, Poll(() => Qty(item, pushed)[1], 1m));
 
             // old labels: the latest scan read tag numbers; only the given rack counts
-            Api.Post("api/custom_model", new { RFID = t1 + "," + t2 }, anonymous: true);
+            Api.Post("api/custom_model", new { RFID = t1 + "," + t2 });
             int last = (int)Api.Get("api/stockcheck/scanMax");
             Api.Get($"api/stocks/getlastScankNo?RackNo={rack + 1}");
             Assert.Equal(0m, Qty(item, last)[1]);
@@ -69,7 +70,7 @@ namespace WebAPI.Tests
             Assert.Equal(new[] { 3m, 3m, 0m }, Qty(item, last));
 
             // t2 gets the second RFID: the latest read of it (new procedure) and the first push, reprocessed, find it
-            Api.Post("api/custom_model", new { RFID = rfid2 }, anonymous: true);
+            Api.Post("api/custom_model", new { RFID = rfid2 });
             last = (int)Api.Get("api/stockcheck/scanMax");
             Api.Get($"api/stocks/updateRFID?TagNo={t2}&RackNo={rack}&IsUpdate=New&RFID={rfid2}");
             Assert.Equal(last, (int)Api.Get($"api/stocks/getNewScankNo?RackNo={rack}"));

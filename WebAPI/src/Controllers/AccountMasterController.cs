@@ -93,9 +93,9 @@ namespace WebAPI.Controllers
         public HttpResponseMessage ISCustomer(string code)
         {
 
-            // SingleOrDefault throws if two accounts share the code, which the outer framework
-            // turns into an error response; this action is not branch scoped.
-            BusinesEntities.AccountMaster accountMaster = db.AccountMasters.Where(a => a.ChildCode == code).SingleOrDefault();
+            // Any account with the code answers true, in whichever branch; this action is not
+            // branch scoped.
+            BusinesEntities.AccountMaster accountMaster = db.AccountMasters.Where(a => a.ChildCode == code).FirstOrDefault();
             if (accountMaster != null)
             {
                 return Request.CreateResponse(HttpStatusCode.OK, true);

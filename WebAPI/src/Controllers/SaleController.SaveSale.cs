@@ -102,28 +102,28 @@ namespace WebAPI.Controllers
                             sale.CreatedOn = (DateTime.UtcNow).AddHours(5);
                             _context.Sales.AddOrUpdate(sale);
 
-                            var allDetails = db.SalesDetails.Where(a => a.SalesNo == sale.SalesNo&& a.BranchId == branchId).ToList();
-                            db.SalesDetails.RemoveRange(allDetails);
-                            db.SaveChanges();
+                            var allDetails = _context.SalesDetails.Where(a => a.SalesNo == sale.SalesNo&& a.BranchId == branchId).ToList();
+                            _context.SalesDetails.RemoveRange(allDetails);
+                            _context.SaveChanges();
 
-                            var vouchers = db.Vouchers.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
-                            db.Vouchers.RemoveRange(vouchers);
-                            db.SaveChanges();
+                            var vouchers = _context.Vouchers.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
+                            _context.Vouchers.RemoveRange(vouchers);
+                            _context.SaveChanges();
 
-                            var GoldDetails = db.GoldDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
-                            db.GoldDetails.RemoveRange(GoldDetails);
-                            db.SaveChanges();
+                            var GoldDetails = _context.GoldDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
+                            _context.GoldDetails.RemoveRange(GoldDetails);
+                            _context.SaveChanges();
 
-                            var CurrencyDetails = db.CurrencyDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
-                            db.CurrencyDetails.RemoveRange(CurrencyDetails);
-                            db.SaveChanges();
+                            var CurrencyDetails = _context.CurrencyDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
+                            _context.CurrencyDetails.RemoveRange(CurrencyDetails);
+                            _context.SaveChanges();
 
-                            var OnlineDetails = db.OnlineDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
-                            db.OnlineDetails.RemoveRange(OnlineDetails);
-                            db.SaveChanges();
-                            var OldStoneDetails = db.SalesStoneDetails.Where(a => a.SalesNo == sale.SalesNo && a.BranchId == branchId).ToList();
-                            db.SalesStoneDetails.RemoveRange(OldStoneDetails);
-                            db.SaveChanges();
+                            var OnlineDetails = _context.OnlineDetails.Where(a => a.TransactionId == sale.SaleNo && a.FormType == "Sale" && a.BranchId == branchId).ToList();
+                            _context.OnlineDetails.RemoveRange(OnlineDetails);
+                            _context.SaveChanges();
+                            var OldStoneDetails = _context.SalesStoneDetails.Where(a => a.SalesNo == sale.SalesNo && a.BranchId == branchId).ToList();
+                            _context.SalesStoneDetails.RemoveRange(OldStoneDetails);
+                            _context.SaveChanges();
                         }
                         else //save
                         {
@@ -164,6 +164,7 @@ namespace WebAPI.Controllers
                         List<SaleDetailReturn> returndetails = new List<SaleDetailReturn>();
                         List<string> Soldtags = new List<string>();
                         List<string> Returntags = new List<string>();
+                        Dictionary<string, decimal> SplitRemains = new Dictionary<string, decimal>();
                         foreach (var item in sale.SalesDetails)
                         {
                             if (item.IsSplit == "True" && sale.Update == 0 && (DALHelper.BrandName != "psfd" && DALHelper.BrandAddress != "wjmm"))
@@ -194,6 +195,7 @@ namespace WebAPI.Controllers
                                     item.TagNo = newStock.TagNo;
                                     item.SplitDescription = item.SplitDescription + " Splited Of Tag " + oldStock.TagNo;
                                     oldStock.NetWeight = oldStock.NetWeight - item.NetWeight;
+                                    SplitRemains[newStock.TagNo] = oldStock.NetWeight;
                                     oldStock.PureWeight = oldStock.PureWeight - item.PureWeight;
                                     oldStock.GrossWeight = oldStock.GrossWeight - item.GrossWeight;
                                     oldStock.TotalWeight = oldStock.TotalWeight - item.TotalWeight;
@@ -216,7 +218,6 @@ namespace WebAPI.Controllers
                             }
                             item.SalesNo = saleold.SalesNo;
                             item.UserId = userid;
-                            item.UniqueId = id;
                             item.BranchId = branchIdSale;
                             item.CreatedOn = (DateTime.UtcNow).AddHours(5);
                             item.ChildCode = sale.ChildAccounts.ChildCode;
@@ -239,8 +240,9 @@ namespace WebAPI.Controllers
                                 item.tagStatus = "sold";
                                 if (id == 0)
                                 {
-                                    id = item.UniqueId.Value;
+                                    id = item.UniqueId.GetValueOrDefault();
                                 }
+                                item.UniqueId = id;
                                 var sdetail = new SalesDetail();
                                 details.Add(item);
                                 Soldtags.Add(item.TagNo);
@@ -361,7 +363,7 @@ namespace WebAPI.Controllers
                         {
                             if (item1.IsSplit == "True")
                             {
-                                var Newweight = Convert.ToDecimal(_context.Stocks.Where(a => a.TagNo == item1.TagNo).Sum(b => b.NetWeight)) - item1.NetWeight;
+                                var Newweight = SplitRemains.ContainsKey(item1.TagNo) ? SplitRemains[item1.TagNo] : Convert.ToDecimal(_context.Stocks.Where(a => a.TagNo == item1.TagNo).Sum(b => b.NetWeight)) - item1.NetWeight;
                                 Split.Add(new SaleSplit
                                 {
                                     TagNo = item1.TagNo,

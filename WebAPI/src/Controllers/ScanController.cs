@@ -212,7 +212,7 @@ namespace WebAPI.Controllers
 
 
 
-        [AllowAnonymous]
+        [Authorize]
         [HttpPost]
         [Route("api/custom_model")]
         public HttpResponseMessage addRFID([FromBody] RFIDs rfid)

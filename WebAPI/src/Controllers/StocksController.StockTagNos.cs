@@ -60,8 +60,11 @@ namespace WebAPI.Controllers
                         Sitem.ChildAccounts = new ChildAccount();
                         Sitem.ChildAccounts = db.ChildAccounts.Where(a => a.ChildCode == Sitem.AccountNo).SingleOrDefault();
 
+                        if (Sitem.ChildAccounts != null)
+                        {
                         Sitem.ChildAccounts.AccountMasters = new AccountMaster();
                         Sitem.ChildAccounts.AccountMasters = db.AccountMasters.Where(a => a.ChildCode == Sitem.AccountNo).SingleOrDefault();
+                        }
 
                         // This stock lookup is not scoped to the branch, unlike stockitem1, so the
                         // account shown can come from another branch's stock row.

@@ -34,28 +34,30 @@ namespace WebAPI.Controllers
 
                     AccountMaster accounts = new AccountMaster();
                     ChildAccount childAccount = new ChildAccount();
+                    using (var dbtran = context.Database.BeginTransaction())
+                    {
 
                     if (voucher.Update == 1)
                     {
-                        var voucherList = db.Vouchers
+                        var voucherList = context.Vouchers
                         .Where(a => a.TransactionId == voucher.TransactionId && a.FormType == "Voucher").ToList();
-                        db.Vouchers.RemoveRange(voucherList);
-                        db.SaveChanges();
+                        context.Vouchers.RemoveRange(voucherList);
+                        context.SaveChanges();
 
-                        var goldList = db.GoldDetails
+                        var goldList = context.GoldDetails
                         .Where(a => a.TransactionId == voucher.TransactionId && a.FormType == "Voucher").ToList();
-                        db.GoldDetails.RemoveRange(goldList);
-                        db.SaveChanges();
+                        context.GoldDetails.RemoveRange(goldList);
+                        context.SaveChanges();
 
-                        var currencyList = db.CurrencyDetails
+                        var currencyList = context.CurrencyDetails
                            .Where(a => a.TransactionId == voucher.TransactionId && a.FormType == "Voucher").ToList();
-                        db.CurrencyDetails.RemoveRange(currencyList);
-                        db.SaveChanges();
+                        context.CurrencyDetails.RemoveRange(currencyList);
+                        context.SaveChanges();
 
-                        var onlineList = db.OnlineDetails
+                        var onlineList = context.OnlineDetails
                       .Where(a => a.TransactionId == voucher.TransactionId && a.FormType == "Voucher").ToList();
-                        db.OnlineDetails.RemoveRange(onlineList);
-                        db.SaveChanges();
+                        context.OnlineDetails.RemoveRange(onlineList);
+                        context.SaveChanges();
                     }
 
 
@@ -64,9 +66,6 @@ namespace WebAPI.Controllers
 
                     voucher.BillNo = voucher.TransactionId == 0 ? getVoucherMax() + 1 : voucher.TransactionId;
                     voucher.TransactionId = voucher.TransactionId == 0 ? voucher.BillNo : voucher.TransactionId;
-
-                    using (var dbtran = context.Database.BeginTransaction())
-                    {
 
 
                         var transaction = context.Database.CurrentTransaction.UnderlyingTransaction as SqlTransaction;
@@ -256,38 +255,6 @@ namespace WebAPI.Controllers
                                         gold.BranchId = branchId;
                                         gold.UserId = userId;
                                         goldDetails.Add(gold);
-
-                                        if (v.FormType != "Voucher")
-                                        {
-                                            if (v.FormType == "Sale" && v.Status == "Received")
-                                            {
-                                                var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
-                                                sDetail.CashReceive = sDetail.CashReceive + v.Net;
-                                                sDetail.RemainingCashBalance = sDetail.RemainingCashBalance - v.Net;
-                                                context.SaveChanges();
-                                            }
-                                            else if (v.FormType == "Order" && v.Status == "Received")
-                                            {
-                                                var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
-                                                oDetail.CashReceive = oDetail.CashReceive + v.Net;
-                                                oDetail.CashBalance = oDetail.CashBalance - v.Net;
-                                                context.SaveChanges();
-                                            }
-                                            else if (v.FormType == "Sale" && v.Status == "Paid")
-                                            {
-                                                var sDetail = context.Sales.Where(a => a.SaleNo == v.TransactionId).FirstOrDefault();
-                                                sDetail.CashReceive = sDetail.CashReceive - v.Net;
-                                                sDetail.RemainingCashBalance = sDetail.RemainingCashBalance + v.Net;
-                                                context.SaveChanges();
-                                            }
-                                            else if (v.FormType == "Order" && v.Status == "Paid")
-                                            {
-                                                var oDetail = context.Orders.Where(a => a.OrderNo == v.TransactionId).FirstOrDefault();
-                                                oDetail.CashReceive = oDetail.CashReceive - v.Net;
-                                                oDetail.CashBalance = oDetail.CashBalance + v.Net;
-                                                context.SaveChanges();
-                                            }
-                                        }
 
                                     }
 

@@ -84,9 +84,9 @@ namespace WebAPI.Controllers
                     }
                     catch (Exception ex)
                     {
-                        var x = ex.InnerException.Message;
+                        var x = ex.InnerException?.Message;
                         contextTransaction.Rollback();
-                        return Request.CreateResponse(HttpStatusCode.OK, obj);
+                        return Request.CreateResponse(HttpStatusCode.InternalServerError, obj);
                     }
                 }
             }
@@ -246,7 +246,7 @@ namespace WebAPI.Controllers
                             item.UserId = userId;
                             item.WorkerDealingId = workerDealing.WorkerDealingId;
                             item.CreatedOn = DateTime.UtcNow.AddHours(5);
-                            item.Conversion = workerDealing.paymentVm.JvChlidAccount.ChildCode != "" ? "JV" : null;
+                            item.Conversion = workerDealing.paymentVm.JvChlidAccount.ChildCode != "" ? "JV" : item.Conversion;
                             item.UserId = workerDealing.paymentVm.ChildAccount.ChildCode;
                             if (item.Items != null)
                             {
@@ -281,6 +281,7 @@ namespace WebAPI.Controllers
                         }
                         
                     context.SaveChanges();
+                    var workerDealingId = workerDealing.WorkerDealingId;
                     if (workerDealing.paymentVm.JvChlidAccount.ChildCode != "")
                     {
                         workerDealing.TotalPure = -workerDealing.TotalPure;
@@ -372,7 +373,7 @@ namespace WebAPI.Controllers
                                 wrkDetStonesList.Add(new WorkerStoneDetail()
                                 {
                                     BranchId = olt, UserId = userId,LineItemId=wrkDetailItem.LineItemId,
-                                    WorkerDealingId = workerDealing.WorkerDealingId,
+                                    WorkerDealingId = workerDealingId,
                                     StoneTypeId = stone.StonesType.StoneTypeId,
                                     StoneId = stone.StonesName.StoneId,
                                     StoneWeight = stone.StoneWeight,
@@ -481,7 +482,7 @@ namespace WebAPI.Controllers
                     }
                     catch (Exception ex)
                     {
-                        var res = ex.InnerException.Message;
+                        var res = ex.InnerException?.Message;
                         return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }
@@ -630,7 +631,7 @@ namespace WebAPI.Controllers
                     }
                     catch (Exception ex)
                     {
-                        var res = ex.InnerException.Message;
+                        var res = ex.InnerException?.Message;
                         return Request.CreateResponse(HttpStatusCode.InternalServerError, new Response<string>("internal server error"));
                     }
                 }

@@ -80,7 +80,7 @@ FROM
 	left outer join (select ANAVVAR_NAME, ANAVVAR_FAMILY  , ANAVVAR_PRSN from PA_PRSN) HR_PRSN on KPG.GroupType = 2 AND KPG.CORE_PEOPLE_PID = HR_PRSN.ANAVVAR_PRSN
 WHERE
 	(@RowID is null or KPG.rowid = @RowID) and @GroupType = KPG.GroupType 
-ORDER BY GroupType 
+ORDER BY KPG.GroupType 
 return"
             );
             

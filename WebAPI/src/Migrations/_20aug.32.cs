@@ -300,7 +300,6 @@ namespace WebAPI.Migrations
                         UpdatedBy = c.Int(),
                         UpdateDateTime = c.DateTime(),
                         CompanyId = c.Int(),
-                        PartySubGroupId = c.Int(),
                         PartyGroupID = c.Int(),
                         PartySubGroupID = c.Int(),
                         PartyNatureID = c.Int(),
@@ -448,89 +447,10 @@ namespace WebAPI.Migrations
         /// </summary>
         public override void Down()
         {
-            CreateTable(
-                "dbo.BkashAda",
-                c => new
-                    {
-                        BkashAdaID = c.Long(nullable: false, identity: true),
-                        Date = c.DateTime(),
-                        AdaJama = c.Decimal(precision: 18, scale: 3),
-                        AdaNagad = c.Decimal(precision: 18, scale: 3),
-                        Note = c.String(),
-                        AccountID = c.Int(),
-                        EntryBy = c.Int(),
-                        EntryDate = c.DateTime(),
-                        EditBy = c.Int(),
-                        EditDate = c.DateTime(),
-                        CompItemNameId = c.Long(),
-                        IsTaken = c.Boolean(nullable: false),
-                        PartyID = c.Int(),
-                        Description = c.String(),
-                        CashTransferStatus = c.Int(),
-                        Show = c.Boolean(nullable: false),
-                        PartyType = c.String(),
-                        GroupName = c.String(),
-                        CompanyId = c.Int(),
-                    })
-                .PrimaryKey(t => t.BkashAdaID);
-            
-            CreateTable(
-                "dbo.HoldUpRelease",
-                c => new
-                    {
-                        ReleaseID = c.Int(nullable: false, identity: true),
-                        HoldID = c.Long(),
-                        PeopleID = c.Int(),
-                        PeopleName = c.String(),
-                        VoucherNo = c.String(),
-                        ReleaseDate = c.DateTime(),
-                        Amount = c.Decimal(precision: 18, scale: 3),
-                        DisAmountP = c.Decimal(precision: 18, scale: 3),
-                        DisAmount = c.Decimal(precision: 18, scale: 3),
-                        ReleaseAmount = c.Decimal(precision: 18, scale: 3),
-                        DueAmount = c.Decimal(precision: 18, scale: 3),
-                        PayMode = c.String(),
-                        BankName = c.String(),
-                        BranchName = c.String(),
-                        BKashNo = c.String(),
-                        EntryBy = c.Int(),
-                        EntryDate = c.DateTime(),
-                        EditBy = c.Int(),
-                        EditDate = c.DateTime(),
-                        Remarks = c.String(),
-                        TotalDuesNow = c.Decimal(precision: 18, scale: 3),
-                        AuditState = c.Int(nullable: false),
-                    })
-                .PrimaryKey(t => t.ReleaseID);
-            
-            CreateTable(
-                "dbo.HoldUp",
-                c => new
-                    {
-                        HoldID = c.Int(nullable: false, identity: true),
-                        PeopleID = c.Int(),
-                        PeopleName = c.String(),
-                        VoucherNo = c.String(),
-                        VoucherDate = c.DateTime(),
-                        Amount = c.Decimal(precision: 18, scale: 3),
-                        ReleaseAmount = c.Decimal(precision: 18, scale: 3),
-                        DueAmount = c.Decimal(precision: 18, scale: 3),
-                        PayMode = c.String(),
-                        BankName = c.String(),
-                        BranchName = c.String(),
-                        BKashNo = c.String(),
-                        EntryBy = c.Int(),
-                        EntryDate = c.DateTime(),
-                        EditBy = c.Int(),
-                        EditDate = c.DateTime(),
-                        Remarks = c.String(),
-                        Party = c.String(),
-                        ReleaseID = c.Long(),
-                    })
-                .PrimaryKey(t => t.HoldID);
-            
             // Each DropTable deletes the table and every row in it. Running Down on a database
             // holding data loses those rows, and they can only be recovered from a backup.
+            DropTable("dbo.HoldUpRelease");
+            DropTable("dbo.HoldUp");
             DropTable("dbo.ProfitLoss");
             DropTable("dbo.IncomeCategory");
             DropTable("dbo.IncomeDetails");

@@ -181,7 +181,6 @@ namespace WebAPI.Migrations
                         Weed = c.Decimal(nullable: false, precision: 18, scale: 3),
                         Stamp = c.Decimal(nullable: false, precision: 18, scale: 3),
                         Photo = c.Decimal(nullable: false, precision: 18, scale: 3),
-                        Tds = c.Decimal(nullable: false, precision: 18, scale: 3),
                         Health = c.Decimal(nullable: false, precision: 18, scale: 3),
                         Lunch = c.Decimal(nullable: false, precision: 18, scale: 3),
                         Absbal = c.Decimal(nullable: false, precision: 18, scale: 3),
